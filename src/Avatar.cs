@@ -1,0 +1,238 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Finds bones by name on a character rig and attaches held items and props to them.
+/// </summary>
+public class Avatar : MonoBehaviour
+{
+	public Transform Hand_R;
+	public Transform Hand_L;
+	public Transform Head;
+	public Transform RightFoot;
+	public Transform LeftFoot;
+
+	[HideInInspector]
+	public Transform inHand_R;
+
+	[HideInInspector]
+	public bool initFootStep;
+
+	[HideInInspector]
+	public GUIGameController GUIGC;
+
+	private Hashtable Bones;
+
+	private List<Transform> PROBS = new List<Transform>();
+
+	/// <summary>
+	/// Pass isEditor as true outside play mode so the game GUI controller is not fetched.
+	/// </summary>
+	public void Init(bool isEditor)
+	{
+		if (!isEditor)
+		{
+			this.GUIGC = GUIGameController.getInstance();
+		}
+		System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("Head|head");
+
+		// The patterns cover several rig naming styles. "." is an unescaped regex wildcard, so
+		// "Hand.R" also matches names such as "Hand_R".
+		System.Text.RegularExpressions.Regex regex2 = new System.Text.RegularExpressions.Regex("RightHand|R Hand|RHand|Hand.R");
+		System.Text.RegularExpressions.Regex regex3 = new System.Text.RegularExpressions.Regex("LeftHand|L Hand|LHand|Hand.L");
+
+		System.Text.RegularExpressions.Regex regex4 = new System.Text.RegularExpressions.Regex("RightFoot|R Foot|RLegFoot|Foot.R");
+		System.Text.RegularExpressions.Regex regex5 = new System.Text.RegularExpressions.Regex("LeftFoot|L Foot|LLegFoot|Foot.L");
+
+		Component[] componentsInChildren = base.GetComponentsInChildren(typeof(Transform));
+		Component[] array = componentsInChildren;
+		for (int i = 0; i < array.Length; i++)
+		{
+			Transform transform = (Transform)array[i];
+			// Bones already assigned in the inspector are kept; otherwise the first match in
+			// hierarchy order wins. Each transform takes one slot at most, checked in the order
+			// right hand, left hand, head, right foot, left foot.
+			if (regex2.IsMatch(transform.name) && this.Hand_R == null)
+			{
+				this.Hand_R = transform;
+			}
+			else if (regex3.IsMatch(transform.name) && this.Hand_L == null)
+			{
+				this.Hand_L = transform;
+			}
+			else if (regex.IsMatch(transform.name) && this.Head == null)
+			{
+				this.Head = transform;
+            }
+            else if (regex4.IsMatch(transform.name) && this.RightFoot == null)
+            {
+                this.RightFoot = transform;
+            }
+            else if (regex5.IsMatch(transform.name) && this.LeftFoot == null)
+            {
+                this.LeftFoot = transform;
+            }
+        }
+		// The table is rebuilt on every Init, so props can only attach to Root, Head, Hand_R or
+		// Hand_L. Feet are never added.
+		this.Bones = new Hashtable();
+		this.Bones.Add("Root", base.transform);
+		if (this.Head != null)
+		{
+			this.Bones.Add("Head", this.Head);
+		}
+		if (this.Hand_R != null)
+		{
+			this.Bones.Add("Hand_R", this.Hand_R);
+		}
+		if (this.Hand_L != null)
+		{
+			this.Bones.Add("Hand_L", this.Hand_L);
+		}
+	}
+
+	/// <summary>
+	/// Returns any current held item to the pool first, so calling with an empty type just clears
+	/// the hand.
+	/// </summary>
+	public bool setInHand(string type)
+	{
+		this.unsetInHand();
+
+        if (!Hand_R || type==string.Empty)
+		{
+			return false;
+		}
+
+		GameObject g = AssetsCtrl.Spawn("in_hands", type);
+		if (g == null)
+		{
+			return false;
+		}
+		Transform t2 = g.transform;
+
+		t2.name = type;
+
+		// The item is parented before the hand anchor is checked, so on a false return it stays
+		// attached to the hand without being tracked in inHand_R.
+		t2.parent = this.Hand_R;
+
+		Transform transform2 = this.Hand_R.Find("InHand");
+		if (transform2 == null)
+		{
+			return false;
+		}
+
+		// When the item has its own "InHand" marker, it is offset by that marker so the marker,
+		// not the item's pivot, lines up with the hand anchor.
+		Transform transform3 = t2.Find("InHand");
+		t2.localPosition = transform2.localPosition;
+		t2.localRotation = transform2.localRotation;
+		if (transform3 != null)
+		{
+			Debug.Log("Drag weszlo");
+			t2.localRotation = transform3.localRotation;
+			t2.localPosition -= transform3.localPosition;
+		}
+		AudioSource component = t2.GetComponent<AudioSource>();
+		if (component != null)
+		{
+            // Uses GUIGC, which is only set when Init ran with isEditor false.
+            component.mute = !this.GUIGC.isSfxSoundEnabled();
+		}
+		this.inHand_R = t2;
+		if (this.inHand_R)
+		{
+			this.inHand_R.gameObject.SetActive(true);
+			return true;
+		}
+
+		return false;
+	}
+
+	public void unsetInHand()
+	{
+		if ((bool)this.inHand_R)
+		{
+			AssetsCtrl.Return(this.inHand_R.gameObject);
+
+			this.inHand_R = null;
+		}
+    }
+
+    /// <summary>
+    /// Adds a new FootStepCtrl on each call, so calling this twice doubles the components.
+    /// </summary>
+    public void InitFootStep()
+    {
+        Debug.Log("Init foot step");
+        if ((bool)this.RightFoot)
+        {
+            FootStepCtrl fsc2 = this.RightFoot.gameObject.AddComponent<FootStepCtrl>();
+        }
+        if ((bool)this.LeftFoot)
+        {
+            FootStepCtrl fsc2 = this.LeftFoot.gameObject.AddComponent<FootStepCtrl>();
+        }
+    }
+
+    public Vector3 getHeadPos()
+    {
+        return Head.position;
+    }
+
+    /// <summary>
+    /// Hides props without destroying them, so AddProps can show them again by name.
+    /// </summary>
+    public void CleanAllProps()
+    {
+        foreach(Transform t in PROBS)
+        {
+            t.gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// b is a bone key from Init and p is a prop asset name. A prop already under the bone is
+    /// reused; otherwise a copy is made and placed at its stored starting pose, or at the spawned
+    /// asset's own pose if none is stored.
+    /// </summary>
+    public void AddProps(string b, string p)
+	{
+        if (!Bones.ContainsKey(b)) return;
+
+        Transform tBone = (Transform)Bones[b];
+        Transform tBoneProp = tBone.Find(p);
+        if (tBoneProp == null)
+        {
+            GameObject g = AssetsCtrl.Spawn("props", p);
+            Transform t2 = g.transform;
+            if (t2 == null)
+            {
+                return;
+            }
+
+            PosRot p1 = new PosRot(t2);
+            if (AssetsCtrl.StartingPosition.ContainsKey(p))
+            {
+                AssetsCtrl.StartingPosition.TryGetValue(p, out p1);
+            }
+
+            // Places a copy of the spawned object under the bone; the spawned object itself is
+            // left as it is.
+            tBoneProp = UnityEngine.Object.Instantiate<Transform>(t2, Vector3.zero, Quaternion.identity);
+            tBoneProp.parent = tBone as Transform;
+            tBoneProp.localPosition = p1.Position;
+            tBoneProp.localRotation = p1.Rotation;
+        }
+
+        tBoneProp.gameObject.SetActive(true);
+
+        if (!PROBS.Contains(tBoneProp))
+        {
+            PROBS.Add(tBoneProp);
+        }
+    }
+}

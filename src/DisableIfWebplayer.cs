@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DisableIfWebplayer : MonoBehaviour {
+
+	void Start () {
+	}
+
+	void Update () {
+	
+	}
+}

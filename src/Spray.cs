@@ -1,0 +1,136 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class Spray : MonoBehaviour
+{
+
+    /// <summary>
+    /// Shared across all instances; entries expire an hour after their last use.
+    /// </summary>
+    public static Dictionary<string,ST> CACHE;
+    ST st;
+    protected Renderer REND;
+    string URL = "";
+    bool Inited;
+    Material sharedMaterial;
+    // Use this for initialization
+    void Awake()
+    {   
+    }
+    void Start()
+    {
+        REND = GetComponentInChildren<Renderer>();
+        if (CACHE == null)
+        {
+            CACHE = new Dictionary<string, ST>();
+        }
+
+        Renderer mr = transform.GetComponent<Renderer> ();
+		if (mr == null) {
+			mr = GetComponentInChildren<Renderer> ();
+		}
+
+        if (mr != null)
+        { 
+            // Copies the original material so its texture can be restored when the URL is cleared.
+            sharedMaterial = new Material(mr.sharedMaterial);
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (transform.childCount > 1) {
+            Debug.Log("Spray " + transform.parent.name + " have " + transform.childCount + " childs");
+        }
+        // Runs GO once after each SetUrl call.
+        if (!Inited) 
+        {
+            GO();
+        }
+        Inited = true;
+    }
+
+    public void SetUrl(string url)
+    {
+        URL = url;
+        Inited = false;
+    }
+
+    public void GO() {   
+        // An empty URL puts back the original texture.
+        if (URL==string.Empty) {
+            CleanIT();
+            return;
+        }
+        if (CACHE.ContainsKey(URL)) {
+            Debug.Log(">>>>>>>>>>>>> Spray use cache");
+            UpdateRenderer();
+        } else {
+            Debug.Log(">>>>>>>>>>>>> Poszedl Download");
+            StartCoroutine("DownLoad");
+        }
+    }
+    void CleanIT() {
+        if (REND != null && sharedMaterial) 
+        {
+            REND.material.mainTexture = sharedMaterial.mainTexture;
+        }
+    }
+    IEnumerator DownLoad() {
+        // Expired entries are dropped before a new download is added.
+        CheckCache();
+        WWW www = new WWW(URL);
+        yield return www;
+        Texture2D t = new Texture2D(300,100);
+        www.LoadImageIntoTexture(t);
+		ST st = new ST(t);
+		// Another spray may have filled this URL while the download was running, so the entry is
+		// overwritten.
+		if (!CACHE.ContainsKey(URL)) {
+			CACHE.Add(URL, st);
+		} else {
+			CACHE[URL]=st;
+		}
+        www.Dispose();
+        UpdateRenderer();
+
+    }
+    protected void UpdateRenderer() {
+        CACHE.TryGetValue(URL, out st);
+        // Using an entry pushes its expiry back by another hour.
+        if (st != null) st.Stay();
+        if (REND!=null && st!=null && st.tex!=null) {
+            REND.material.mainTexture = st.tex;
+        }
+    }
+    protected void CheckCache() {
+        Dictionary<string, bool> rem = new Dictionary<string, bool>();
+        foreach (KeyValuePair<string, ST> cc in CACHE) {
+            if (cc.Value.time<=cTime.Now) {
+                rem.Add(cc.Key, true);
+            }
+        }
+        foreach (KeyValuePair<string, bool> ccr in rem) {
+            CACHE.Remove(ccr.Key);
+        }
+    }
+
+    public static void Clean() {
+        CACHE = new Dictionary<string, ST>();
+    }
+
+
+    public class ST{
+        public Texture2D tex;
+        public System.DateTime time;
+        public ST(Texture2D t) {
+            tex = t;
+            Stay();
+        }
+        public void Stay() {
+            time = cTime.Now.AddHours(1);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections;
+
+public class comWynik : COM
+{
+	public override void Execute(NetworkConnection nc, ArrayList D)
+	{
+		int num = (int)D[0];
+		// Only mode 3 is applied; this passes the whole D, not D[1].
+		if (num != 3)
+		{
+			return;
+		}
+		GUIGameController instance = GUIGameController.getInstance();
+		instance.SetWynikSides(D);
+	}
+}

@@ -1,0 +1,16 @@
+using System.Collections;
+
+public class comWynikSides : COM
+{
+	public override void Execute(NetworkConnection nc, ArrayList D)
+	{
+		// Only mode 3 is applied, and its side scores come as a list in D[1].
+		int num = (int)D[0];
+		if (num != 3)
+		{
+			return;
+		}
+		GUIGameController instance = GUIGameController.getInstance();
+		instance.SetWynikSides((ArrayList)D[1]);
+	}
+}

@@ -1,0 +1,12 @@
+using System.Collections;
+using UnityEngine;
+
+public class winQuickInfoAllianceTournament : WIN {
+
+    /// <summary>
+    /// This window shows only static content, so it uses none of the data passed in.
+    /// </summary>
+    public override void Open(ArrayList Da) {
+
+    }
+}
