@@ -272,7 +272,7 @@ public class GUIGameController : MonoBehaviour
 			else
 			{
 				WinSay.SetActive(false);
-				UC.NCW.Send((PID)(Int16)PID.Say,new ArrayList{(Int16)100,UII.value.Trim()});
+				UC.NCW.Send((PID)(Int16)PID.Chat,new ArrayList{(Int16)100,UII.value.Trim()});
 			}
 		}
 		
@@ -473,7 +473,7 @@ public class GUIGameController : MonoBehaviour
 		Loading.SetActive(a);
 	}
 	
-	public void LoadingUpdate(string nazwa, float p)
+	public void LoadingUpdate(string nazwa, float p = -1)
 	{
 		// A negative p hides the percentage. For example, p = 0.456 shows "46%".
 		string pp = p >= 0f ? Mathf.Round(p*100f)+"%" : string.Empty;

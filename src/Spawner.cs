@@ -542,7 +542,7 @@ public class Spawner : MonoBehaviour
         // tu sprzątanie starych FFX
         if (woi.tFFX != null)
         {
-            Transform.DestroyImmediate(woi.tFFX);
+            Transform.DestroyImmediate(woi.tFFX.gameObject);
         }
         for (int af = 0; af < FreedExtraWOee.Count; af++)
         {

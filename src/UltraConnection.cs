@@ -545,7 +545,7 @@ public class UltraConnection : MonoBehaviour
 			ArrayList AL = new ArrayList ();
 			// World ids are sent as short; values outside the short range wrap when cast.
 			AL.Add ((short)wid);
-			NCW.Send (PID.WInfo, AL);
+			NCW.Send (PID.woInfo, AL);
 		} else {
 			UnityEngine.Debug.Log ("NC Disconnected");
 		}
@@ -556,7 +556,7 @@ public class UltraConnection : MonoBehaviour
 		if (NC.isConnected) {
 			ArrayList AL = new ArrayList ();
 			AL.Add (attackType);
-			NC.Send (PID.WThrow, AL);
+			NC.Send (PID.Throw, AL);
 		} else {
 			UnityEngine.Debug.Log ("NC Disconnected");
 		}
@@ -567,7 +567,7 @@ public class UltraConnection : MonoBehaviour
 		if (NCW != null && NCW.isConnected) {
 			ArrayList AL = new ArrayList ();
 			AL.Add (d);
-			NCW.Send (PID.Dop, AL);			
+			NCW.Send (PID.Dopalacze, AL);			
 		} else {
 			UnityEngine.Debug.Log ("NCW Disconnected");
 		}
@@ -589,7 +589,7 @@ public class UltraConnection : MonoBehaviour
 		if (NCW != null && NCW.isConnected) {
 			ArrayList AL = new ArrayList ();
 			AL.Add (d);
-			NCW.Send (PID.UsePassive, AL);			
+			NCW.Send (PID.Passive, AL);			
 		} else {
 			UnityEngine.Debug.Log ("NCW Disconnected");
 		}
@@ -617,7 +617,7 @@ public class UltraConnection : MonoBehaviour
 			AL = new ArrayList ();
 			AL.Add (WorldID);
 			AL.Add ((short)CamType);
-			NC.Send (PID.Worldinit, AL);	
+			NC.Send (PID.WorldInit, AL);	
 		} else {
 			UnityEngine.Debug.Log ("NC Disconnected");
 		}
@@ -625,7 +625,7 @@ public class UltraConnection : MonoBehaviour
 			AL = new ArrayList ();
 			AL.Add (WorldID);
 			AL.Add ((short)CamType);
-			NCW.Send (PID.Worldinit, AL);	
+			NCW.Send (PID.WorldInit, AL);	
 		} else {
 			UnityEngine.Debug.Log ("NCW Disconnected");
 		}
@@ -656,7 +656,7 @@ public class UltraConnection : MonoBehaviour
 		if (NC.isConnected) {
 			ArrayList AL = new ArrayList ();
 			AL.Add (id);
-			NC.Send (PID.AttackInfo, AL);
+			NC.Send (PID.AttacksInfo, AL);
 		} else {
 			UnityEngine.Debug.Log ("NC Disconnected");
 		}
@@ -668,7 +668,7 @@ public class UltraConnection : MonoBehaviour
 			ArrayList AL = new ArrayList ();
 			AL.Add (id);
 			AL.Add (lvl);
-			NC.Send (PID.AttackInfo, AL);
+			NC.Send (PID.AttacksInfo, AL);
 		} else {
 			UnityEngine.Debug.Log ("NC Disconnected");
 		}
@@ -736,7 +736,7 @@ public class UltraConnection : MonoBehaviour
 			AL.Add (dm);
 			AL.Add (tdm);
 			AL.Add (ctf);
-			NC.Send (PID.Worldslists, AL);
+			NC.Send (PID.WorldsList, AL);
 		} else {
 			UnityEngine.Debug.Log ("NC Disconnected");
 		}
@@ -747,7 +747,7 @@ public class UltraConnection : MonoBehaviour
 		if (NC.isConnected) {
 			ArrayList AL = new ArrayList ();			
 			AL.Add (WorldID);			
-			NC.Send (PID.Worldslistsinfo, AL);
+			NC.Send (PID.WorldsListInfo, AL);
 		} else {
 			UnityEngine.Debug.Log ("NC Disconnected");
 		}
@@ -787,7 +787,7 @@ public class UltraConnection : MonoBehaviour
 		if (NC.isConnected) {
 			ArrayList AL = new ArrayList ();
 			AL.Add (id);
-			NC.Send (PID.ItemUse, AL);
+			NC.Send (PID.UseItem, AL);
 		} else {
 			UnityEngine.Debug.Log ("NC Disconnected");
 		}

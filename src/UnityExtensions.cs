@@ -33,12 +33,12 @@ public static class UnityExtensions
 		return aParent.gameObject.activeSelf;
 	}
 
-	public static void SetActive (this Transform aParent, bool Active)
+	public static void SetActive (this Transform aParent, bool Active = true)
 	{
 		aParent.gameObject.SetActive(Active);
 	}
 
-	public static void SetActive (this MonoBehaviour aParent, bool Active)
+	public static void SetActive (this MonoBehaviour aParent, bool Active = true)
 	{
 		aParent.gameObject.SetActive(Active);
 	}

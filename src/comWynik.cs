@@ -5,12 +5,12 @@ public class comWynik : COM
 	public override void Execute(NetworkConnection nc, ArrayList D)
 	{
 		int num = (int)D[0];
-		// Only mode 3 is applied; this passes the whole D, not D[1].
+		// Only mode 3 is applied, and its side scores come as a list in D[1].
 		if (num != 3)
 		{
 			return;
 		}
 		GUIGameController instance = GUIGameController.getInstance();
-		instance.SetWynikSides(D);
+		instance.SetWynikSides((ArrayList)D[1]);
 	}
 }

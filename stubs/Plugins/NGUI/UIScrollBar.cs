@@ -1,0 +1,4 @@
+// Stand-in for UIScrollBar (NGUI): a progress bar that scrolls a view.
+public class UIScrollBar : UIProgressBar
+{
+}
