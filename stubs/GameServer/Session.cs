@@ -59,7 +59,7 @@ namespace GameServer
 						byte[] body = buffer.GetRange(6, length).ToArray();
 						buffer.RemoveRange(0, 6 + length);
 						ArrayList values = Packets.Decode(body, 0, body.Length);
-						server.Record(new Received { Role = Role, Pid = pid, Values = values });
+						server.Record(new Received { Role = Role, Pid = pid.ToString(), Values = values });
 						Handle(pid, values);
 					}
 				}

@@ -12,11 +12,11 @@ using System.Threading;
 
 namespace GameServer
 {
-	/// <summary>A packet a client sent: which server got it ("lobby" or "world"), its id and its values.</summary>
+	/// <summary>A packet a client sent: which server got it ("lobby" or "world"), its PID name and its values.</summary>
 	public class Received
 	{
 		public string Role;
-		public PID Pid;
+		public string Pid;
 		public ArrayList Values;
 
 		public override string ToString()
@@ -83,26 +83,13 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>Waits until a client sent a matching packet; null after the timeout.</summary>
-		public Received WaitFor(string role, PID pid, int timeoutMs = 5000)
-		{
-			DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
-			do {
-				foreach (Received r in Received)
-					if (r.Role == role && r.Pid == pid)
-						return r;
-				Thread.Sleep(5);
-			} while (DateTime.Now < end);
-			return null;
-		}
-
-		/// <summary>Sends a packet to every client of one server ("lobby" or "world").</summary>
-		public void Push(string role, PID pid, ArrayList values)
+		/// <summary>Sends a packet (PID name, values) to every client of one server ("lobby" or "world").</summary>
+		public void Push(string role, string pid, ArrayList values)
 		{
 			lock (sessions)
 				foreach (Session s in sessions)
 					if (s.Role == role)
-						s.Send(pid, values);
+						s.Send((PID)Enum.Parse(typeof(PID), pid), values);
 		}
 
 		internal void Record(Received r)

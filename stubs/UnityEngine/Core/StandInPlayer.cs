@@ -109,6 +109,7 @@ namespace UnityEngine
 			SceneManager.ResetScene();
 			PlayerPrefs.Reload();
 			Caching.Reset();
+			Screen.Reset();
 		}
 
 		/// <summary>One frame: scene load, Start, FixedUpdate, Update, coroutines, delayed calls, LateUpdate, end of frame, destroys.</summary>
