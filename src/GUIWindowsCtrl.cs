@@ -362,7 +362,7 @@ public class GUIWindowsCtrl : MonoBehaviour {
 	}
 	
 	public void OnClickWinPlayOff(){
-		OpenWindow("PlayOff",true);
+		OpenWindow("PlayOff");
 	}
 	
 	/// <summary>

@@ -127,7 +127,7 @@ public class winGoldCup : WIN
 		bool visElim = (TAB == "Elimination" ? true : false);		transform.Find("TabHeadElimination").gameObject.SetActive(visElim);
 		
 		
-		int mySojuszID = Me.TeamID;
+		int mySojuszID = Me.GoldTeamID;
 		
 		
 		if(TAB == "Elimination") 
