@@ -106,13 +106,6 @@ public class CompetitionTests : GameTest
 		Assert.True(Run(() => win.gameObject.activeInHierarchy), win.name + " did not open");
 	}
 
-	/// <summary>Presses a row's button: the object under the pointer is a child of the row.</summary>
-	static void Press(Transform row, System.Action button)
-	{
-		UICamera.hoveredObject = row.GetChild(0).gameObject;
-		button();
-	}
-
 	static string Text(Transform t, string label)
 	{
 		return t.Find(label).GetComponent<UILabel>().text;
@@ -174,7 +167,8 @@ public class CompetitionTests : GameTest
 		Assert.Equal(new[] { "Elimination", "League 1", "League 2" }, Rows(alliance.GridMenu, 3).ConvertAll(r => Text(r, "Label")));
 		List<Transform> alliances = Rows(alliance.GridElimination, 3);
 		Assert.Equal(new[] { false, true, false }, alliances.ConvertAll(Marked));
-		Press(alliances[0], alliance.BT_ShowSojusz);
+		UICamera.hoveredObject = alliances[0].Find("Pos").gameObject;
+		alliance.BT_ShowSojusz();
 		Asked("[Sojusz, Show, 8]");
 	}
 
@@ -385,7 +379,7 @@ public class CompetitionTests : GameTest
 		Assert.Equal("Challenge sent", news.uilMsg.text);
 	}
 
-	static string[] FightRows = { "RowPrefab/BT_EnterWorld:UIButton/Enabled", "RowPrefab/BT_EnterWorld/Disabled", "RowPrefab/HOST:UILabel",
+	static readonly string[] FightRows = { "RowPrefab/BT_EnterWorld:UIButton/Enabled", "RowPrefab/BT_EnterWorld/Disabled", "RowPrefab/HOST:UILabel",
 		"RowPrefab/PORT:UILabel", "RowPrefab/wid:UILabel", "RowPrefab/Nazwa:UILabel", "RowPrefab/Mapa:UILabel", "RowPrefab/Data:UILabel",
 		"RowPrefab/OnLine:UILabel", "RowPrefab/Lvl:UILabel", "Grid:UIGrid", "Scroll:UIScrollView", "AddButtons:UIGrid/BT_AddKlub",
 		"AddButtons/BT_AddSoj", "AddButtons/BT_AddKraj", "AddButtons/BT_AddFriends" };
