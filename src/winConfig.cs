@@ -2,8 +2,8 @@ using UnityEngine;using System;
 using System.Collections.Generic;
 using System.Collections;
 /// <summary>
-/// Settings window for graphics quality and screen resolution; sound toggles are looked up but not
-/// applied.
+/// Settings window for graphics quality, screen resolution and the effects sound toggle; the ambient
+/// sound toggle is looked up but not applied.
 /// </summary>
 public class winConfig : WIN
 {
@@ -40,6 +40,7 @@ public class winConfig : WIN
         UIToggle sEnv = transform.Find("CheckboxSoundEnv").GetComponent<UIToggle>();
         EnvSounds EnvSounds = EnvSounds.getInstance();
         UIToggle sSfx = transform.Find("CheckboxSoundSfx").GetComponent<UIToggle>();
+        sSfx.value = GUIGameController.getInstance().isSfxSoundEnabled();
 
         // get current resolution
         if (LabelResolution == null)
@@ -106,6 +107,6 @@ public class winConfig : WIN
     public void SoundSfxChange()
     {
         UIToggle sSfx = transform.Find("CheckboxSoundSfx").GetComponent<UIToggle>();
-        
+        GUIGameController.getInstance().SfxSoundEnabled(sSfx.value);
     }
 }

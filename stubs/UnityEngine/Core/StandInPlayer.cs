@@ -110,6 +110,7 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			Caching.Reset();
 			Screen.Reset();
+			QualitySettings.Reset();
 		}
 
 		/// <summary>One frame: scene load, Start, FixedUpdate, Update, coroutines, delayed calls, LateUpdate, end of frame, destroys.</summary>

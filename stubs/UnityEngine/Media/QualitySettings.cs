@@ -17,6 +17,12 @@ namespace UnityEngine
 			level = Mathf.Clamp(index, 0, names.Length - 1);
 		}
 
+		/// <summary>Back to the start-up level (for the stand-in's reset between runs).</summary>
+		internal static void Reset()
+		{
+			level = names.Length - 1;
+		}
+
 		public static void IncreaseLevel(bool applyExpensiveChanges)
 		{
 			SetQualityLevel(level + 1);

@@ -1,16 +1,22 @@
-// Stand-in for UnityEngine.Audio.AudioMixer (Unity engine): the members src/ uses.
+// Stand-in for UnityEngine.Audio.AudioMixer (Unity engine): the members src/ uses. There is no mixer asset: whoever
+// builds the scene (a test) gives a mixer its groups through the stand-in's own call AddGroup.
 using System.Collections.Generic;
 
 namespace UnityEngine.Audio
 {
 	public class AudioMixer : Object
 	{
-		// The mixer's groups (none unless given: there is no mixer asset).
-		internal AudioMixerGroup[] groups = new AudioMixerGroup[0];
+		// The mixer's groups (none unless given).
+		private List<AudioMixerGroup> groups = new List<AudioMixerGroup>();
 		private Dictionary<string, float> exposed = new Dictionary<string, float>();
 
 		public AudioMixer()
 		{
+		}
+
+		public void AddGroup(AudioMixerGroup group)
+		{
+			groups.Add(group);
 		}
 
 		// Groups whose name contains subPath; an empty subPath matches every group.
