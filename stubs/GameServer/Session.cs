@@ -131,11 +131,12 @@ namespace GameServer
 		}
 
 		/// <summary>A window request ["Name", args...] or ["Section", "Action", args...] is answered from
-		/// data/windows/Section.Action.json, else data/windows/Section.json: one window payload, or a list of them.</summary>
+		/// data/windows/Section.Action.json (an id as the second value picks Section.id.json), else
+		/// data/windows/Section.json: one window payload, or a list of them.</summary>
 		void Windows(ArrayList request)
 		{
 			string section = (string)request[0];
-			string action = request.Count > 1 ? request[1] as string : null;
+			string action = request.Count > 1 && (request[1] is string || request[1] is int) ? request[1].ToString() : null;
 			object data = action != null ? server.Data.Read(Path.Combine("windows", section + "." + action + ".json"), vars) : null;
 			if (data == null)
 				data = server.Data.Read(Path.Combine("windows", section + ".json"), vars);
