@@ -102,13 +102,21 @@ namespace UnityEngine
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(req.m_Type0) == null)
 					AddComponent(req.m_Type0);
-			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Component c = NewComponent(componentType);
 			c.owner = this;
 			components.Add(c);
 			StandInPlayer.Track(c);
 			if (activeInHierarchy)
 				StandInPlayer.Awaken(c);
 			return c;
+		}
+
+		/// <summary>A component made as Unity makes one: by its parameterless constructor, or with none run when it has none (Asset).</summary>
+		static Component NewComponent(Type type)
+		{
+			if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+				return (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			return (Component)Activator.CreateInstance(type, true);
 		}
 
 		public T GetComponent<T>()
@@ -329,7 +337,7 @@ namespace UnityEngine
 			foreach (Component c in source.components) {
 				if (c is Transform || c.destroyed)
 					continue;
-				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component cc = NewComponent(c.GetType());
 				cc.owner = copy;
 				copy.components.Add(cc);
 				StandInPlayer.Track(cc);
