@@ -96,8 +96,12 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>A position's number; a placeholder no request has filled yet ("$ARG0") reads 0.</summary>
 		static float ToFloat(object o)
 		{
+			float f;
+			if (o is string && !float.TryParse((string)o, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
+				return 0f;
 			return System.Convert.ToSingle(o, CultureInfo.InvariantCulture);
 		}
 	}

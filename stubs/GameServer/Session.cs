@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net.Sockets;
 
@@ -13,6 +14,7 @@ namespace GameServer
 		readonly TcpClient client;
 		readonly NetworkStream stream;
 		readonly Dictionary<string, string> vars = new Dictionary<string, string>();
+		int requests;
 		public readonly string Role;
 
 		public Session(StandInServer server, TcpClient client, string role)
@@ -71,6 +73,10 @@ namespace GameServer
 
 		void Handle(PID pid, ArrayList values)
 		{
+			// A request's values fill "$ARG0", "$ARG1" ... in its replies; "$FRAME" counts the requests (Move frame numbers).
+			for (int i = 0; i < values.Count; i++)
+				vars["$ARG" + i] = Convert.ToString(values[i], CultureInfo.InvariantCulture);
+			vars["$FRAME"] = (++requests).ToString();
 			switch (pid) {
 			case PID.Login:
 				if (!LogIn(values))
@@ -84,9 +90,12 @@ namespace GameServer
 				return;
 			case PID.Windows:
 				Windows(values);
-				return;
+				break;
 			}
-			SendReplies(pid.ToString());
+			// The replies listed under "PID first-value" (e.g. "woInfo 9", "Windows Respawn"), else under "PID".
+			if (values.Count == 0 || !SendReplies(pid + " " + Convert.ToString(values[0], CultureInfo.InvariantCulture)))
+				if (pid != PID.Windows)
+					SendReplies(pid.ToString());
 		}
 
 		/// <summary>Lobby: nick and password, or a token; world: a token and the world's id. The user's data fill the reply.</summary>
@@ -148,16 +157,18 @@ namespace GameServer
 				Send(PID.Windows, payload);
 		}
 
-		/// <summary>Sends the packets listed for this request in data/lobby.json or data/world.json, each as [PID name, values...].</summary>
-		void SendReplies(string request)
+		/// <summary>Sends the packets listed under this key (a request, or what the server does on its own) in data/lobby.json or
+		/// data/world.json, each as [PID name, values...]; false when the key is not there.</summary>
+		public bool SendReplies(string key)
 		{
 			Dictionary<string, object> replies = server.Data.Read(Role + ".json", vars) as Dictionary<string, object>;
-			if (replies == null || !replies.ContainsKey(request))
-				return;
-			foreach (ArrayList packet in (ArrayList)replies[request]) {
+			if (replies == null || !replies.ContainsKey(key))
+				return false;
+			foreach (ArrayList packet in (ArrayList)replies[key]) {
 				ArrayList values = packet.GetRange(1, packet.Count - 1);
 				Send((PID)Enum.Parse(typeof(PID), (string)packet[0]), values);
 			}
+			return true;
 		}
 	}
 }

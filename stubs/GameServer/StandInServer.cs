@@ -92,6 +92,16 @@ namespace GameServer
 						s.Send((PID)Enum.Parse(typeof(PID), pid), values);
 		}
 
+		/// <summary>Sends to every client of one server what its data file lists under the key: what the server does on its own
+		/// (world.json "Died" ...), or a request's replies.</summary>
+		public void PushReplies(string role, string key)
+		{
+			lock (sessions)
+				foreach (Session s in sessions)
+					if (s.Role == role)
+						s.SendReplies(key);
+		}
+
 		internal void Record(Received r)
 		{
 			lock (received)
