@@ -23,6 +23,8 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Statics.Restore();
+		// The asset pools are objects Restore keeps; a fresh process has them empty.
+		AssetsCtrl.Clear();
 		Thread.Sleep(20);
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
 		StandInPlayer.Reset();

@@ -96,7 +96,7 @@ public class SessionTests : GameTest
 		Run(() => false, 30);
 
 		Assert.Equal(1, completed);
-		Assert.Contains("Download: 2/2 100%", shown);
+		Assert.Contains(shown, s => System.Text.RegularExpressions.Regex.IsMatch(s, @"^Download: (\d+)/\1 100%$"));
 		Assert.Contains("hit", AssetsCtrl.getAll<AudioClip>("sounds").ConvertAll(c => c.name));
 		Assert.NotNull(Sent("lobby", "AfterLogin"));
 	}

@@ -1,0 +1,323 @@
+extern alias server;
+using System.Collections;
+using System.Collections.Generic;
+using server::GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J10-J12, J18: the world list, entering a world, world objects, moving, in-world stats and leaving.</summary>
+public class WorldTests : GameTest
+{
+	static Transform Windows
+	{
+		get { return GameObject.Find("Windows").transform; }
+	}
+
+	/// <summary>The lobby with the world windows, then the start-scene pieces a world uses (kept across loads) and the models
+	/// the world's bundles hold: fighters with a capsule and an animator, loot with LootCtrl, a destructible with Animation.</summary>
+	void Lobby()
+	{
+		PlayerPrefs.SetInt("FirstEnter", 1);
+		winWorldsList list = Scene.Window<winWorldsList>("Grid:UIGrid", "Scroll:UIScrollView", "RowPrefab/BT_EnterWorld:UIButton/Enabled",
+			"RowPrefab/BT_EnterWorld/Disabled", "RowPrefab/HOST:UILabel", "RowPrefab/PORT:UILabel", "RowPrefab/wid:UILabel",
+			"RowPrefab/Nazwa:UILabel", "RowPrefab/Mapa:UILabel", "RowPrefab/OnLine:UILabel", "RowPrefab/EliteLVL:UILabel", "RowPrefab/ExpLVL:UILabel");
+		list.Grid = list.transform.Find("Grid");
+		list.Scroll = list.transform.Find("Scroll");
+		list.RowPrefab = list.transform.Find("RowPrefab");
+		list.RowPrefab.Find("BT_EnterWorld/Enabled").gameObject.SetActive(false);
+		list.RowPrefab.Find("BT_EnterWorld/Disabled").gameObject.SetActive(false);
+		string[] row = { "uid", "Pos:UILabel", "Nick:UILabel", "Klub:UILabel", "Pkt:UILabel", "Flag:UISprite", "Tlo:UISprite" };
+		winWorldStat1 stat = Scene.Window<winWorldStat1>("Grid:UIGrid");
+		stat.Grid = stat.transform.Find("Grid");
+		stat.RowPrefab = Scene.Add(stat.transform, "RowPrefab/uid:UILabel", "RowPrefab/Kill:UILabel", "RowPrefab/Die:UILabel", "RowPrefab/Win:UILabel").parent;
+		winTopPolice top = Scene.Window<winTopPolice>("Grid:UIGrid", "DayNext:UIButton", "DayPrev:UIButton", "PageUp:UIButton", "PageDown:UIButton", "Day:UILabel");
+		top.Grid = top.transform.Find("Grid");
+		top.RowPrefab = Scene.Add(top.transform, "RowPrefab/uid:UILabel").parent;
+		foreach (string part in row) {
+			Scene.Add(stat.RowPrefab, part);
+			Scene.Add(top.RowPrefab, part);
+		}
+		Scene.Window<winRespawn>("RespawnButton/Label:UILabel");
+		Scene.Window<winTauntsNextLvl>("Name:UILabel", "Keybord:UILabel");
+		EnterLobby();
+
+		Transform kept = Scene.Add(Scene.Root("World"), "InfoBoxes:InfoBoxController", "InfoBox:UIFollowTarget/LabelName:UILabel", "InfoBox/LabelName2:UILabel",
+			"InfoBox/Flag:UISprite", "InfoBox/Emote:UITexture", "InfoBox/AvatarInfo:HUDText", "InfoBox/Say:HUDText", "InfoBox/ProgressHP:UIProgressBar,UISprite",
+			"Listener:AudioListenerCtrl", "Ambient:AudioSource,EnvSounds", "Camera:Camera,ARPGCameraController,ARPGFollowCameraController").parent;
+		kept.gameObject.AddComponent<DontDestroyOnLoad>();
+		kept.Find("InfoBoxes").GetComponent<InfoBoxController>().InfoBoxPrefab = kept.Find("InfoBox").gameObject;
+		Spawner spawner = Scene.Add(kept, "Spawner:Spawner").GetComponent<Spawner>();
+		// The fighter prefab is active, as a prefab is, so its clones wake at Instantiate.
+		spawner.FighterPrefab = Scene.Add(kept, "Fighter:woInfo,UltrasInfo,NetworkInterpolatedTransform,WatchDog/InfoBox", "Fighter/Text_Plume").parent;
+		spawner.FighterFX = new[] { Scene.Add(kept, "Aura") };
+		spawner.Sounds = new Transform[0];
+		spawner.ArrowClick = Scene.Add(kept, "ArrowClick").gameObject;
+		Transform camera = kept.Find("Camera");
+		camera.tag = "MainCamera";
+		PlayerCamera follow = camera.gameObject.AddComponent<PlayerCamera>();
+		follow.myCamera = camera.GetComponent<Camera>();
+		follow.AlowedCameraName = new string[0];
+		follow.ShowObjectOnLoadLevel = new Transform[0];
+		CTFSystem ctf = Scene.Add(kept, "CTF").gameObject.AddComponent<CTFSystem>();
+		ctf.flagBlue = Scene.Add(kept, "FlagBlue:FlagController");
+		ctf.flagRed = Scene.Add(kept, "FlagRed:FlagController");
+		ctf.BaseBlue = Scene.Add(kept, "BaseBlue");
+		ctf.BaseRed = Scene.Add(kept, "BaseRed");
+		Scene.Get<GUIGameController>("GUI").MiniMapPrefab = Scene.Add(kept, "MiniMapPrefab");
+
+		GameObject fighter = AssetsCtrl.get("ultras", "Ultras");
+		fighter.AddComponent<CapsuleCollider>();
+		fighter.AddComponent<Animator>();
+		LootCtrl loot = AssetsCtrl.get("beer", "Beer").AddComponent<LootCtrl>();
+		loot.ActiveObjects = loot.onDestroyObjects = new Transform[0];
+		AssetsCtrl.get("barrel", "Barrel").AddComponent<Animation>();
+		StandInPlayer.Frame();
+	}
+
+	/// <summary>Presses the enter button of the world list's first row.</summary>
+	static void PressEnter()
+	{
+		UICamera.hoveredObject = Windows.Find("winWorldsList/Grid").GetChild(0).Find("BT_EnterWorld").gameObject;
+		Scene.Get<winWorldsList>("Windows/winWorldsList").BT_WorldEnter();
+		UICamera.hoveredObject = null;
+	}
+
+	void EnterWorld()
+	{
+		Lobby();
+		Assert.True(Run(() => Windows.Find("winWorldsList/Grid").childCount == 3));
+		PressEnter();
+		Assert.True(Run(() => CTFSystem.getInstance().BaseRed.name == "23"), "the world's objects did not arrive");
+	}
+
+	static Transform WO(int wid)
+	{
+		woInfo woi = Spawner.getWO(wid);
+		return woi == null ? null : woi.transform;
+	}
+
+	[Fact]
+	public void J10_TheWorldListShowsEveryGroupAndEnterLoadsTheWorldThatWorldInitSetsUp()
+	{
+		Lobby();
+		Transform grid = Windows.Find("winWorldsList/Grid");
+		Assert.True(Run(() => grid.childCount == 3));
+
+		string[] labels = { "HOST", "PORT", "wid", "Nazwa", "Mapa", "OnLine", "EliteLVL", "ExpLVL" };
+		List<string> shown = new List<string>();
+		foreach (Transform row in grid)
+			foreach (string label in labels)
+				shown.Add(row.Find(label).GetComponent<UILabel>().text);
+		string port = Server.WorldPort.ToString();
+		Assert.Equal(new[] { "127.0.0.1", port, "w1", "Arena", "arena", "3/50", "1-99", "0-100000", "127.0.0.1", port, "w2", "Docks", "docks",
+			"0/50", "20-99", "0-100000", "127.0.0.1", port, "w3", "Cup final", "stadium", "", "", "" }, shown);
+		Transform open = grid.GetChild(0).Find("BT_EnterWorld"), closed = grid.GetChild(1).Find("BT_EnterWorld"), away = grid.GetChild(2).Find("BT_EnterWorld");
+		Assert.True(open.Find("Enabled").gameObject.activeSelf && open.GetComponent<UIButton>().enabled);
+		Assert.True(closed.Find("Disabled").gameObject.activeSelf && !closed.GetComponent<UIButton>().enabled);
+		Assert.False(away.gameObject.activeSelf);
+
+		PressEnter();
+		Received login = Sent("world", "Login");
+		Assert.Equal(new object[] { "Token", "tok-tester" }, login.Values.GetRange(1, 2).ToArray());
+		Assert.Equal("w1", login.Values[login.Values.Count - 1]);
+		Assert.Equal(new ArrayList { "w1", 2 }, Sent("world", "WorldInit").Values);
+		Assert.Equal(new ArrayList { "w1", 2 }, Sent("lobby", "WorldInit").Values);
+		Assert.Equal("arena", AssetsCtrl.Mapa);
+		Assert.False(Windows.Find("winWorldsList").gameObject.activeSelf);
+
+		Assert.True(Run(() => Spawner.getInstance().LevelActive()));
+		Transform bottom = GameObject.Find("GUI").transform.Find("BottomGUI");
+		Assert.Equal("Arena", bottom.Find("WorldName").GetComponent<UILabel>().text);
+		Assert.False(Me.FriendlyFire);
+		Assert.NotNull(GameObject.Find("GUI").transform.Find("MiniMap"));
+		Assert.True(bottom.Find("TopPolice").gameObject.activeSelf && bottom.Find("BT_Exit").gameObject.activeSelf);
+		AudioSource ambient = GameObject.Find("World").transform.Find("Ambient").GetComponent<AudioSource>();
+		Assert.True(ambient.isPlaying);
+		Assert.Equal("ambient", ambient.clip.name);
+	}
+
+	[Fact]
+	public void J11_TheWorldsObjectsSpawnWithTheirComponents()
+	{
+		EnterWorld();
+
+		StandInPlayer.Frame();
+		woInfo me = Spawner.getWO(1), rival = Spawner.getWO(2), bot = Spawner.getWO(3);
+		Assert.Equal(1, Me.WID);
+		Assert.Equal("Player", me.tag);
+		Assert.Same(me.UC, UltrasController.getInstance());
+		Assert.True(me.UC.enabled && me.NIT.enabled && !me.WD.enabled);
+		Assert.Equal(new Vector3(40, 0, 40), me.transform.position);
+		Assert.Single(me.GetComponentsInChildren<Transform>(), t => t.name == "Aura(Clone)");
+		foreach (woInfo other in new[] { rival, bot }) {
+			Assert.Equal("Fighter", other.tag);
+			Assert.Equal(8, other.Avatar.gameObject.layer);
+			Assert.True(other.NIT.enabled && other.WD.enabled && !other.UC.enabled);
+		}
+		Assert.Equal(new Vector3(44, 0, 40), rival.transform.position);
+		Assert.Equal("rival", rival.UI.nick);
+		Transform listener = GameObject.Find("World").transform.Find("Listener");
+		Assert.True(Run(() => Vector3.Distance(listener.position, me.transform.position) < 0.01f));
+
+		Assert.Equal("SkrzynkaObjects", WO(10).tag);
+		Assert.NotNull(Spawner.getWO(10).CrateCtrl);
+		Assert.Equal("Loot", WO(11).tag);
+		Assert.NotNull(Spawner.getWO(11).LC);
+		Assert.Equal("Spray", WO(12).tag);
+		Assert.NotNull(Spawner.getWO(12).Spray);
+		Assert.Equal("DestroyObjects", WO(13).tag);
+		Assert.NotNull(Spawner.getWO(13).DOC);
+		CTFSystem ctf = CTFSystem.getInstance();
+		Assert.Equal("20", ctf.flagBlue.name);
+		Assert.Equal("21", ctf.flagRed.name);
+		Assert.Equal(new Vector3(80, 0, 80), ctf.flagRed.position);
+		Assert.Equal("Base", ctf.BaseBlue.tag);
+		Assert.Equal(new Vector3(18, 0, 18), ctf.BaseBlue.position);
+	}
+
+	[Fact]
+	public void J11_AnObjectSentBeforeTheOwnAvatarWaitsAndIsAskedForAgain()
+	{
+		Lobby();
+		Assert.True(Run(() => Windows.Find("winWorldsList/Grid").childCount == 3));
+		PressEnter();
+		Assert.NotNull(Sent("world", "Login"));
+		Server.PushReplies("world", "woInfo 9");
+		Assert.True(Run(() => CTFSystem.getInstance().BaseRed.name == "23"));
+		Assert.False(Spawner.existWO(9));
+
+		Server.PushReplies("world", "Newcomer");
+		Assert.True(Run(() => Spawner.existWO(9)));
+		Assert.Equal(new ArrayList { 9 }, Sent("world", "woInfo").Values);
+		Assert.Equal("guest", Spawner.getWO(9).UI.nick);
+	}
+
+	[Fact]
+	public void J11_RemoveWOWatchDogAndRespawnTakeObjectsAway()
+	{
+		EnterWorld();
+		Transform body = WO(1);
+		Server.PushReplies("world", "Died");
+		winRespawn respawn = Scene.Get<winRespawn>("Windows/winRespawn");
+		Assert.True(Run(() => respawn.gameObject.activeSelf));
+		Assert.Equal("Respawn 10 {Tokeny}", respawn.transform.Find("RespawnButton/Label").GetComponent<UILabel>().text);
+		respawn.OnClickRespawnButton();
+		Assert.Equal(new ArrayList { "Respawn", "OK" }, Sent("world", "Windows").Values);
+		Assert.True(Run(() => !respawn.gameObject.activeSelf));
+		// The pooled body comes back with one effect: the old one is destroyed.
+		Assert.Same(body, WO(1));
+		Assert.Equal(new Vector3(18, 0, 18), body.position);
+		Assert.Single(body.GetComponentsInChildren<Transform>(), t => t.name == "Aura(Clone)");
+
+		// Loot rises and goes; a removal for another world is ignored.
+		Server.Push("world", "RemoveWO", new ArrayList { "w2", 10 });
+		Server.PushReplies("world", "LootTaken");
+		Transform loot = WO(11);
+		float top = 0;
+		Assert.True(Run(() => { top = loot != null ? Mathf.Max(top, loot.position.y) : top; return !Spawner.existWO(11); }));
+		Assert.True(top > 1, "the loot did not rise");
+		Assert.True(Spawner.existWO(10));
+
+		// A frame ten past the last: the bot it leaves out is given up, the rival it names stays.
+		Server.Push("world", "Move", new ArrayList { 20, new ArrayList { 2 } });
+		Assert.True(Run(() => !Spawner.existWO(3)));
+		Assert.True(Spawner.existWO(2));
+	}
+
+	[Fact]
+	public void J12_HoldingTheMouseOnTheGroundSendsMovesAndTheOthersGlideToTheirPlaces()
+	{
+		EnterWorld();
+		Transform ground = new GameObject("Ground").transform;
+		ground.position = new Vector3(50, -0.5f, 50);
+		ground.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		ground.tag = "Terrain";
+		ground.gameObject.layer = 8;
+		Transform rival = WO(2);
+		HashSet<Vector3> path = new HashSet<Vector3>();
+
+		Camera camera = Camera.main;
+		Input.SetMousePosition(camera.WorldToScreenPoint(new Vector3(44, 0, 44)));
+		Input.SetMouseButton(0, true);
+		StandInPlayer.RunUntil(() => { path.Add(rival.position); return false; }, 60, 5);
+		Input.SetMouseButton(0, false);
+		Run(() => { path.Add(rival.position); return false; }, 30);
+
+		List<Received> moves = Server.Received.FindAll(r => r.Role == "world" && r.Pid == "Move");
+		Assert.InRange(moves.Count, 5, 11);
+		Assert.Equal(new Vector3(44, 0, 44), Sent(moves[0]), new Near());
+		Transform me = WO(1);
+		Assert.Equal(Sent(moves[moves.Count - 1]), me.position, new Near());
+		Assert.Equal(new Vector3(46, 0, 42), rival.position, new Near());
+		Assert.True(path.Count > 3, "the rival jumped");
+		Assert.Same(me.Find("Avatar"), PlayerCamera.getInstance().FC.target);
+		Assert.Same(me.Find("Avatar"), PlayerCamera.getInstance().C.target);
+		Assert.Equal(10, Vector3.Distance(camera.transform.position, me.position), 2);
+	}
+
+	static Vector3 Sent(Received move)
+	{
+		return new Vector3((float)move.Values[0], (float)move.Values[1], (float)move.Values[2]);
+	}
+
+	class Near : IEqualityComparer<Vector3>
+	{
+		public bool Equals(Vector3 a, Vector3 b)
+		{
+			return Vector3.Distance(a, b) < 0.01f;
+		}
+
+		public int GetHashCode(Vector3 v)
+		{
+			return 0;
+		}
+	}
+
+	[Fact]
+	public void J18_TabShowsTheWorldStatsAndTheWorldWindowsShowTheirDataAndAnswerOnTheWorldConnection()
+	{
+		EnterWorld();
+		Input.SetKey(KeyCode.Tab, true);
+		winWorldStat1 stat = Scene.Get<winWorldStat1>("Windows/winWorldStat1");
+		Assert.True(Run(() => stat.gameObject.activeSelf));
+		Assert.Equal(new ArrayList { "WorldStat" }, Sent("world", "Windows").Values);
+		Transform row = stat.Grid.GetChild(1);
+		Assert.Equal("rival", row.Find("Nick").GetComponent<UILabel>().text);
+		Assert.Equal("2", row.Find("Kill").GetComponent<UILabel>().text);
+		Assert.Equal("200 {Kasa}", row.Find("Win").GetComponent<UILabel>().text);
+		Input.SetKey(KeyCode.Tab, false);
+		Assert.True(Run(() => !stat.gameObject.activeSelf));
+
+		Server.PushReplies("world", "TauntLevel");
+		winTauntsNextLvl taunts = Scene.Get<winTauntsNextLvl>("Windows/winTauntsNextLvl");
+		Assert.True(Run(() => taunts.gameObject.activeSelf));
+		Assert.Equal("X", taunts.transform.Find("Keybord").GetComponent<UILabel>().text);
+
+		Scene.Get<GUIWindowsCtrl>("Windows").OnClickWinTopPolice();
+		winTopPolice top = Scene.Get<winTopPolice>("Windows/winTopPolice");
+		Assert.True(Run(() => top.gameObject.activeSelf));
+		Assert.Equal("today", top.transform.Find("Day").GetComponent<UILabel>().text);
+		Assert.Equal("tester", top.Grid.GetChild(1).Find("Nick").GetComponent<UILabel>().text);
+		Assert.False(top.transform.Find("DayNext").GetComponent<UIButton>().isEnabled);
+		top.DayPrev();
+		Assert.True(Run(() => Server.Received.Exists(r => r.Role == "world" && r.Values.Count == 3 && (int)r.Values[1] == 1)));
+		Assert.DoesNotContain(Server.Received, r => r.Role == "lobby" && r.Pid == "Windows");
+	}
+
+	[Fact]
+	public void J18_WorldExitDropsTheWorldConnectionAndGoesBackToTheLobby()
+	{
+		EnterWorld();
+		int initGui = Server.Received.FindAll(r => r.Pid == "InitGUI").Count;
+		Scene.Add(GameObject.Find("GUI").transform, "BottomGUI/BT_Exit:ButtonExit").GetComponent<ButtonExit>().OnClick2();
+		Assert.NotNull(Sent("world", "WorldExit"));
+		Assert.True(Run(() => Server.Received.FindAll(r => r.Pid == "InitGUI").Count > initGui));
+
+		Assert.False(UC.NCW.isConnected);
+		Assert.True(UC.NC.isConnected);
+		Assert.False(GameObject.Find("GUI").transform.Find("BottomGUI/BT_Exit").gameObject.activeSelf);
+		Assert.True(GameObject.Find("GUI").transform.Find("MainGUI").gameObject.activeSelf);
+		Assert.False(GameObject.Find("World").transform.Find("Ambient").GetComponent<AudioSource>().isPlaying);
+		Assert.False(Spawner.existWO(1));
+	}
+}
