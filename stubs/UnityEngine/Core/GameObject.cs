@@ -102,7 +102,7 @@ namespace UnityEngine
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(req.m_Type0) == null)
 					AddComponent(req.m_Type0);
-			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Component c = NewComponent(componentType);
 			c.owner = this;
 			components.Add(c);
 			StandInPlayer.Track(c);
@@ -329,7 +329,7 @@ namespace UnityEngine
 			foreach (Component c in source.components) {
 				if (c is Transform || c.destroyed)
 					continue;
-				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component cc = NewComponent(c.GetType());
 				cc.owner = copy;
 				copy.components.Add(cc);
 				StandInPlayer.Track(cc);
@@ -338,6 +338,23 @@ namespace UnityEngine
 			foreach (Transform child in source.ownTransform.ChildList())
 				CopyObjects(child.gameObject, t, map);
 			return copy;
+		}
+
+		/// <summary>
+		/// A new script by its parameterless constructor. A script class without one (src/Asset.cs) Unity makes
+		/// without a constructor call; here the engine's base classes are still set up.
+		/// </summary>
+		static Component NewComponent(Type type)
+		{
+			BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			if (type.GetConstructor(any, null, Type.EmptyTypes, null) != null)
+				return (Component)Activator.CreateInstance(type, true);
+			Component c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			Type engine = type.BaseType;
+			while (engine.GetConstructor(any, null, Type.EmptyTypes, null) == null)
+				engine = engine.BaseType;
+			engine.GetConstructor(any, null, Type.EmptyTypes, null).Invoke(c, null);
+			return c;
 		}
 
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
