@@ -283,7 +283,7 @@ public class winAvatar : WIN
             {
                 if(TranslateExist("Skin"+SKIN_))
                 {
-                    string SKIN_T = Translate("Skin"+SKIN_);
+                    string SKIN_T = TranslateIT("Skin"+SKIN_);
                     if(SKIN_T.ToLower().Contains(Filtr.value.ToLower()))
                     {
                         SKINS.Add(SKIN);

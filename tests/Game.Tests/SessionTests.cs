@@ -96,7 +96,8 @@ public class SessionTests : GameTest
 		Run(() => false, 30);
 
 		Assert.Equal(1, completed);
-		Assert.Contains("Download: 2/2 100%", shown);
+		int bundles = File.ReadAllText(Path.Combine(ServerData, "www/assets/Win/main/main")).Split("bundle:").Length - 1;
+		Assert.Contains("Download: " + bundles + "/" + bundles + " 100%", shown);
 		Assert.Contains("hit", AssetsCtrl.getAll<AudioClip>("sounds").ConvertAll(c => c.name));
 		Assert.NotNull(Sent("lobby", "AfterLogin"));
 	}

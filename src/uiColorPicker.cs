@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// One colour of the avatar editor: a sprite showing the chosen colour, with colour swatches
+/// (buttons whose sprite holds the colour) under it. Pressing a swatch chooses its colour and
+/// calls onColorChange with the picker's ID, the colour and its six-digit hex string.
+/// </summary>
+public class uiColorPicker : MonoBehaviour
+{
+	public string ID;
+	public System.Action<string, Color, string> onColorChange;
+
+	/// <summary>
+	/// Shows a colour given as hex, e.g. "ff8000"; only the shown colour changes, nothing is called
+	/// back.
+	/// </summary>
+	public void SetColor(string hex)
+	{
+		byte r = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+		byte g = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
+		byte b = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
+		GetComponent<UIWidget>().color = new Color32(r, g, b, 255);
+	}
+
+	/// <summary>
+	/// Swatch button callback: the swatch pressed is NGUI's hovered object.
+	/// </summary>
+	public void BT_COLOR()
+	{
+		Color col = UICamera.hoveredObject.GetComponent<UIWidget>().color;
+		string hex = ToByte(col.r).ToString("X2") + ToByte(col.g).ToString("X2") + ToByte(col.b).ToString("X2");
+		SetColor(hex);
+		if (onColorChange != null)
+			onColorChange(ID, col, hex);
+	}
+
+	static byte ToByte(float v)
+	{
+		return (byte)Mathf.RoundToInt(Mathf.Clamp01(v) * 255f);
+	}
+}
