@@ -111,14 +111,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		/// <summary>A component made as Unity makes one: by its parameterless constructor, or with none run when it has none (Asset).</summary>
-		static Component NewComponent(Type type)
-		{
-			if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
-				return (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-			return (Component)Activator.CreateInstance(type, true);
-		}
-
 		public T GetComponent<T>()
 		{
 			foreach (Component c in components)
@@ -346,6 +338,23 @@ namespace UnityEngine
 			foreach (Transform child in source.ownTransform.ChildList())
 				CopyObjects(child.gameObject, t, map);
 			return copy;
+		}
+
+		/// <summary>
+		/// A new script by its parameterless constructor. A script class without one (src/Asset.cs) Unity makes
+		/// without a constructor call; here the engine's base classes are still set up.
+		/// </summary>
+		static Component NewComponent(Type type)
+		{
+			BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			if (type.GetConstructor(any, null, Type.EmptyTypes, null) != null)
+				return (Component)Activator.CreateInstance(type, true);
+			Component c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			Type engine = type.BaseType;
+			while (engine.GetConstructor(any, null, Type.EmptyTypes, null) == null)
+				engine = engine.BaseType;
+			engine.GetConstructor(any, null, Type.EmptyTypes, null).Invoke(c, null);
+			return c;
 		}
 
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
