@@ -145,7 +145,8 @@ public class AvatarTests : GameTest
 		EmotesWindows();
 		winEmotesPanel panel = Scene.Get<winEmotesPanel>("Windows/winEmotesPanel");
 		UC.ConnectW(StandInServer.Host, Server.WorldPort, "w1");
-		Assert.True(Run(() => UC.NCW.isConnected));
+		// Entering the world closes every window, so the panel is asked for once the world is loaded.
+		Assert.True(Run(() => Application.loadedLevelName == "arena"));
 		Scene.Get<GUIGameController>("GUI").ClickEmotes();
 		Assert.True(Run(() => panel.gameObject.activeSelf), "the emotes panel did not open");
 		Assert.Equal("world Windows [EmotesPanel]", Packet(Server, "world Windows"));
