@@ -87,17 +87,7 @@ namespace UnityEngine
 				double end = Math.Min((double)maxDistance, (double)(origin - b.center).magnitude + b.extents.magnitude + radius);
 				if (end < 0)
 					continue;
-				double lo = 0, hi = end;
-				for (int i = 0; i < 100; i++)
-				{
-					double m1 = lo + (hi - lo) / 3;
-					double m2 = hi - (hi - lo) / 3;
-					if (gap(m1) <= gap(m2))
-						hi = m2;
-					else
-						lo = m1;
-				}
-				double tMin = (lo + hi) / 2;
+				double tMin = Minimum(gap, end, 100);
 				if (gap(tMin) > 1e-5)
 					continue;
 				double outside = 0, inside = tMin;
@@ -147,20 +137,26 @@ namespace UnityEngine
 					Vector3 p = Vector3.Lerp(start, end, (float)s);
 					return (p - c.ClosestPoint(p)).magnitude;
 				};
-				double lo = 0, hi = 1;
-				for (int i = 0; i < 60; i++)
-				{
-					double m1 = lo + (hi - lo) / 3;
-					double m2 = hi - (hi - lo) / 3;
-					if (gap(m1) <= gap(m2))
-						hi = m2;
-					else
-						lo = m1;
-				}
-				if (gap((lo + hi) / 2) <= radius)
+				if (gap(Minimum(gap, 1, 60)) <= radius)
 					return true;
 			}
 			return false;
+		}
+
+		/// <summary>Where a convex function has its minimum on [0, hi] (ternary search).</summary>
+		static double Minimum(Func<double, double> f, double hi, int steps)
+		{
+			double lo = 0;
+			for (int i = 0; i < steps; i++)
+			{
+				double m1 = lo + (hi - lo) / 3;
+				double m2 = hi - (hi - lo) / 3;
+				if (f(m1) <= f(m2))
+					hi = m2;
+				else
+					lo = m1;
+			}
+			return (lo + hi) / 2;
 		}
 	}
 }
