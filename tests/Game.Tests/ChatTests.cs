@@ -14,14 +14,6 @@ public class ChatTests : GameTest
 		return Scene.Get<UITextList>("GUI/BottomGUI/" + path).lines;
 	}
 
-	static void Press(KeyCode key)
-	{
-		Input.SetKey(key, true);
-		StandInPlayer.Frame();
-		Input.SetKey(key, false);
-		StandInPlayer.Frame();
-	}
-
 	[Fact]
 	public void J7_AChatLineGoesToTheLobbyAndComesBackIntoThePanelItWasWrittenIn()
 	{

@@ -68,6 +68,15 @@ public abstract class GameTest : IDisposable
 		return StandInPlayer.RunUntil(until, frames, 2);
 	}
 
+	/// <summary>Presses a key for one frame and lets it go.</summary>
+	protected static void Press(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		StandInPlayer.Frame();
+		Input.SetKey(key, false);
+		StandInPlayer.Frame();
+	}
+
 	/// <summary>Types the nick and password into the login window, once it is open, and presses its button.</summary>
 	protected static void LogIn(string nick, string pass)
 	{
