@@ -88,6 +88,29 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
+	public void J30_J31_TheRewardPopupsTheServerSendsShowTheRewardsAndTheNewLevel()
+	{
+		EnterLobby();
+		winNagroda reward = Win<winNagroda>("Grid", "Head:UILabel", "Msg:UILabel", "Grid:UIGrid", "Grid/Kasa/Val:UILabel",
+			"Grid/PremiumPD/Val:UILabel", "Grid/Tokeny/Val:UILabel");
+		winNagrody rewards = Scene.Window<winNagrody>("MainText:UILabel", "Text:UILabel");
+		winExpUpdated level = Scene.Window<winExpUpdated>("LvlText:UILabel", "Kasa:UILabel", "Tokeny:UILabel");
+		level.Rewards = new[] { level.transform.Find("Kasa"), level.transform.Find("Tokeny") };
+		Server.PushReplies("lobby", "Rewards");
+		Assert.True(Run(() => level.gameObject.activeSelf));
+
+		Assert.Equal("Reward", Text(reward.transform, "Head"));
+		Assert.Equal("25,000 {Kasa}", Text(reward.transform, "Grid/Kasa/Val"));
+		Assert.Equal("3 days", Text(reward.transform, "Grid/PremiumPD/Val"));
+		Assert.False(Shown(reward.transform, "Grid/Tokeny"));
+		Assert.Equal("Place 1 in Cup final", Text(rewards.transform, "MainText"));
+		Assert.Equal("5,000 cash", Text(rewards.transform, "Text"));
+		Assert.Equal("Level 13 reached", Text(level.transform, "LvlText"));
+		Assert.Equal("1,500 {Kasa}", Text(level.transform, "Kasa"));
+		Assert.False(Shown(level.transform, "Tokeny"));
+	}
+
+	[Fact]
 	public void J30_TheShopOpensFromItsButtonShowsTheOffersAndABuyGetsNothingUnpaid()
 	{
 		EnterLobby();
