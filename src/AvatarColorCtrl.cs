@@ -193,7 +193,7 @@ public class AvatarColorCtrl : MonoBehaviour
                 }
 				else
 				{
-					this.SMR.materials[this.MaterialNrColor1].color = this.HexToColor(sc1);
+					this.SMR.materials[this.MaterialNrColor1].color = HexToColor(sc1);
 				}
 		}
 		if (this.MaterialNrColor2 < 0)
@@ -212,7 +212,7 @@ public class AvatarColorCtrl : MonoBehaviour
                 }
 				else
 				{
-					this.SMR.materials[this.MaterialNrColor2].color = this.HexToColor(sc2);
+					this.SMR.materials[this.MaterialNrColor2].color = HexToColor(sc2);
 				}
 		}
 		if (this.MaterialNrColor3 < 0)
@@ -231,7 +231,7 @@ public class AvatarColorCtrl : MonoBehaviour
                 }
 				else
 				{
-					this.SMR.materials[this.MaterialNrColor3].color = this.HexToColor(sc3);
+					this.SMR.materials[this.MaterialNrColor3].color = HexToColor(sc3);
 				}
 		}
 		if (this.MaterialNrColor4 < 0)
@@ -250,7 +250,7 @@ public class AvatarColorCtrl : MonoBehaviour
                 }
 				else
 				{
-					this.SMR.materials[this.MaterialNrColor4].color = this.HexToColor(sc4);
+					this.SMR.materials[this.MaterialNrColor4].color = HexToColor(sc4);
 				}
 		}
 	}
@@ -279,7 +279,7 @@ public class AvatarColorCtrl : MonoBehaviour
 	/// Reads the first six hex characters as RGB with alpha fixed at 255; for example "ff8000"
 	/// gives (255,128,0). Fewer than six characters throws.
 	/// </summary>
-	private Color HexToColor(string hex)
+	internal static Color HexToColor(string hex)
 	{
 		byte r = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
 		byte g = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);

@@ -31,9 +31,6 @@ public class RgbMaskCtrl : MonoBehaviour {
 		if (Rend == null) {
 			return;
 		}
-		byte r = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-		byte g = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-		byte b = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
-		Rend.material.SetColor(ColorNames[nr], new Color32(r, g, b, 255));
+		Rend.material.SetColor(ColorNames[nr], AvatarColorCtrl.HexToColor(hex));
 	}
 }

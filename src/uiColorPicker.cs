@@ -16,10 +16,7 @@ public class uiColorPicker : MonoBehaviour
 	/// </summary>
 	public void SetColor(string hex)
 	{
-		byte r = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-		byte g = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-		byte b = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
-		GetComponent<UIWidget>().color = new Color32(r, g, b, 255);
+		GetComponent<UIWidget>().color = AvatarColorCtrl.HexToColor(hex);
 	}
 
 	/// <summary>
