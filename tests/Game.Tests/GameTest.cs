@@ -101,24 +101,4 @@ public abstract class GameTest : IDisposable
 		Assert.NotNull(Sent("lobby", "InitGUI"));
 		Assert.True(Run(() => Scene.Get<UILabel>("GUI/BottomGUI/Zegar").text.Contains(":")), "the lobby HUD was not filled");
 	}
-
-	/// <summary>The loading screen GUIGameController writes to (Loading/Nazwa, Procent, Screen), its scripts off.</summary>
-	protected static GUIGameController LoadingScreen()
-	{
-		GameObject root = new GameObject("GUI");
-		Transform loading = Child(root.transform, "Loading");
-		Child(loading, "Nazwa").gameObject.AddComponent<UILabel>();
-		Child(loading, "Procent").gameObject.AddComponent<UILabel>();
-		Child(loading, "Screen").gameObject.AddComponent<UISprite>().atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
-		GUIGameController gui = root.AddComponent<GUIGameController>();
-		gui.enabled = false;
-		return gui;
-	}
-
-	protected static Transform Child(Transform parent, string name)
-	{
-		Transform t = new GameObject(name).transform;
-		t.SetParent(parent);
-		return t;
-	}
 }

@@ -10,7 +10,9 @@ public class PacketPathTests : GameTest
 	[Fact]
 	public void PacketWrittenByCgeReachesItsHandlerThroughTheFraming()
 	{
-		LoadingScreen();
+		// NetworkConnection reports on the loading screen.
+		Scene.Loading();
+		Scene.Root("GUI").gameObject.AddComponent<GUIGameController>().enabled = false;
 		new GameObject("sge").AddComponent<sgeControler>();
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
