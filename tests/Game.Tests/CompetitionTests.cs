@@ -1,7 +1,6 @@
 extern alias server;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using server::GameServer;
 using UnityEngine;
 using Xunit;
@@ -72,25 +71,7 @@ public class CompetitionTests : GameTest
 		atlas.spriteList.Add(new UISpriteData { name = "de" });
 		foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(true))
 			sprite.atlas = atlas;
-		foreach (MonoBehaviour script in root.GetComponentsInChildren<MonoBehaviour>(true))
-			foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-				Transform t = typeof(Component).IsAssignableFrom(f.FieldType) && f.GetValue(script) == null ? Below(script.transform, f.Name) : null;
-				if (t != null)
-					f.SetValue(script, f.FieldType == typeof(Transform) ? t : t.GetComponent(f.FieldType));
-			}
-	}
-
-	static Transform Below(Transform t, string name)
-	{
-		foreach (Transform child in t)
-			if (child.name == name)
-				return child;
-		foreach (Transform child in t) {
-			Transform found = Below(child, name);
-			if (found != null)
-				return found;
-		}
-		return null;
+		Scene.Link(root);
 	}
 
 	/// <summary>Runs until the lobby got this Windows request, written as the server logs it.</summary>

@@ -99,6 +99,19 @@ public static class Scene
 		return w.GetComponent<T>();
 	}
 
+	/// <summary>Links, as the inspector does, each script's empty public fields of a component type to the shallowest
+	/// object below the script named after the field, for every script under root.</summary>
+	public static void Link(Transform root)
+	{
+		foreach (MonoBehaviour script in root.GetComponentsInChildren<MonoBehaviour>(true))
+			foreach (System.Reflection.FieldInfo f in script.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)) {
+				Transform t = typeof(Component).IsAssignableFrom(f.FieldType) && f.GetValue(script) == null
+					? GUIGameController.FindDeepChild(script.transform, f.Name) : null;
+				if (t != null)
+					f.SetValue(script, f.FieldType == typeof(Transform) ? t : t.GetComponent(f.FieldType));
+			}
+	}
+
 	/// <summary>The windows every session touches: login, and the ones the lobby reset closes.</summary>
 	public static void SessionWindows()
 	{

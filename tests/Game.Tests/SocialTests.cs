@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -232,17 +231,9 @@ public class SocialTests : GameTest
 			string last = s.Substring(s.LastIndexOf('/') + 1);
 			list.Add(last.EndsWith(":") ? s.TrimEnd(':') : last.Contains(":") ? s : s + ":UILabel");
 		}
-		return Linked(Scene.Window<T>(list.ToArray()));
-	}
-
-	static T Linked<T>(T c) where T : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-			Transform t = typeof(Component).IsAssignableFrom(f.FieldType) ? GUIGameController.FindDeepChild(c.transform, f.Name) : null;
-			if (t != null)
-				f.SetValue(c, f.FieldType == typeof(Transform) ? t : t.GetComponent(f.FieldType));
-		}
-		return c;
+		T win = Scene.Window<T>(list.ToArray());
+		Scene.Link(win.transform);
+		return win;
 	}
 
 	/// <summary>The same specs under one child: Row("R", "uid Nick:") is "R/uid R/Nick:".</summary>
@@ -257,7 +248,6 @@ public class SocialTests : GameTest
 			+ "AV:UITexture,AvatarImg AVSpray:UITexture,AvatarImg AVSprayKrajowa:UITexture,AvatarImg AVSprayKlubowa:UITexture,AvatarImg "
 			+ "AVKlub:UITexture,AvatarImg AVSojusz:UITexture,AvatarImg uiMasterQuestItemPrefab:uiMasterQuestItemPrefab "
 			+ Row("uiMasterQuestItemPrefab", "Img:UISprite Count"));
-		Linked(user.uiMasterQuestItemPrefab);
 		return user;
 	}
 
