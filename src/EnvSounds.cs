@@ -5,7 +5,7 @@ public class EnvSounds : MonoBehaviour
 private static EnvSounds instance;
 private AudioSource AS;
 bool Stoped=false;
-private bool isEnabled = true;
+public static bool isEnabled = true;
 void Start () { 
 // The last instance to start wins; getInstance returns null before any Start has run.
 instance=this;

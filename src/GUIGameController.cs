@@ -1115,22 +1115,28 @@ public class GUIGameController : MonoBehaviour
 	
 	public void SetT1v1Status(int Status,int Left)
 	{
+		Set1v1Status(BT_T1v1, Status, Left);
+	}
+	
+	public void SetF1v1Status(int Status,int Left)
+	{
+		Set1v1Status(BT_F1v1, Status, Left);
+	}
+	
+	void Set1v1Status(Transform BT, int Status, int Left)
+	{
 		// The duel button is hidden when Left is 0 or less.
 		bool showBut = Left <= 0 ? false : true;
 		
 		bool nic = Status == 1 || Status == 4 ? true : false;  //1 - brak pojedynkow;  4 - Jestes czarny, wiec nie mozesz brac w nim udzialu
 		bool wait = Status == 2 ? true : false;            //Czekaj - twoj pojedynek juz zaraz sie zacznie 
 
-		BT_T1v1.gameObject.SetActive(showBut);
+		BT.gameObject.SetActive(showBut);
 		
-		BT_T1v1.Find("Val").GetComponent<UILabel>().text = Left.ToString();
+		BT.Find("Val").GetComponent<UILabel>().text = Left.ToString();
 		
-		BT_T1v1.Find("ImgBW").gameObject.SetActive(nic);
-		BT_T1v1.Find("ImgWait").gameObject.SetActive(wait);
-	}
-	
-	public void SetF1v1Status(int Status,int Left)
-	{
+		BT.Find("ImgBW").gameObject.SetActive(nic);
+		BT.Find("ImgWait").gameObject.SetActive(wait);
 	}
 	
 	public void ButtonBlink(string name, bool s)

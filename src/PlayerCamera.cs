@@ -99,10 +99,12 @@ public class PlayerCamera : MonoBehaviour {
 		if(camType==0 || camType==2)
 		{
 			FC.enabled = true;
+			CamType = 2;
 		}
 		else if(camType==1)
 		{
 			C.enabled = true;
+			CamType = 1;
 		}
 		
 		SaveCameraPrefs();

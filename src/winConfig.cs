@@ -2,8 +2,7 @@ using UnityEngine;using System;
 using System.Collections.Generic;
 using System.Collections;
 /// <summary>
-/// Settings window for graphics quality, screen resolution and the effects sound toggle; the ambient
-/// sound toggle is looked up but not applied.
+/// Settings window for graphics quality, screen resolution and the effects and ambient sound toggles.
 /// </summary>
 public class winConfig : WIN
 {
@@ -39,6 +38,7 @@ public class winConfig : WIN
         // SEt Sound Checkboxes		
         UIToggle sEnv = transform.Find("CheckboxSoundEnv").GetComponent<UIToggle>();
         EnvSounds EnvSounds = EnvSounds.getInstance();
+        sEnv.value = EnvSounds.isEnabled;
         UIToggle sSfx = transform.Find("CheckboxSoundSfx").GetComponent<UIToggle>();
         sSfx.value = GUIGameController.getInstance().isSfxSoundEnabled();
 
@@ -101,7 +101,10 @@ public class winConfig : WIN
     public void SoundEnvChange()
     {
         UIToggle sEnv = transform.Find("CheckboxSoundEnv").GetComponent<UIToggle>();
-        
+        EnvSounds.isEnabled = sEnv.value;
+        EnvSounds env = EnvSounds.getInstance();
+        if (!sEnv.value && env != null)
+            env.Stop();
     }
 
     public void SoundSfxChange()

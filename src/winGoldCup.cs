@@ -89,6 +89,7 @@ public class winGoldCup : WIN
 		}
 		
 		bool	en_main = (PTAB != string.Empty ? true : false);		
+		TopMenu.gameObject.SetActive(en_main);
 		// Page navigation appears only when there are at least 2 pages.
 		bool	en_page = (MAX_PAGE > 1 ? true : false);		
 		NavigationPage.gameObject.SetActive(en_page);

@@ -81,6 +81,7 @@ public class winTeamCup : WIN {
 		}
 		
 		bool IS_PTAB  		= (PTAB != "") ? true : false;
+		TopMenu.gameObject.SetActive(IS_PTAB);
 		
 		// PAGE NAVIGATION
 		var IS_NAVI = (MAX_PAGE > 1) ? true : false;

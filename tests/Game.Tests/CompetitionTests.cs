@@ -164,6 +164,7 @@ public class CompetitionTests : GameTest
 		Assert.Equal("Round 2", Text(win.transform, "Round"));
 		Assert.True(win.transform.Find("TabHeadTabela").gameObject.activeSelf);
 		Assert.False(win.transform.Find("TabHeadElimination").gameObject.activeSelf);
+		Assert.True(win.TopMenu.gameObject.activeSelf);
 		List<Transform> table = Rows(win.GridTabela, 3);
 		Assert.Equal(new[] { "Rivals", "Ultras", "Old Town" }, table.ConvertAll(r => Text(r, "Nazwa")));
 		Assert.Equal(new[] { false, true, false }, table.ConvertAll(Marked));
@@ -188,6 +189,7 @@ public class CompetitionTests : GameTest
 
 		List<Transform> rows = Rows(win.GridElimination, 3);
 		Assert.Equal(new[] { "21", "31", "35" }, rows.ConvertAll(r => Text(r, "tid")));
+		Assert.False(win.TopMenu.gameObject.activeSelf);
 		Assert.Equal(new[] { false, true, false }, rows.ConvertAll(Marked));
 		Assert.Equal(new[] { Color.green, Color.green, Color.red }, rows.ConvertAll(r => r.Find("Pos").GetComponent<UILabel>().color));
 	}

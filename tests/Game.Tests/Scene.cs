@@ -74,7 +74,8 @@ public static class Scene
 			"DailyChallenge/Val:UILabel", "Gratulacje:UILabel", "WorldQuest/Progress:UISprite", "WorldQuest/Glow", "TopPolice",
 			"DragBron:UISprite/Val:UILabel", "Spray/Val:UILabel", "Rank:UISprite/Val:UILabel", "HPP:UIProgressBar,HPPCtrl",
 			"WinSay:UIInput", "WorldName:UILabel", "GameLog:UITextList", "Chat:ChatCtrl", "ChatInput:UIInput", "ChatPanels/Panel0:UITextList",
-			"Zegar:UILabel", "Wynik", "WynikPro", "WynikSides", "BT_T1v1/Val:UILabel", "BT_T1v1/ImgBW", "BT_T1v1/ImgWait", "BT_F1v1", "BT_Exit");
+			"Zegar:UILabel", "Wynik", "WynikPro", "WynikSides", "BT_T1v1/Val:UILabel", "BT_T1v1/ImgBW", "BT_T1v1/ImgWait",
+			"BT_F1v1/Val:UILabel", "BT_F1v1/ImgBW", "BT_F1v1/ImgWait", "BT_Exit");
 		foreach (string dop in new[] { "DopAtak", "DopObrona", "DopZdrowie", "DopSpeed", "RedFlare" })
 			Add(b, dop + "/Progress:UISprite,SimpleTimer", dop + "/Val:UILabel");
 		for (int i = 2; i <= 5; i++)

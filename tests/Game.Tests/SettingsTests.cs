@@ -20,9 +20,11 @@ public class SettingsTests : GameTest
 		w.parent.gameObject.SetActive(false);
 		winConfig config = w.GetComponent<winConfig>();
 		UIPopupList quality = w.Find("PopupGrafika").GetComponent<UIPopupList>();
-		UIToggle sfx = w.Find("CheckboxSoundSfx").GetComponent<UIToggle>();
+		UIToggle sfx = w.Find("CheckboxSoundSfx").GetComponent<UIToggle>(), env = w.Find("CheckboxSoundEnv").GetComponent<UIToggle>();
 		EventDelegate.Add(quality.onChange, config.GrafikaChange);
 		EventDelegate.Add(sfx.onChange, config.SoundSfxChange);
+		EventDelegate.Add(env.onChange, config.SoundEnvChange);
+		AudioSource ambient = Scene.Add(Scene.Root("World"), "Ambient:AudioSource,EnvSounds").GetComponent<AudioSource>();
 		winPopUpSelect pick = Scene.Window<winPopUpSelect>("Scroll:UIScrollView", "Grid:UIGrid", "Row/name:UILabel", "Row/id:UILabel", "Filtr:UIInput");
 		pick.Scroll = pick.transform.Find("Scroll").GetComponent<UIScrollView>();
 		pick.Grid = pick.transform.Find("Grid").GetComponent<UIGrid>();
@@ -33,7 +35,7 @@ public class SettingsTests : GameTest
 		GUIWindowsCtrl.getInstance().OnClickWinConfig();
 		Assert.True(w.parent.gameObject.activeSelf);
 		Assert.Equal("QualitySettingsFantastic", quality.value);
-		Assert.True(sfx.value);
+		Assert.True(sfx.value && env.value);
 
 		quality.value = "QualitySettingsSimple";
 		Assert.Equal(2, QualitySettings.GetQualityLevel());
@@ -58,6 +60,14 @@ public class SettingsTests : GameTest
 		sfx.value = true;
 		sounds.Play("hit", Vector3.zero, 0f);
 		Assert.True(Run(() => sounds.transform.childCount == 1));
+
+		// Ambient off: the playing clip stops and none plays again.
+		EnvSounds.getInstance().Play("ambient");
+		Assert.True(ambient.isPlaying);
+		env.value = false;
+		Assert.False(ambient.isPlaying);
+		EnvSounds.getInstance().Play("ambient");
+		Assert.False(ambient.isPlaying);
 	}
 
 	[Fact]

@@ -35,6 +35,7 @@ public class WorldHudTests : GameTest
 		Assert.Equal("cash", Text("Gratulacje"));
 		Assert.True(bottom.Find("BT_T1v1").gameObject.activeSelf && bottom.Find("BT_T1v1/ImgWait").gameObject.activeSelf);
 		Assert.False(bottom.Find("BT_T1v1/ImgBW").gameObject.activeSelf);
+		Assert.False(bottom.Find("BT_F1v1").gameObject.activeSelf);
 		Assert.True(Run(() => !bottom.Find("Gratulacje").gameObject.activeSelf, 400));
 	}
 

@@ -151,7 +151,12 @@ public class WorldTests : GameTest
 	[Fact]
 	public void J12_HoldingTheMouseOnTheGroundSendsMovesAndTheOthersGlideToTheirPlaces()
 	{
+		PlayerPrefs.SetInt("CamType", 1);
 		EnterWorld();
+		// The saved free camera is on, kept, and reported to the servers.
+		Assert.True(PlayerCamera.getInstance().C.enabled);
+		Assert.Equal(1, PlayerPrefs.GetInt("CamType"));
+		Assert.Equal(new ArrayList { "w1", 1 }, Sent("world", "WorldInit").Values);
 		Transform ground = new GameObject("Ground").transform;
 		ground.position = new Vector3(50, -0.5f, 50);
 		ground.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
