@@ -278,7 +278,7 @@ public class CharacterTests : GameTest
 	public void J32_TheClothesWindowOffersToPutOnOrTakeOffOnlyWhereAllowed()
 	{
 		EnterLobby();
-		new GameObject("PlayerShop").AddComponent<Animator>();
+		AssetsCtrl.get("player", "Player").AddComponent<Animator>();
 		Camera camera = Scene.Add(Scene.Root("ShopPlayerView"), "ShopCamera:Camera").GetComponent<Camera>();
 		camera.enabled = false;
 		winItems clothes = Win<winItems>("Scroll Grid=Scroll/Grid ItemPrefab", "Scroll:UIScrollView/Grid:UIGrid", "ItemPrefab/av:UISprite",

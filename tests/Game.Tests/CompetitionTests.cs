@@ -372,6 +372,8 @@ public class CompetitionTests : GameTest
 		winFriendlyFights win = Win<winFriendlyFights>(FightRows);
 		win.RowPrefab.Find("BT_EnterWorld/Enabled").gameObject.SetActive(false);
 		win.RowPrefab.Find("BT_EnterWorld/Disabled").gameObject.SetActive(false);
+		foreach (Transform add in win.AddButtons)
+			add.gameObject.SetActive(false);
 		Windows.OnClickWinFriendlyFights();
 		Opens(win);
 		return win;
@@ -390,7 +392,7 @@ public class CompetitionTests : GameTest
 		Assert.False(rows[1].Find("BT_EnterWorld").GetComponent<UIButton>().enabled);
 		Assert.True(rows[1].Find("BT_EnterWorld/Disabled").gameObject.activeSelf);
 		Assert.False(rows[2].Find("BT_EnterWorld").gameObject.activeSelf);
-		Assert.Equal(new[] { false, false, true, false }, new List<string> { "Klub", "Soj", "Kraj", "Friends" }.ConvertAll(
+		Assert.Equal(new[] { true, true, true, true }, new List<string> { "Klub", "Soj", "Kraj", "Friends" }.ConvertAll(
 			x => win.AddButtons.Find("BT_Add" + x).gameObject.activeSelf));
 
 		UICamera.hoveredObject = rows[0].Find("BT_EnterWorld").gameObject;
