@@ -68,12 +68,7 @@ namespace UnityEngine
 			Vector3 a, b;
 			float r;
 			Frame(out a, out b, out r);
-			Vector3 q = ClosestOnSegment(p, a, b);
-			Vector3 d = p - q;
-			float m = d.magnitude;
-			if (m <= r)
-				return p;
-			return q + d * (r / m);
+			return ClosestOnBall(p, ClosestOnSegment(p, a, b), r);
 		}
 
 		internal override bool RaycastShape(Vector3 origin, Vector3 direction, out float distance)

@@ -78,6 +78,16 @@ namespace UnityEngine
 			return c + ax * x + ay * y + az * z;
 		}
 
+		/// <summary>The point of a ball (centre c, radius r) closest to p: p itself when inside.</summary>
+		internal static Vector3 ClosestOnBall(Vector3 p, Vector3 c, float r)
+		{
+			Vector3 d = p - c;
+			float m = d.magnitude;
+			if (m <= r)
+				return p;
+			return c + d * (r / m);
+		}
+
 		/// <summary>Distance along a ray (unit direction) to where it enters a sphere; false from inside.</summary>
 		internal static bool RaycastSphere(Vector3 origin, Vector3 direction, Vector3 c, float r, out float distance)
 		{

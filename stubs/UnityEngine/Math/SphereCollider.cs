@@ -29,11 +29,7 @@ namespace UnityEngine
 			Vector3 c;
 			float r;
 			Frame(out c, out r);
-			Vector3 d = p - c;
-			float m = d.magnitude;
-			if (m <= r)
-				return p;
-			return c + d * (r / m);
+			return ClosestOnBall(p, c, r);
 		}
 
 		internal override bool RaycastShape(Vector3 origin, Vector3 direction, out float distance)
