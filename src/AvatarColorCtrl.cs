@@ -270,7 +270,7 @@ public class AvatarColorCtrl : MonoBehaviour
 	{
 		return this.bCanChangeColor4;
 	}
-	private string ColorToHex(Color32 color)
+	internal static string ColorToHex(Color32 color)
 	{
 		string text = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 		return text;

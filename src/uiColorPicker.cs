@@ -25,14 +25,9 @@ public class uiColorPicker : MonoBehaviour
 	public void BT_COLOR()
 	{
 		Color col = UICamera.hoveredObject.GetComponent<UIWidget>().color;
-		string hex = ToByte(col.r).ToString("X2") + ToByte(col.g).ToString("X2") + ToByte(col.b).ToString("X2");
+		string hex = AvatarColorCtrl.ColorToHex(col);
 		SetColor(hex);
 		if (onColorChange != null)
 			onColorChange(ID, col, hex);
-	}
-
-	static byte ToByte(float v)
-	{
-		return (byte)Mathf.RoundToInt(Mathf.Clamp01(v) * 255f);
 	}
 }

@@ -15,5 +15,16 @@ namespace UnityEngine
 			this.b = b;
 			this.a = a;
 		}
+
+		/// <summary>Each component clamped to 0..1 and rounded to the nearest of 0..255.</summary>
+		public static implicit operator Color32(Color c)
+		{
+			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
+		}
+
+		static byte ToByte(float v)
+		{
+			return (byte)Mathf.RoundToInt(Mathf.Clamp01(v) * 255f);
+		}
 	}
 }
