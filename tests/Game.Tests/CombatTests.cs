@@ -151,7 +151,7 @@ public class CombatTests : GameTest
 		Press(KeyCode.Alpha5);
 		Assert.Equal(new ArrayList { "RedFlare" }, Sent("world", "UseItem").Values);
 		Assert.True(Run(() => me.AV.inHand_R != null && me.AV.inHand_R.name == "RedFlare"));
-		Assert.True(Run(() => me.AV.inHand_R == null));
+		Assert.True(Run(() => me.AV.inHand_R == null && me.UI.AvatarInfo.list.Count > 0));
 		Assert.Equal("0 / 5", Hud<UILabel>("RedFlare/Val").text);
 		Assert.Equal("+1 {RedFlare}", me.UI.AvatarInfo.list[0].text);
 

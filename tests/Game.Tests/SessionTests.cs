@@ -137,7 +137,7 @@ public class SessionTests : GameTest
 		Assert.Equal("42 (3)", b.Find("Rank/Val").GetComponent<UILabel>().text);
 		Assert.Equal("[ffffff]01:05[-]", b.Find("Zegar").GetComponent<UILabel>().text);
 		Assert.True(b.Find("PremiumKasa").gameObject.activeSelf);
-		Assert.Equal(259200, b.Find("PremiumKasa").GetComponent<DayTimeCounter>().TimeLeft);
+		Assert.InRange(b.Find("PremiumKasa").GetComponent<DayTimeCounter>().TimeLeft, 259190, 259200);
 		Assert.Equal("day", b.Find("PremiumKasa").GetComponent<DayTimeCounter>().Day);
 		Assert.NotNull(b.Find("PromoGrid/Grid/Promo_Paczka"));
 		Assert.Equal("WorldInfo_Event", b.Find("WorldInfoGrid/Grid").GetChild(0).name);

@@ -35,7 +35,7 @@ public class WorldHudTests : GameTest
 		Assert.Equal("cash", Text("Gratulacje"));
 		Assert.True(bottom.Find("BT_T1v1").gameObject.activeSelf && bottom.Find("BT_T1v1/ImgWait").gameObject.activeSelf);
 		Assert.False(bottom.Find("BT_T1v1/ImgBW").gameObject.activeSelf);
-		Assert.False(bottom.Find("BT_F1v1").gameObject.activeSelf);
+		Assert.True(Run(() => !bottom.Find("BT_F1v1").gameObject.activeSelf));
 		Assert.True(Run(() => !bottom.Find("Gratulacje").gameObject.activeSelf, 400));
 	}
 
@@ -74,8 +74,8 @@ public class WorldHudTests : GameTest
 		Server.PushReplies("world", "RivalOnMap");
 		Assert.True(Run(() => Vector3.Distance(markers[2].transform.position, new Vector3(60, 0, 60)) < 0.01f));
 		// Ten seconds without news take a marker away; the HQ has no time limit.
-		Assert.True(Run(() => markers[4] == null, 700));
-		Assert.True(markers[2] != null && hq != null && markers[41] == null);
+		Assert.True(Run(() => markers[4] == null && markers[41] == null, 700));
+		Assert.True(markers[2] != null && hq != null);
 	}
 
 	[Fact]

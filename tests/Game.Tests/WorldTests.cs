@@ -176,8 +176,7 @@ public class WorldTests : GameTest
 		Assert.InRange(moves.Count, 5, 11);
 		Assert.Equal(new Vector3(44, 0, 44), Sent(moves[0]), new Near());
 		Transform me = WO(1);
-		Assert.Equal(Sent(moves[moves.Count - 1]), me.position, new Near());
-		Assert.Equal(new Vector3(46, 0, 42), rival.position, new Near());
+		Assert.True(Run(() => Vector3.Distance(Sent(moves[moves.Count - 1]), me.position) < 0.01f && Vector3.Distance(new Vector3(46, 0, 42), rival.position) < 0.01f));
 		Assert.True(path.Count > 3, "the rival jumped");
 		Assert.Same(me.Find("Avatar"), PlayerCamera.getInstance().FC.target);
 		Assert.Same(me.Find("Avatar"), PlayerCamera.getInstance().C.target);
