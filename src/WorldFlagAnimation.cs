@@ -36,8 +36,8 @@ public class WorldFlagAnimation {
 
   public static int percLoaded {
     get {
-      // With totalShapes at zero this is NaN cast to int, so callers should not rely on it before
-      // Add has registered a keyset.
+      // With no keyset registered there is nothing to load, which counts as fully loaded.
+      if (totalShapes == 0) return 100;
       return (int)(((float)shapesLoaded / (float)totalShapes) * 100);
     }
   }
@@ -135,9 +135,8 @@ public class WorldFlagAnimation {
       cN++;
       shapesLoaded++;
 
-      // The keyset counts as finished one child before the end, so its last child node is never
-      // parsed.
-      if (cN == xShapekeys.ChildNodes.Count - 1) {
+      // The keyset counts as finished once its last child node has been parsed.
+      if (cN == xShapekeys.ChildNodes.Count) {
         toLoad.Remove(name);
         readies[name] = true;
         return toLoad.Count == 0;

@@ -41,9 +41,9 @@ public class WorldFlagAnimationController : MonoBehaviour {
         cShape = 0;
         wfa = WorldFlagAnimation.Add(keySet);
         if (wfa == null) Debug.LogError("Error loading WorldFlagAnimation!");
-        // A random start frame keeps flags sharing a keyset out of step; wfa.vertices may still be
-        // empty here, which gives offset 0.
-        if (wfa != null && randomOffset) offset = (int)(UnityEngine.Random.value * wfa.vertices.Count);
+        // A random start frame keeps flags sharing a keyset out of step; it is drawn once the
+        // keyset is ready, as wfa.vertices may still be empty here.
+        if (wfa != null && randomOffset) offset = -1;
       } else {
         wfa = null;
       }
@@ -53,6 +53,7 @@ public class WorldFlagAnimationController : MonoBehaviour {
     if (wfa == null) return;
     // no data
     if (!wfa.ready) return;
+    if (offset < 0) offset = (int)(UnityEngine.Random.value * wfa.vertices.Count);
 
     // setup doublesided
     if (doubleSided != isDouble) {
@@ -97,7 +98,7 @@ public class WorldFlagAnimationController : MonoBehaviour {
     wfa = WorldFlagAnimation.Add(keySet);
     if (wfa == null) Debug.LogError("Error loading WorldFlagAnimation!");
     cShape = 0;
-    if (wfa != null && randomOffset) offset = (int)(UnityEngine.Random.value * wfa.vertices.Count);
+    if (wfa != null && randomOffset) offset = -1;
   }
 
   void SetDouble() {
