@@ -2880,9 +2880,9 @@ public class StateList : MonoBehaviour
                         // The emitted line mirrors the assignment in Awake, so it can be pasted
                         // there as-is.
                         streamWriter.WriteLine("list [" + aktualIndex + "] = new List<string> ();");
-                        // The title is written as-is, so its text appears in the output exactly as
-                        // it stood in the source line.
-                        streamWriter.WriteLine("((List<string>)list[" + aktualIndex + "]).Add(" + text.Substring(num) + ");");
+                        // The title is written as a string literal, with backslashes, quotes and tabs
+                        // escaped, so the emitted line compiles and holds the source text.
+                        streamWriter.WriteLine("((List<string>)list[" + aktualIndex + "]).Add(\"" + text.Substring(num).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\t", "\\t") + "\");");
                         // A repeated header number replaces that session's earlier list, so only
                         // the last block for a number survives in memory.
                         list[aktualIndex] = new List<string>();
@@ -2892,9 +2892,9 @@ public class StateList : MonoBehaviour
                     }
                     else
                     {
-                        // Entry lines are copied whole, including their tab, into the emitted Add
-                        // call.
-                        streamWriter.WriteLine("((List<string>)list[" + aktualIndex + "]).Add(" + text + ");");
+                        // Entry lines are copied whole into the emitted Add call as a string literal,
+                        // their tab written as \t like the lines in Awake.
+                        streamWriter.WriteLine("((List<string>)list[" + aktualIndex + "]).Add(\"" + text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\t", "\\t") + "\");");
                         // aktualIndex keeps the last header's number. Entry lines that come before
                         // any header go to slot 0, which is null, and throw
                         // NullReferenceException.
