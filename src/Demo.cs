@@ -84,9 +84,10 @@ public class Demo : MonoBehaviour {
 			RandomFlag(flag6);
 			RandomFlag(flag7);
 			RandomFlag(flag8);
-			// Clearing the field lets the same code be typed again. curCode still holds the old
-			// one, though, so re-entering that exact code is ignored.
+			// Clearing the field and the last applied code lets the same code be typed again and
+			// applied over the random flags.
 			flagCode = "";
+			curCode = "";
 			// Exact equality works because Update ends each move by assigning the target directly.
 			// While the camera is moving, neither zoom button is shown.
 			if(Camera.main.transform.position.Equals(camIn)){

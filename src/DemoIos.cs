@@ -84,9 +84,10 @@ public class DemoIos : MonoBehaviour {
       RandomFlag (flag7);
       RandomFlag (flag8);
 
-      // Clearing the field lets the same code typed again after a randomize be applied, once it
-      // differs from curCode.
+      // Clearing the field and the last applied code lets the same code typed again after a
+      // randomize be applied over the random flags.
       flagCode = string.Empty;
+      curCode = string.Empty;
       
       // Equals is an exact comparison, so while a zoom is still running neither button matches and
       // neither is drawn.
