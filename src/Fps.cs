@@ -34,10 +34,10 @@ public class Fps : MonoBehaviour
 		++Frames;
 		dTime += Time.deltaTime;
 
-	    // Counts frames over at least one second; e.g. 58 frames in 1.01 s shows "58.00".
+	    // Counts frames over at least one second; e.g. 58 frames in 1.01 s shows "57.43".
 	    if(dTime >= 1f)
 	    {
-	        format = string.Format("{0:F2}", Frames);
+	        format = string.Format("{0:F2}", Frames / dTime);
 	        dTime = 0;
 			Frames = 0;
 	    }

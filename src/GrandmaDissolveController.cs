@@ -151,8 +151,8 @@ public class GrandmaDissolveController : RemoveEffect
     }
 
     /// <summary>
-    /// Clears every property on the blocks, including edge colour and width, and turns renderers
-    /// back on; those static values are only set again in Awake.
+    /// Clears every property on the blocks, sets edge colour and width again and turns renderers
+    /// back on, so a later dissolve keeps the edge settings.
     /// </summary>
     void OnDisable()
     {
@@ -164,6 +164,7 @@ public class GrandmaDissolveController : RemoveEffect
             _mpb.Clear();
             r.SetPropertyBlock(_mpb);
         }
+        ApplyStaticParams();
         EnableAllRenderers(true);
     }
 }

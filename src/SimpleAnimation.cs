@@ -385,9 +385,9 @@ public class SimpleAnimation : MonoBehaviour {
     
     public IEnumerator playAnimationWithDelayAndWait(string anim, float delay, float wait)
     {
-        // Both values come from the next state, so their hashes always match and this coroutine
-        // only clears the flag.
-        AnimatorStateInfo state = animator.GetNextAnimatorStateInfo(0);
+        // The current state is compared with the next one: a match only clears the flag, otherwise
+        // the flag is set after the delay.
+        AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
 		AnimatorStateInfo nextState = animator.GetNextAnimatorStateInfo(0);
 		
 		if(state.fullPathHash == nextState.fullPathHash){//brak nastepnego stanu - nie robi anim
