@@ -540,20 +540,25 @@ public class Spawner : MonoBehaviour
         ArrayList FreedExtraWOee = (ArrayList)Dpools[8];
 
         // tu sprzątanie starych FFX
-        if (woi.tFFX != null)
+        foreach (Transform oldFFX in woi.tFFX)
         {
-            Transform.DestroyImmediate(woi.tFFX.gameObject);
+            if (oldFFX != null)
+            {
+                Transform.DestroyImmediate(oldFFX.gameObject);
+            }
         }
+        woi.tFFX.Clear();
         for (int af = 0; af < FreedExtraWOee.Count; af++)
         {
             string need_ffxName = (string)FreedExtraWOee[af];
             Transform fx = (Transform)FighterFXbyName[need_ffxName];
-            woi.tFFX = (Transform)Instantiate(fx);
+            Transform tFFX = (Transform)Instantiate(fx);
+            woi.tFFX.Add(tFFX);
             // The template's world position is reused as the local offset under the fighter.
             Vector3 fx_pos = fx.position;
             Debug.Log(fx_pos);
-            woi.tFFX.parent = woi.transform;
-            woi.tFFX.localPosition = fx_pos;
+            tFFX.parent = woi.transform;
+            tFFX.localPosition = fx_pos;
         }
 
         // Activation and registration come last, so the object is not visible or findable while
@@ -614,9 +619,9 @@ public class Spawner : MonoBehaviour
             Collider coll = woi.Avatar.GetComponent<Collider>();
             if (coll != null)
             {
-                // bounds.max.y is a world-space height, but here it is used as the local Y of the
-                // info box.
-                float ypp = coll.bounds.max.y + 0.2f;
+                // bounds.max.y is a world-space height; the object's own height is taken off to
+                // give the local Y of the info box.
+                float ypp = coll.bounds.max.y - woi.transform.position.y + 0.2f;
                 Transform infoBox_t = woi.transform.Find("InfoBox").transform;
                 infoBox_t.localPosition = new Vector3(0f, ypp, 0f);
                 Transform text_Plume_t = woi.transform.Find("Text_Plume").transform;

@@ -39,7 +39,7 @@ public class woInfo : MonoBehaviour
 	public SoundCtrl SC;
 	public UltrasController UC;
 	public NJGMapItem MIT;
-    public Transform tFFX;
+    public ArrayList tFFX = new ArrayList();
     public Spray Spray;
     public CrateController CrateCtrl;
     public AudioListenerCtrl ALCtrl;

@@ -46,7 +46,7 @@ static class World
 		Spawner spawner = Scene.Add(kept, "Spawner:Spawner").GetComponent<Spawner>();
 		// The fighter prefab is active, as a prefab is, so its clones wake at Instantiate.
 		spawner.FighterPrefab = Scene.Add(kept, "Fighter:woInfo,UltrasInfo,NetworkInterpolatedTransform,WatchDog/InfoBox", "Fighter/Text_Plume").parent;
-		spawner.FighterFX = new[] { Scene.Add(kept, "Aura") };
+		spawner.FighterFX = new[] { Scene.Add(kept, "Aura"), Scene.Add(kept, "Halo") };
 		spawner.Sounds = new Transform[0];
 		spawner.ArrowClick = Scene.Add(kept, "ArrowClick").gameObject;
 		Transform camera = kept.Find("Camera");

@@ -63,7 +63,9 @@ public class WorldTests : GameTest
 	[Fact]
 	public void J11_TheWorldsObjectsSpawnWithTheirComponents()
 	{
-		EnterWorld();
+		Lobby();
+		AssetsCtrl.get("barrel", "Barrel").AddComponent<BoxCollider>();
+		World.Enter();
 
 		StandInPlayer.Frame();
 		woInfo me = Spawner.getWO(1), rival = Spawner.getWO(2), bot = Spawner.getWO(3);
@@ -91,6 +93,8 @@ public class WorldTests : GameTest
 		Assert.NotNull(Spawner.getWO(12).Spray);
 		Assert.Equal("DestroyObjects", WO(13).tag);
 		Assert.NotNull(Spawner.getWO(13).DOC);
+		// The barrel stands at height 1: its info box sits 0.2 over the top of its unit box.
+		Assert.Equal(1.7f, WO(13).Find("InfoBox").position.y, 3);
 		CTFSystem ctf = CTFSystem.getInstance();
 		Assert.Equal("20", ctf.flagBlue.name);
 		Assert.Equal("21", ctf.flagRed.name);
@@ -128,10 +132,11 @@ public class WorldTests : GameTest
 		respawn.OnClickRespawnButton();
 		Assert.Equal(new ArrayList { "Respawn", "OK" }, Sent("world", "Windows").Values);
 		Assert.True(Run(() => !respawn.gameObject.activeSelf));
-		// The pooled body comes back with one effect: the old one is destroyed.
+		// The pooled body comes back with one of each effect: the old ones are destroyed.
 		Assert.Same(body, WO(1));
 		Assert.Equal(new Vector3(18, 0, 18), body.position);
 		Assert.Single(body.GetComponentsInChildren<Transform>(), t => t.name == "Aura(Clone)");
+		Assert.Single(body.GetComponentsInChildren<Transform>(), t => t.name == "Halo(Clone)");
 
 		// Loot rises and goes; a removal for another world is ignored.
 		Server.Push("world", "RemoveWO", new ArrayList { "w2", 10 });
