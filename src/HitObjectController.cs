@@ -118,14 +118,14 @@ public class HitObjectController : MonoBehaviour {
 		TweenParms parms = new TweenParms();
 		parms.Prop("position",new Vector3(dest.x+0.04f,dest.y,dest.z+0.04f));
 		parms.Prop("eulerAngles",new Vector3(euler.x+1.5f,euler.y,euler.z));
-		parms.Delay(0.2f).Ease(EaseType.EaseInBack).Loops(1,LoopType.YoyoInverse);
+		parms.Delay(0.2f).Ease(EaseType.EaseInBack).Loops(2,LoopType.YoyoInverse);
 		
 		HOTween.To(transform,0.2f,parms);
 		
 		parms = new TweenParms();
 		parms.Prop("position",new Vector3(dest.x-0.04f,dest.y,dest.z-0.04f));
 		parms.Prop("eulerAngles",new Vector3(euler.x+1.5f,euler.y,euler.z));
-		parms.Delay(0.2f).Ease(EaseType.EaseInBack).Loops(1,LoopType.YoyoInverse);
+		parms.Delay(0.2f).Ease(EaseType.EaseInBack).Loops(2,LoopType.YoyoInverse);
 		
 		HOTween.To(transform,0.2f,parms);
 	}

@@ -20,8 +20,9 @@ public class HitScreenController : MonoBehaviour {
 
     public void hitScreen()
     {
-        // Alpha is forced to 1 before the 0.2s fade starts, so a new hit restarts from fully
-        // visible.
+        // The running fade is killed and alpha forced to 1 before the 0.2s fade starts, so a new
+        // hit restarts from fully visible.
+        Holoville.HOTween.HOTween.Kill(this.GetComponent<MeshRenderer>().material);
         this.GetComponent<MeshRenderer>().material.color = new Color(col.r, col.g, col.b, 1);
 
         Holoville.HOTween.TweenParms tp = new Holoville.HOTween.TweenParms();
