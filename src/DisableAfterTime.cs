@@ -13,6 +13,7 @@ public class DisableAfterTime : MonoBehaviour {
 	/// Runs on every enable, so each reactivation restarts the countdown to deactivation.
 	/// </summary>
 	public void OnEnable(){
+		CancelInvoke("Disable");
 		Invoke("Disable",Time);
 	}
 

@@ -87,13 +87,13 @@ public class ThirdPersonCameraOld : MonoBehaviour
 		calculateFrameRate();
 
 
-		// GetKey repeats every held frame, so quality steps once per frame.
-		if(Input.GetKey(KeyCode.K))
+		// GetKeyDown fires once per press, so quality steps one level per keystroke.
+		if(Input.GetKeyDown(KeyCode.K))
 		{
 			QualitySettings.DecreaseLevel(true);
 		}
 		
-		if(Input.GetKey(KeyCode.L))
+		if(Input.GetKeyDown(KeyCode.L))
 		{
 			QualitySettings.IncreaseLevel(true);
 		}

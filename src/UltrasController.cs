@@ -346,15 +346,14 @@ public class UltrasController : MonoBehaviour
 		for(int i = 0; i < hitColliders.Length; i++)
 		{
 			Collider c = hitColliders[i];
-			// Since c is never null from OverlapSphere, this condition is true for every collider
-			// and find becomes true whenever anything is nearby.
+			// find becomes true only when a collider with one of these tags is nearby.
 			if(c != null 
-			   || c.transform.tag == "SkrzynkaObjects" 
+			   && (c.transform.tag == "SkrzynkaObjects" 
 			   || c.transform.tag == "Flag" 
 			   || c.transform.tag == "Base" 
 			   || c.transform.tag == "ThrowObject" 
 			   || c.transform.tag == "Loot" 
-			   || c.transform.tag == "WorldEnter")
+			   || c.transform.tag == "WorldEnter"))
 			{
 				find = true;
 				// Crates and loot send a pick-up on every scan while in range, and they take the

@@ -350,7 +350,7 @@ public class Walker : MonoBehaviour
 		float Procent = (float) SavePosCount / (float)AllSavePosCount;
 
 		string minuty = Mathf.Floor(sTime/60).ToString("00");
-		string sekundy = (sTime%60).ToString("00");
+		string sekundy = Mathf.Floor(sTime%60).ToString("00");
 
 		GUILayout.Label("Czas: " + minuty + ":" + sekundy  +  ", " + Math.Round(Procent *100,2).ToString("0.00") + " %", "box");
 		GUILayout.EndArea();
