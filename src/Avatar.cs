@@ -115,13 +115,14 @@ public class Avatar : MonoBehaviour
 
 		t2.name = type;
 
-		// The item is parented before the hand anchor is checked, so on a false return it stays
-		// attached to the hand without being tracked in inHand_R.
+		// The item is parented before the hand anchor is checked; without an anchor it goes back
+		// to its pool and nothing is held.
 		t2.parent = this.Hand_R;
 
 		Transform transform2 = this.Hand_R.Find("InHand");
 		if (transform2 == null)
 		{
+			AssetsCtrl.Return(g);
 			return false;
 		}
 
@@ -137,9 +138,10 @@ public class Avatar : MonoBehaviour
 			t2.localPosition -= transform3.localPosition;
 		}
 		AudioSource component = t2.GetComponent<AudioSource>();
-		if (component != null)
+		if (component != null && this.GUIGC != null)
 		{
-            // Uses GUIGC, which is only set when Init ran with isEditor false.
+            // GUIGC is only set when Init ran with isEditor false; in the editor the item keeps its
+            // own mute.
             component.mute = !this.GUIGC.isSfxSoundEnabled();
 		}
 		this.inHand_R = t2;
@@ -208,11 +210,11 @@ public class Avatar : MonoBehaviour
         if (tBoneProp == null)
         {
             GameObject g = AssetsCtrl.Spawn("props", p);
-            Transform t2 = g.transform;
-            if (t2 == null)
+            if (g == null)
             {
                 return;
             }
+            Transform t2 = g.transform;
 
             PosRot p1 = new PosRot(t2);
             if (AssetsCtrl.StartingPosition.ContainsKey(p))
@@ -220,12 +222,14 @@ public class Avatar : MonoBehaviour
                 AssetsCtrl.StartingPosition.TryGetValue(p, out p1);
             }
 
-            // Places a copy of the spawned object under the bone; the spawned object itself is
-            // left as it is.
+            // Places a copy of the spawned object under the bone, named as the prop so the next call
+            // finds it; the spawned object itself goes back to its pool.
             tBoneProp = UnityEngine.Object.Instantiate<Transform>(t2, Vector3.zero, Quaternion.identity);
+            tBoneProp.name = p;
             tBoneProp.parent = tBone as Transform;
             tBoneProp.localPosition = p1.Position;
             tBoneProp.localRotation = p1.Rotation;
+            AssetsCtrl.Return(g);
         }
 
         tBoneProp.gameObject.SetActive(true);

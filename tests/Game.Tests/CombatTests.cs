@@ -133,6 +133,25 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
+	public void J13_AHandWithoutItsAnchorKeepsNoBottleAndARespawnWearsTheSameCap()
+	{
+		EnterArmed();
+		woInfo me = Spawner.getWO(1);
+		Object.DestroyImmediate(me.AV.Hand_R.Find("InHand").gameObject);
+		Point(World.WO(10));
+		Click();
+		Assert.True(Run(() => !Spawner.existWO(10)));
+		Assert.Null(me.AV.inHand_R);
+		Assert.Equal(0, me.AV.Hand_R.childCount);
+
+		// The cap the avatar wears comes back with it, not beside a hidden copy.
+		Server.PushReplies("world", "Windows Respawn");
+		Assert.True(Run(() => me.transform.position.Equals(new Vector3(18, 0, 18))));
+		Assert.Equal(1, me.AV.Head.childCount);
+		Assert.True(me.AV.Head.GetChild(0).gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void J13_BoostersHealthPassivesAndTheRedFlareReachTheHud()
 	{
 		EnterArmed();
