@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Scene singleton holding the two flags and two bases. The last instance to wake replaces the
-/// static reference.
+/// Scene singleton holding the two flags and two bases. The first instance to wake is kept across
+/// scene loads; a later one, as a reloaded scene brings, removes itself.
 /// </summary>
 public class CTFSystem : MonoBehaviour {
     public Transform flagRed;
@@ -14,7 +14,12 @@ public class CTFSystem : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
+        if (instance != null && instance != this) {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
+        DontDestroyOnLoad(gameObject);
 
         // Keeps the flag and base objects alive across scene loads so they can be reused between
         // matches.

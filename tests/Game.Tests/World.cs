@@ -55,11 +55,15 @@ static class World
 		follow.myCamera = camera.GetComponent<Camera>();
 		follow.AlowedCameraName = new string[0];
 		follow.ShowObjectOnLoadLevel = new Transform[0];
-		CTFSystem ctf = Scene.Add(kept, "CTF").gameObject.AddComponent<CTFSystem>();
-		ctf.flagBlue = Scene.Add(kept, "FlagBlue:FlagController");
-		ctf.flagRed = Scene.Add(kept, "FlagRed:FlagController");
-		ctf.BaseBlue = Scene.Add(kept, "BaseBlue");
-		ctf.BaseRed = Scene.Add(kept, "BaseRed");
+		// The flag system and its flags and bases are start-scene roots of their own, set up before the system wakes.
+		GameObject system = new GameObject("CTF");
+		system.SetActive(false);
+		CTFSystem ctf = system.AddComponent<CTFSystem>();
+		ctf.flagBlue = Scene.Root("FlagBlue").gameObject.AddComponent<FlagController>().transform;
+		ctf.flagRed = Scene.Root("FlagRed").gameObject.AddComponent<FlagController>().transform;
+		ctf.BaseBlue = Scene.Root("BaseBlue");
+		ctf.BaseRed = Scene.Root("BaseRed");
+		system.SetActive(true);
 		Scene.Get<GUIGameController>("GUI").MiniMapPrefab = Scene.Add(kept, "MiniMapPrefab");
 
 		GameObject fighter = AssetsCtrl.get("ultras", "Ultras");

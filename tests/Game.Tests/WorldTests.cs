@@ -91,7 +91,9 @@ public class WorldTests : GameTest
 		Assert.NotNull(Spawner.getWO(12).Spray);
 		Assert.Equal("DestroyObjects", WO(13).tag);
 		Assert.NotNull(Spawner.getWO(13).DOC);
+		// The flag system came through the world's load along with its flags.
 		CTFSystem ctf = CTFSystem.getInstance();
+		Assert.True(ctf != null);
 		Assert.Equal("20", ctf.flagBlue.name);
 		Assert.Equal("21", ctf.flagRed.name);
 		Assert.Equal(new Vector3(80, 0, 80), ctf.flagRed.position);
