@@ -97,6 +97,7 @@ public class HealthBarController : MonoBehaviour
 		// overwrite the reset.
 		HOTween.Kill(hitBar);
 		hitBar.localScale = new Vector3(0,hitBar.localScale.y,hitBar.localScale.z);
+		parms = new TweenParms().Prop("localScale", new Vector3(1,hitBar.localScale.y,hitBar.localScale.z));
 		HOTween.To(hitBar,time,parms);
 	}
 	
