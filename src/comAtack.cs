@@ -53,14 +53,14 @@ public class comAtack : COM
 				}
 			}
 		}
-		// Entries from index 1 on are hits of the form object ID, life value, strength. Object IDs
-		// the spawner does not know are skipped.
+		// Entries from index 1 on are hits of the form object ID, strength (the damage shown), life
+		// left. Object IDs the spawner does not know are skipped.
 		for (int i = 1; i < D.Count; i++) {
 			ArrayList GoB = (ArrayList)D[i];
 			int hitID = (int)GoB[0];
-			int lifeleft = (int)GoB[1];
-			int Sila = (int)GoB[2];
-			float lifeLeft = float.Parse("" + Sila);
+			int Sila = (int)GoB[1];
+			int lifeleft = (int)GoB[2];
+			float lifeLeft = float.Parse("" + lifeleft);
 			if (!Spawner.existWO(hitID)) {
 				continue;
 			}
@@ -68,9 +68,9 @@ public class comAtack : COM
 			// Types 1 and 2 take the character path and type 3 the destructible object path. Any
 			// other type gets no reaction.
 			if (Hiter.Type == 1 || Hiter.Type == 2) {
-				setHit(Puncher, Hiter, lifeLeft, AtackID, ReactType, lifeleft);
+				setHit(Puncher, Hiter, lifeLeft, AtackID, ReactType, Sila);
 			} else if (Hiter.Type == 3) {
-				setHitDestroyObject(Puncher, Hiter, lifeLeft, AtackID, lifeleft);
+				setHitDestroyObject(Puncher, Hiter, lifeLeft, AtackID, Sila);
 			}
 		}
 
