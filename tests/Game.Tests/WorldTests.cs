@@ -95,7 +95,9 @@ public class WorldTests : GameTest
 		Assert.NotNull(Spawner.getWO(13).DOC);
 		// The barrel stands at height 1: its info box sits 0.2 over the top of its unit box.
 		Assert.Equal(1.7f, WO(13).Find("InfoBox").position.y, 3);
+		// The flag system came through the world's load along with its flags.
 		CTFSystem ctf = CTFSystem.getInstance();
+		Assert.True(ctf != null);
 		Assert.Equal("20", ctf.flagBlue.name);
 		Assert.Equal("21", ctf.flagRed.name);
 		Assert.Equal(new Vector3(80, 0, 80), ctf.flagRed.position);
