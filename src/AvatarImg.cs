@@ -89,6 +89,8 @@ public class AvatarImg : MonoBehaviour
         // Setting the same URL again does nothing, even if the earlier download failed.
         if (url == s)
             return;
+        // A download still running for the previous URL would show and cache its image under this one.
+        StopCoroutine("DownLoad");
         url = s;
         isDownloaded = false;
         tryDownload = true;
@@ -105,7 +107,7 @@ public class AvatarImg : MonoBehaviour
             // An empty URL clears the request without downloading and leaves the current texture.
             if (url == string.Empty)
                 return;
-            StartCoroutine(DownLoad());
+            StartCoroutine("DownLoad");
         }
     }
 

@@ -22,6 +22,8 @@ public static EnvSounds getInstance()
 			return;
 
 		Stoped=false;
+		// A sound still downloading would replace this one when it arrives.
+		StopCoroutine("LoadAudioStream");
 		// Only the file name without extension is used to look up a locally held clip.
 		var n = System.IO.Path.GetFileNameWithoutExtension(url);
 		var clip=AssetsCtrl.get<AudioClip>("sounds",n);
@@ -38,7 +40,7 @@ public static EnvSounds getInstance()
 			// most daily.
 			url+="?t="+cTime.Now.ToString("yyyyMMdd");
 			UnityEngine.Debug.Log("EnvSound:"+url);
-			StartCoroutine(LoadAudioStream(url));
+			StartCoroutine("LoadAudioStream", url);
 		}
 
 	}
@@ -68,6 +70,7 @@ public static EnvSounds getInstance()
 	public void Stop()
 	{
 		Stoped=true;
+		StopCoroutine("LoadAudioStream");
 		AS.Stop();
 	}
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Every Play* call overwrites the shared index and position, so a second call before the first
-/// Invoke fires makes both play the second clip at the second position.
+/// Each Play* call hands its own clip index and position to the delayed play, so calls that overlap
+/// do not take each other's.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class SoundController : MonoBehaviour {
@@ -36,7 +36,7 @@ public class SoundController : MonoBehaviour {
 		
 		index = Random.Range(0, hits.Length);
 		
-		Invoke("playHit", delay);
+		StartCoroutine(playLater(hits, index, posToPlay, delay));
 	}
 	
 	public void playHit()
@@ -50,7 +50,7 @@ public class SoundController : MonoBehaviour {
 		
 		index = Random.Range(0, objectDemage.Length);
 		
-		Invoke("playDemage", delay);
+		StartCoroutine(playLater(objectDemage, index, posToPlay, delay));
 	}
 	
 	public void playDemage()
@@ -67,11 +67,17 @@ public class SoundController : MonoBehaviour {
 		
 		index = Random.Range(0, objectDemage.Length - 1);
 		
-		Invoke("playCash", delay);
+		StartCoroutine(playLater(new AudioClip[] { cash }, 0, posToPlay, delay));
 	}
 	
 	public void playCash()
 	{
         AudioSource.PlayClipAtPoint(cash, posToPlay);
+	}
+
+	IEnumerator playLater(AudioClip[] clips, int i, Vector3 pos, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+        AudioSource.PlayClipAtPoint(clips[i], pos);
 	}
 }

@@ -29,6 +29,7 @@ public class SoundCtrl : MonoBehaviour
 
     public void StopAll()
     {
+        StopCoroutine("LoadAudioStream");
         if (audioSource == null)
         {
             return;
@@ -53,6 +54,8 @@ public class SoundCtrl : MonoBehaviour
             audioSource.rolloffMode  = AudioRolloffMode.Linear;
         }
        
+        // A sound still downloading would replace this one when it arrives.
+        StopCoroutine("LoadAudioStream");
         audioSource.loop = true;
         audioSource.outputAudioMixerGroup = SoundsManager.SFX;
 
@@ -69,7 +72,7 @@ public class SoundCtrl : MonoBehaviour
         }
         else
         {
-            StartCoroutine(LoadAudioStream(url));
+            StartCoroutine("LoadAudioStream", url);
         }   
     }
     /// <summary>

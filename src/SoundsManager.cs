@@ -87,9 +87,8 @@ public class SoundsManager : MonoBehaviour
             SoundsGroupID id = ParseEnum<SoundsGroupID>(group.name);
             // Mixer groups whose names don't match a group id are skipped.
             if(id==SoundsGroupID.None) continue;           
-            // Add throws on a duplicate id, and the dictionary is static, so a second run of Start
-            // fails.
-            SoundGroups.Add(id,group);      
+            // The dictionary is static, so a second manager's Start replaces the groups.
+            SoundGroups[id] = group;      
             float vol = PlayerPrefs.GetFloat("Volume_"+id.ToString(),1.0f);
                     
             // Restores the saved volume, defaulting to full volume, only when the mixer differs.

@@ -38,6 +38,13 @@ public class Spray : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        // The copy made in Start and the instance REND.material made are not freed with the object.
+        if (sharedMaterial) Destroy(sharedMaterial);
+        if (REND != null) Destroy(REND.material);
+    }
+
     // Update is called once per frame
     void Update()
     {
@@ -54,6 +61,8 @@ public class Spray : MonoBehaviour
 
     public void SetUrl(string url)
     {
+        // A download still running for the previous URL would show and cache its image under this one.
+        StopCoroutine("DownLoad");
         URL = url;
         Inited = false;
     }
@@ -83,6 +92,11 @@ public class Spray : MonoBehaviour
         CheckCache();
         WWW www = new WWW(URL);
         yield return www;
+        // A failed download is not cached, so the next spray with this URL tries again.
+        if (!string.IsNullOrEmpty(www.error)) {
+            www.Dispose();
+            yield break;
+        }
         Texture2D t = new Texture2D(300,100);
         www.LoadImageIntoTexture(t);
 		ST st = new ST(t);

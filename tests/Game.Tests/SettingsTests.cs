@@ -61,11 +61,16 @@ public class SettingsTests : GameTest
 		sounds.Play("hit", Vector3.zero, 0f);
 		Assert.True(Run(() => sounds.transform.childCount == 1));
 
-		// Ambient off: the playing clip stops and none plays again.
+		// Ambient off: the playing clip stops and none plays again; a clip still downloading gives way to the next one and to ambient off.
+		const string remote = "https://www.gamehost.example/av/u/101.jpg";
+		EnvSounds.getInstance().Play(remote);
 		EnvSounds.getInstance().Play("ambient");
 		Assert.True(ambient.isPlaying);
+		Assert.False(Run(() => ambient.clip.name != "ambient", 300));
+		EnvSounds.getInstance().Play(remote);
 		env.value = false;
 		Assert.False(ambient.isPlaying);
+		Assert.False(Run(() => ambient.isPlaying, 300));
 		EnvSounds.getInstance().Play("ambient");
 		Assert.False(ambient.isPlaying);
 	}
@@ -110,5 +115,13 @@ public class SettingsTests : GameTest
 		Assert.True(sounds.m_AudioMixer.GetFloat("Volume_SFX", out db));
 		Assert.Equal(-12.04f, db, 2);
 		Assert.Equal(0.25f, PlayerPrefs.GetFloat("Volume_SFX"));
+
+		// A second manager, as the start scene loaded again makes, sets its groups up with the saved volume.
+		SoundsManager again = new GameObject("SoundsManager").AddComponent<SoundsManager>();
+		again.m_AudioMixer = new AudioMixer();
+		again.m_AudioMixer.AddGroup(new AudioMixerGroup { name = "SFX" });
+		StandInPlayer.Frame();
+		Assert.True(again.m_AudioMixer.GetFloat("Volume_SFX", out db));
+		Assert.Equal(-12.04f, db, 2);
 	}
 }

@@ -32,6 +32,12 @@ public class WorldHudTests : GameTest
 		Assert.Equal(new[] { "Red", "Blue", "6", "3", "[ff0000]02:05[-]" },
 			new[] { "SNAME1", "SNAME2", "PKT1", "PKT2", "ZEGAR" }.Select(n => Text("WynikPro/" + n)));
 		Assert.EndsWith("/av/blue.png", bottom.Find("WynikPro/FLAG2").GetComponent<AvatarImg>().url);
+		// A flag still downloading when the next scores name another is not shown for that one.
+		GUIGameController.getInstance().SetWynikPro(125000, "ff0000", "Red", "Blue", 6, 3, "u/101.jpg", "blue.png");
+		StandInPlayer.Frame();
+		GUIGameController.getInstance().SetWynikPro(125000, "ff0000", "Red", "Blue", 6, 3, "green.png", "blue.png");
+		UITexture flag = bottom.Find("WynikPro/FLAG1").GetComponent<UITexture>();
+		Assert.False(Run(() => flag.mainTexture != null, 300));
 		Assert.Equal("cash", Text("Gratulacje"));
 		Assert.True(bottom.Find("BT_T1v1").gameObject.activeSelf && bottom.Find("BT_T1v1/ImgWait").gameObject.activeSelf);
 		Assert.False(bottom.Find("BT_T1v1/ImgBW").gameObject.activeSelf);
@@ -86,6 +92,14 @@ public class WorldHudTests : GameTest
 		AudioSource siren = Spawner.getWO(3).Avatar.GetComponent<AudioSource>();
 		Assert.True(siren.isPlaying && siren.loop);
 		Assert.Equal("siren", siren.clip.name);
+		// A sound still downloading gives way to the next one asked for, and to StopAll.
+		SoundCtrl sounds = Spawner.getWO(3).SC;
+		sounds.PlayUrl("https://www.gamehost.example/av/u/101.jpg", 10f, 30f);
+		sounds.PlayUrl("https://www.gamehost.example/sounds/siren.ogg", 10f, 30f);
+		Assert.False(Run(() => siren.clip.name != "siren", 300));
+		sounds.PlayUrl("https://www.gamehost.example/av/u/101.jpg", 10f, 30f);
+		sounds.StopAll();
+		Assert.False(Run(() => siren.isPlaying, 300));
 
 		Server.PushReplies("world", "Whistle");
 		AudioSource sfx = null;

@@ -89,6 +89,14 @@ public class WorldTests : GameTest
 		Assert.NotNull(Spawner.getWO(11).LC);
 		Assert.Equal("Spray", WO(12).tag);
 		Assert.NotNull(Spawner.getWO(12).Spray);
+		// A spray's picture still downloading when the address changes, or one that fails, is not cached; one that arrives is.
+		Spray spray = Spawner.getWO(12).Spray;
+		spray.SetUrl("https://www.gamehost.example/av/u/101.jpg");
+		StandInPlayer.Frame();
+		spray.SetUrl("https://www.gamehost.example/av/u/102.jpg");
+		Assert.False(Run(() => Spray.CACHE.Count > 0, 300));
+		spray.SetUrl("https://www.gamehost.example/av/u/101.jpg");
+		Assert.True(Run(() => Spray.CACHE.ContainsKey("https://www.gamehost.example/av/u/101.jpg")));
 		Assert.Equal("DestroyObjects", WO(13).tag);
 		Assert.NotNull(Spawner.getWO(13).DOC);
 		CTFSystem ctf = CTFSystem.getInstance();
@@ -235,7 +243,10 @@ public class WorldTests : GameTest
 	[Fact]
 	public void J18_WorldExitDropsTheWorldConnectionAndGoesBackToTheLobby()
 	{
-		EnterWorld();
+		Lobby();
+		AssetsCtrl.get("spray", "Spray").AddComponent<MeshRenderer>().sharedMaterial = new Material();
+		World.Enter();
+		Material sprayed = Spawner.getWO(12).Avatar.GetComponent<Renderer>().material;
 		int initGui = Server.Received.FindAll(r => r.Pid == "InitGUI").Count;
 		Scene.Add(GameObject.Find("GUI").transform, "BottomGUI/BT_Exit:ButtonExit").GetComponent<ButtonExit>().OnClick2();
 		Assert.NotNull(Sent("world", "WorldExit"));
@@ -247,5 +258,6 @@ public class WorldTests : GameTest
 		Assert.True(GameObject.Find("GUI").transform.Find("MainGUI").gameObject.activeSelf);
 		Assert.False(GameObject.Find("World").transform.Find("Ambient").GetComponent<AudioSource>().isPlaying);
 		Assert.False(Spawner.existWO(1));
+		Assert.True(Run(() => sprayed == null), "the spray's material outlived it");
 	}
 }
