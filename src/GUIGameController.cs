@@ -716,8 +716,9 @@ public class GUIGameController : MonoBehaviour
 		ll.text = Translate(s);
 		
 		Gratulacje.gameObject.SetActive(true);
-		// Hides the message after 5 seconds. Each call starts its own delay.
-		StartCoroutine(ClearGratulacje(5f));
+		// Hides the message after 5 seconds; a new message starts the delay again.
+		StopCoroutine("ClearGratulacje");
+		StartCoroutine("ClearGratulacje", 5f);
 	}
 	public IEnumerator ClearGratulacje(float delay)
 	{
@@ -1172,7 +1173,7 @@ public class GUIGameController : MonoBehaviour
 	public void TranslateGO(GameObject go)
 	{
 		UILabel[] ll;
-		ll = go.GetComponentsInChildren<UILabel>();
+		ll = go.GetComponentsInChildren<UILabel>(true);
 		
 		// Each child label text is passed through Translate, including labels on inactive
 		// children.

@@ -32,7 +32,8 @@ public class winLogin : WIN
             pass = "";
         }
         PlayerPrefs.SetString("Nick", nick);
-        PlayerPrefs.SetString("Pass", pass);
+        // The password is never kept: only the nick is remembered, and one saved earlier is cleared.
+        PlayerPrefs.SetString("Pass", "");
 
     }
 }

@@ -45,6 +45,9 @@ public class SessionTests : GameTest
 		login.BT_LOGIN();
 		Received sent = Sent("lobby", "Login");
 		Assert.Equal(new object[] { "1.49", "NickPass", "tester", "secret", "pl" }, sent.Values.GetRange(0, 5).ToArray());
+		// Remembered: the nick, never the password.
+		Assert.Equal("tester", PlayerPrefs.GetString("Nick"));
+		Assert.Equal("", PlayerPrefs.GetString("Pass"));
 	}
 
 	[Fact]
@@ -143,6 +146,12 @@ public class SessionTests : GameTest
 		Assert.Equal("WorldInfo_Event", b.Find("WorldInfoGrid/Grid").GetChild(0).name);
 		Transform quickInfo = b.Find("QuickInfoGridContainer/QuickInfoGrid").GetChild(0);
 		Assert.Equal("QI_DMTournament", quickInfo.Find("Img").GetComponent<UISprite>().spriteName);
+
+		// The lobby reset translates the labels of hidden panels too, for when they show.
+		UILabel hidden = Scene.Add(b, "TopPolice/Title:UILabel").GetComponent<UILabel>();
+		hidden.text = "{lng_Login}";
+		Scene.Get<GUIGameController>("GUI").InitCzyszczenie();
+		Assert.True(Run(() => hidden.text == UC.Translate("{lng_Login}")));
 	}
 
 	[Fact]

@@ -36,7 +36,13 @@ public class WorldHudTests : GameTest
 		Assert.True(bottom.Find("BT_T1v1").gameObject.activeSelf && bottom.Find("BT_T1v1/ImgWait").gameObject.activeSelf);
 		Assert.False(bottom.Find("BT_T1v1/ImgBW").gameObject.activeSelf);
 		Assert.True(Run(() => !bottom.Find("BT_F1v1").gameObject.activeSelf));
+		// A second greeting three seconds later stays its own five seconds.
+		Run(() => false, 180);
+		Server.Push("world", "Gratulacje", new System.Collections.ArrayList { "{lng_Login}" });
+		Assert.True(Run(() => Text("Gratulacje") != "cash"));
+		float shown = Time.time;
 		Assert.True(Run(() => !bottom.Find("Gratulacje").gameObject.activeSelf, 400));
+		Assert.InRange(Time.time - shown, 4.9f, 5.1f);
 	}
 
 	[Fact]
