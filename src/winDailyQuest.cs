@@ -65,7 +65,7 @@ public class winDailyQuest : WIN
         //slider
         float value = (float)SI * 0.125f;
 
-        if (value < 1)
+        if (SI < n)
         {
             int last_reward = 0;
             ArrayList last = null;
@@ -85,8 +85,7 @@ public class winDailyQuest : WIN
                 last_reward = (int)last[0];
             }
 
-            // Past the last threshold it reuses the last value; a zero divisor then gives infinity
-            // or NaN rather than an exception, so the catch does not fire.
+            // Below the last threshold, so next holds the one to come.
             int next_reward = (next != null) ? (int)next[0] : (int)last[0];
 
             try

@@ -65,7 +65,7 @@ public class winDailyQuestAlly : WIN
         //slider
         float value = (float)SI * 0.125f;
 
-        if (value < 1)
+        if (SI < n)
         {
             int last_reward = 0;
             ArrayList last = null;
@@ -85,7 +85,7 @@ public class winDailyQuestAlly : WIN
                 last_reward = (int)last[0];
             }
 
-            // After the last threshold, next equals last and the interpolation divides by zero.
+            // Below the last threshold, so next holds the one to come.
             int next_reward = (next != null) ? (int)next[0] : (int)last[0];
 
             try

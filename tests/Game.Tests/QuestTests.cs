@@ -100,6 +100,31 @@ public class QuestTests : GameTest
 		Assert.Equal("lobby Windows [DailyQuest, Kill]", Packet("lobby Windows [DailyQuest, Kill"));
 		Assert.True(Run(() => Sprite(quest.transform, "BIG") == "DQ_Kill"), "the category was not shown");
 		Assert.Equal(0.34375f, progress.value);
+
+		// A score past all four rewards: the bar stops at the fourth.
+		Server.Push("lobby", "Windows", new ArrayList { "DailyQuest", true, new ArrayList { "Kill", "" }, 90,
+			new ArrayList { new ArrayList { 10, 500 }, new ArrayList { 20, 1000 }, new ArrayList { 40, 3000 }, new ArrayList { 80, 8000 } } });
+		Assert.True(Run(() => Text(quest.transform, "Progress/val") == "90"));
+		Assert.Equal(0.5f, progress.value);
+	}
+
+	[Fact]
+	public void J35_TheAllianceDailyQuestShowsNoRewardsOrAllOfThemReached()
+	{
+		EnterLobby();
+		winDailyQuestAlly quest = Scene.Window<winDailyQuestAlly>("BIG:UISprite", "Desc:UILabel", "Progress:UISlider/val:UILabel");
+		for (int i = 1; i <= 3; i++)
+			Scene.Add(quest.transform, "Podzialka" + i + "/val:UILabel", "Podzialka" + i + "/kasa:UILabel");
+		UISlider progress = quest.transform.Find("Progress").GetComponent<UISlider>();
+
+		Server.Push("lobby", "Windows", new ArrayList { "DailyQuestAlly", true, new ArrayList { "Win", "" }, 0, new ArrayList() });
+		Assert.True(Run(() => quest.gameObject.activeSelf && Text(quest.transform, "Progress/val") == "0"), "the window without rewards did not open");
+		Assert.Equal(0f, progress.value);
+
+		Server.Push("lobby", "Windows", new ArrayList { "DailyQuestAlly", true, new ArrayList { "Kill", "" }, 500,
+			new ArrayList { new ArrayList { 100, 5000 }, new ArrayList { 200, 10000 }, new ArrayList { 400, 30000 } } });
+		Assert.True(Run(() => Text(quest.transform, "Progress/val") == "500"));
+		Assert.Equal(0.375f, progress.value);
 	}
 
 	[Fact]
