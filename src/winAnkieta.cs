@@ -180,9 +180,10 @@ public class winAnkieta : WIN
 			}
 			
 			// Send button carries the poll id in a hidden label; the chosen option goes to its
-			// "oid" label.
+			// "oid" label, which starts at 0 (none) for each poll.
 			transform.Find ("btSend").gameObject.SetActive (viewer == 0 && oid == 0 && canVote);
 			transform.Find ("btSend").Find ("aid").GetComponent<UILabel> ().text = id.ToString ();
+			transform.Find ("btSend").Find ("oid").GetComponent<UILabel> ().text = "0";
 			
 		isAfterUpdateData = true;
 	}
@@ -229,8 +230,8 @@ public class winAnkieta : WIN
 	}
 
 	/// <summary>
-	/// Reads ids from the hovered send button; if no option was picked the oid label text must
-	/// still parse as an int or this throws.
+	/// Reads ids from the hovered send button; with no option picked the oid label holds 0, as
+	/// BT_MENU sends.
 	/// </summary>
 	public void BT_SEND () {
 	

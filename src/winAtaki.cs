@@ -13,11 +13,11 @@ public class winAtaki : WIN
     {
         UIGrid uIG = Grid.GetComponent<UIGrid>();
         // The child count is read once before the loop. Destroy is deferred to the end of the
-        // frame, so indexes stay valid while the loop runs.
+        // frame, so indexes stay valid while the loop runs. The row template stays.
         for(int i = uIG.transform.childCount, idx = 0; idx < i; idx ++)
         {
             Transform row = uIG.transform.GetChild(idx);
-            Object.Destroy(row.gameObject);
+            if(row != RowPrefab) Object.Destroy(row.gameObject);
         }
         // Da[2] holds the point counts; index 0 is shown and index 1 is read but never displayed.
         System.Collections.ArrayList pkt = (System.Collections.ArrayList)Da[2];

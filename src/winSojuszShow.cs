@@ -31,10 +31,11 @@ public class winSojuszShow : WIN
 		//	clean
 		var GRID = Grid.GetComponent<UIGrid>();
         // Destroy takes effect at frame end, so old rows still count as children until then; they
-        // are removed before the grid repositions next Update.
+        // are removed before the grid repositions next Update. The row prefabs stay.
         for (int i = 0, imax = GRID.transform.childCount; i < imax; i++)
         {
             Transform child = GRID.transform.GetChild(i);
+            if (child == RowPrefab || child == RowPrefabFree || child == SpanRowPrefab) continue;
             UnityEngine.Object.Destroy(child.gameObject);
         }
 		

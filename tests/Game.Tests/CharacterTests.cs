@@ -200,8 +200,9 @@ public class CharacterTests : GameTest
 	public void J31_TheAttacksWindowOffersAnUpgradeOnlyWhereTheServerAllowsIt()
 	{
 		EnterLobby();
-		winAtaki attacks = Win<winAtaki>("Grid RowPrefab", "PKT:UILabel", "Grid:UIGrid", "RowPrefab/Nazwa:UILabel", "RowPrefab/Img:ToolTip/on:UISprite",
-			"RowPrefab/Img/off:UISprite", "RowPrefab/Progress:UIProgressBar/txt:UILabel", "RowPrefab/btUpgrade:UIButton/Label:UILabel", "RowPrefab/btInfo:ToolTip");
+		// The row template sits in the grid.
+		winAtaki attacks = Win<winAtaki>("Grid RowPrefab=Grid/RowPrefab", "PKT:UILabel", "Grid:UIGrid/RowPrefab/Nazwa:UILabel", "Grid/RowPrefab/Img:ToolTip/on:UISprite",
+			"Grid/RowPrefab/Img/off:UISprite", "Grid/RowPrefab/Progress:UIProgressBar/txt:UILabel", "Grid/RowPrefab/btUpgrade:UIButton/Label:UILabel", "Grid/RowPrefab/btInfo:ToolTip");
 		Windows.OnClickWinAtaki();
 		AssertSent("Ataki");
 		List<Transform> rows = Rows(attacks.Grid, 5);
@@ -220,6 +221,9 @@ public class CharacterTests : GameTest
 		Hover(rows[0].Find("BT_Atak1"));
 		attacks.BT_UPGRADE();
 		AssertSent("Ataki", "Atak1");
+		// The answer opens the window again, from the same template.
+		Assert.True(Run(() => rows[0] == null));
+		Assert.Equal("1/2", Text(Rows(attacks.Grid, 5)[0], "Progress/txt"));
 	}
 
 	[Fact]
@@ -385,6 +389,22 @@ public class CharacterTests : GameTest
 		answers = Rows(poll.Grid, 3);
 		Assert.True(Shown(answers[1], "Ptaszek"));
 		Assert.All(answers, a => Assert.False(a.GetChild(2).gameObject.activeSelf));
+	}
+
+	[Fact]
+	public void J36_AnotherPollOpenedAfterAChoiceInTheFirstSendsNoChoiceOfItsOwn()
+	{
+		winAnkieta poll = OpenPoll();
+		UIToggle answer = Rows(poll.Grid, 3)[1].Find("2").GetComponent<UIToggle>();
+		EventDelegate.Add(answer.onChange, poll.CheckBoxChange);
+		answer.value = true;
+		// The menu's answer for another open poll, 3.
+		Server.Push("lobby", "Windows", new ArrayList { "Ankieta", true, new ArrayList { new ArrayList { new ArrayList { 1, "Next map" }, new ArrayList { 3, "Mascot" } },
+			new ArrayList { "Mascot", 3, "2024-06-01", "2024-06-30", "Which mascot?", "Lion", "Wolf", "", "", 10, 20, 0, 0, 0, 0, 0, 1 } } });
+		Assert.True(Run(() => Text(poll.transform, "Msg") == "Mascot"));
+		Hover(poll.transform.Find("btSend"));
+		poll.BT_SEND();
+		AssertSent("Ankieta", 3, 0);
 	}
 
 	[Fact]

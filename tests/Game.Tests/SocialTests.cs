@@ -141,6 +141,18 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
+	public void J22_TheAllianceOpensASecondTimeWithItsRowPrefabsInTheGrid()
+	{
+		EnterLobby();
+		winSojuszShow alliance = AllianceWindow("Grid/");
+		Press<winSojuszShow>(WC.OnClickWinSojuszOpen, "Sojusz", "Open");
+		Transform first = alliance.Grid.GetChild(3);
+		Press<winSojuszShow>(() => WC.OnClickWinSojusz("Open"), new object[] { "Sojusz", "Open" }, w => first == null);
+		Assert.True(Run(() => alliance.Grid.childCount == 11));
+		Assert.Equal("hopeful", Text(alliance.Grid.GetChild(9), "Nick"));
+	}
+
+	[Fact]
 	public void J23_TheTeamShowsItsSlotsAndADeleteConfirmedInItsDialogRefreshesIt()
 	{
 		EnterLobby();
@@ -251,11 +263,12 @@ public class SocialTests : GameTest
 		return user;
 	}
 
-	static winSojuszShow AllianceWindow()
+	/// <summary>The alliance window, its row prefabs under prefabs ("" or "Grid/").</summary>
+	static winSojuszShow AllianceWindow(string prefabs = "")
 	{
 		const string member = "uid Pos Nick Klub Elite ExpWeek status Status:UISprite OnLine:UISprite BT_Msg: BT_Edit: BT_Del: BT_Add:";
 		return Window<winSojuszShow>("Zaproszenie: BT_DailyQuestAlly: Nazwa Progress:UIProgressBar/Val AV: Grid:UIGrid Scroll:UIScrollView "
-			+ "SpanRowPrefab: " + Row("RowPrefab", member) + " " + Row("RowPrefabFree", member));
+			+ prefabs + "SpanRowPrefab: " + Row(prefabs + "RowPrefab", member) + " " + Row(prefabs + "RowPrefabFree", member));
 	}
 
 	/// <summary>winTeamShow or winGoldTeamShow, its flag sprite on an atlas that has the flag "pl".</summary>
