@@ -112,8 +112,9 @@ public class uiPassiveItem : uiItem<uiPassiveItem>
 		UpgradeGold = (int)ps [11];
 		UpgradeTokeny = (int)ps [12];
 		
-		// Attacks are appended, not replaced, so calling this twice on one card repeats the attack
-		// rows.
+		// Attacks start from a new list, so a card set again neither repeats them nor changes a
+		// card that shared the old list.
+		Attacks = new List<ArrayList>();
 		for (int i = 1; i < it.Count; i++) {
 			var ata = (ArrayList)it [i];
 			Attacks.Add (ata);	

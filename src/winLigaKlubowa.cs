@@ -79,9 +79,8 @@ public class winLigaKlubowa : WIN  {
 	    WYPADA = (int)Opt[2];				// ile spada
 	    LAST_WYPADA = (int)Opt[3];			// ile spada z ostatniej fazy grupowej
 	    
-	    // t starts at 1, so the "Elimination" branches inside this loop never run and only
-	    // numbered leagues are listed.
-	    for(int t=1; t<=LICZBA_LIG;t++){
+	    // t 0 is the "Elimination" entry, then the numbered leagues.
+	    for(int t=0; t<=LICZBA_LIG;t++){
 	        
 	        string sks = t > 0 ? t.ToString() : "Elimination"; 
 	     

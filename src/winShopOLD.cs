@@ -267,7 +267,7 @@ public class winShopOLD : WIN {
 	/// <summary>
 	/// An id "A_B_C" gives avatar "ShopAC", logo "ALogoB" and tint key "ALogoB_C". For example,
 	/// TShirt_PitBull_Black gives ShopTShirtBlack and a white logo per the table. An id with
-	/// exactly two parts throws at a[2].
+	/// two parts, a class with no colours, shows it in white.
 	/// </summary>
 	public void SetAV(Transform Item, string id){
 		
@@ -278,9 +278,9 @@ public class winShopOLD : WIN {
 		string AV_Color = null;
 		
 		if( a.Length > 1 ){
-			AV = a[0]+a[2];
+			AV_Color = a.Length > 2 ? a[2] : "White";
+			AV = a[0]+AV_Color;
 			AV_Logo = a[0]+"Logo"+a[1];
-			AV_Color = a[2];
 		}
 		
 		AV = "Shop"+AV;

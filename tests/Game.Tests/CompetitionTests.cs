@@ -113,7 +113,9 @@ public class CompetitionTests : GameTest
 		Windows.OnClickWinLigaKlubowa();
 		Opens(win);
 
-		Assert.Equal(new[] { "League 1", "League 2", "League 3" }, Rows(win.GridMenu, 3).ConvertAll(r => Text(r, "Label")));
+		List<Transform> menu = Rows(win.GridMenu, 4);
+		Assert.Equal(new[] { "Elimination", "League 1", "League 2", "League 3" }, menu.ConvertAll(r => Text(r, "Label")));
+		Assert.False(menu[0].GetComponent<UIButton>().enabled);
 		List<Transform> rows = Rows(win.GridElimination, 3);
 		Assert.Equal(new[] { "1.Rivals", "2.Ultras", "3.Old Town" }, rows.ConvertAll(r => Text(r, "Pos") + Text(r, "Nazwa")));
 		Assert.Equal(new[] { false, true, false }, rows.ConvertAll(Marked));
