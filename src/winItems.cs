@@ -226,9 +226,8 @@ public class winItems : WIN  {
         // named by Open.
         string DBItemID = UICamera.hoveredObject.transform.name;
 
-        // Every "bt" in the name is removed, not only the prefix, so an id that contains "bt"
-        // changes too.
-        DBItemID=System.Text.RegularExpressions.Regex.Replace(DBItemID, "bt", string.Empty);
+        // Only the leading "bt" is removed, so an id that contains "bt" stays whole.
+        DBItemID=System.Text.RegularExpressions.Regex.Replace(DBItemID, "^bt", string.Empty);
 
         ArrayList Command = new ArrayList() ;
                Command.Add( "Items" ) ;
@@ -248,9 +247,8 @@ public class winItems : WIN  {
     string avSprite = id;
     string LogoSprite = null;
     string LogoColor = null;
-    // Ids with exactly two parts pass this test but CatLogoColor[2] then throws; an id with no '_'
-    // keeps its whole name as the body sprite and gets no logo.
-    if (CatLogoColor.Length > 1)
+    // An id with fewer than three parts keeps its whole name as the body sprite and gets no logo.
+    if (CatLogoColor.Length > 2)
     {
     avSprite = CatLogoColor[0] + CatLogoColor[2];
     LogoSprite = CatLogoColor[0] + "Logo" + CatLogoColor[1];

@@ -28,6 +28,7 @@ public class winPassiveItems : WIN {
     /// whose first entry is the item id.
     /// </summary>
     public override void Open(ArrayList Da) {
+        _PreviewInited = false;
         CategoryPrefab.SetActive(false);
         ItemPrefab.SetActive(false);
         CleanGrid(UIG);
@@ -54,8 +55,6 @@ public class winPassiveItems : WIN {
                 UpdatePreview(uipi);
             }
         }
-        // _PreviewInited is not reset at the start of Open, so a preview flag left over from an
-        // earlier opening can still show the panel.
         ItemPreview.SetActive(_PreviewInited);
         isAfterUpdateData = true;
     }

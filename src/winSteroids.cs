@@ -126,9 +126,8 @@ public class winSteroids : WIN
     public void BT_STEROID_INFO()
     {
         string Id = UICamera.hoveredObject.transform.name;
-        // Every "bt" in the name is removed, so an id that itself contains "bt" would not be found
-        // in SteroidsInfo.
-        string cleanId = Regex.Replace(Id, "bt", string.Empty);
+        // Only the leading "bt" is removed, so an id that itself contains "bt" stays whole.
+        string cleanId = Regex.Replace(Id, "^bt", string.Empty);
         ShowSteroidInfo(cleanId);
     }
 
@@ -164,7 +163,9 @@ public class winSteroids : WIN
             icon.spriteName = s;
         }
         // All bonuses write to the same two labels, so when several are positive only the last of
-        // them is shown.
+        // them is shown; they are cleared first, so an item without a bonus shows none.
+        STT(Info, "Cecha", string.Empty);
+        STT(Info, "Val", string.Empty);
         if (sPower > 0)
         {
             STT(Info, "Cecha", "{lng_Sila}");

@@ -223,6 +223,28 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
+	public void J31_TheBoostsWindowShowsTheBonusOfTheBoostPickedAndNoneForABoostWithout()
+	{
+		EnterLobby();
+		winSteroids boosts = Win<winSteroids>("Scroll CechyGrid SteroidsGrid CechaPrefab SterydPrefab", "Scroll:UIScrollView", "CechyGrid:UIGrid",
+			"SteroidsGrid:UIGrid", "CechaPrefab/Nazwa:UILabel", "CechaPrefab/Val:UILabel", "SterydPrefab/img:UISprite", "SterydPrefab/off",
+			"SterydPrefab/bt", "SterydPrefab/Progress:UIProgressBar", "SteroidInfo/Nazwa:UILabel", "SteroidInfo/Img:UISprite",
+			"SteroidInfo/Cecha:UILabel", "SteroidInfo/Val:UILabel");
+		UIAtlas atlas = Atlas("Steryd1");
+		boosts.SterydPrefab.Find("img").GetComponent<UISprite>().atlas = atlas;
+		boosts.transform.Find("SteroidInfo/Img").GetComponent<UISprite>().atlas = atlas;
+		Windows.OnClickWinSteroids();
+		AssertSent("Steroids");
+		List<Transform> rows = Rows(boosts.SteroidsGrid, 4);
+		Transform info = boosts.transform.Find("SteroidInfo");
+		Assert.Equal("+15", Text(info, "Val"));
+
+		Hover(rows[3].Find("btSteryd4"));
+		boosts.BT_STEROID_INFO();
+		Assert.Equal("", Text(info, "Cecha") + Text(info, "Val"));
+	}
+
+	[Fact]
 	public void J32_PassiveItemsShowTheCategoriesCardsAndPreviewAndSendAnUpgrade()
 	{
 		EnterLobby();
@@ -264,8 +286,12 @@ public class CharacterTests : GameTest
 		EventDelegate.Execute(preview.UpgradeButton.GetComponent<UIButton>().onClick);
 		AssertSent("PassiveItems", 10, 5);
 
-		// The stand-in answers the upgrade with the same list; then another category is picked.
+		// The stand-in answers the upgrade with the same list; an answer that selects none of its items hides the
+		// preview; then another category is picked.
 		Assert.True(Run(() => menu[1] == null));
+		Server.Push("lobby", "Windows", new ArrayList { "PassiveItems", true, new ArrayList { 10, 0 },
+			new ArrayList { new ArrayList { new ArrayList { 7, 1, 3, 10, 10, 5, 20, 0f, 1.5f, 0f, false, 0, 0 } } } });
+		Assert.True(Run(() => !preview.gameObject.activeSelf));
 		menu = Rows(items.MenuCategory, 4);
 		menu[1].SendMessage("OnClick", SendMessageOptions.RequireReceiver);
 		AssertSent("PassiveItems", 20);
@@ -288,7 +314,7 @@ public class CharacterTests : GameTest
 		clothes.ItemPrefab.Find("av_logo").GetComponent<UISprite>().atlas = atlas;
 		Windows.OnClickWinItems();
 		AssertSent("Items");
-		List<Transform> rows = Rows(clothes.Grid, 4);
+		List<Transform> rows = Rows(clothes.Grid, 5);
 
 		Assert.True(camera.enabled);
 		Assert.Equal("TShirt_PitBull", Text(rows[0], "Name"));
@@ -300,10 +326,14 @@ public class CharacterTests : GameTest
 		Assert.Equal("{lng_TShirt_Alpha}\n{lng_Sila}: +3\n{lng_Blok}: +2\n{lng_Speed}: +0.5\n", rows[1].Find("av_logo").GetComponent<ToolTip>().TEXT);
 		Assert.Equal("TakeOff", Text(rows[2], "btCap_Nike_Red/Label"));
 		Assert.False(Shown(rows[3], "btSpray_Skull_Green"));
+		Assert.Equal("TakeOn", Text(rows[4], "btTubtop_Black/Label"));
 
 		Hover(rows[1].Find("btTShirt_Alpha_Black"));
 		clothes.BT_TAKE();
 		AssertSent("Items", "TShirt_Alpha_Black");
+		Hover(Rows(clothes.Grid, 5)[4].Find("btTubtop_Black"));
+		clothes.BT_TAKE();
+		AssertSent("Items", "Tubtop_Black");
 	}
 
 	[Fact]
