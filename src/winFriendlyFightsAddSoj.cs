@@ -132,8 +132,9 @@ public class winFriendlyFightsAddSoj : WIN
 			Hashtable map = (Hashtable)MapsConfig[CurentMap];
 			int maxplayer = (int)map["MaxPlayer"];
 			// Unlike the other two windows, a map change keeps the player count and lowers it only
-			// if it is above the new map's maximum.
-			if (int.Parse(Players.value) > maxplayer)
+			// if it is above the new map's maximum or is no number.
+			int p;
+			if (!int.TryParse(Players.value, out p) || p > maxplayer)
 			{
 				Players.value = maxplayer.ToString();
 			}

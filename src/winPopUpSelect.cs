@@ -43,7 +43,8 @@ public class winPopUpSelect : WIN {
         if (fil.Length > 0) {
             // nic nie pisz
         } else {
-            Filtr.value = c > 0 && !Filtr.isSelected ? filtr : String.Empty;
+            Filtr.value = String.Empty;
+            Filtr.defaultText = c > 0 && !Filtr.isSelected ? filtr : String.Empty;
         }
         Filtr.isSelected = true;
     }

@@ -432,6 +432,32 @@ public class CompetitionTests : GameTest
 		pick.BT_CLICK();
 		Assert.False(pick.gameObject.activeSelf);
 		Asked("[FriendlyFightsAddKraj, [2024-06-09 18:00, m2, 4, Poland, Germany, False], [[3, 4], [0, 0]]]");
+
+		// A list searched locally with a minimum length keeps its rows while nothing is typed.
+		Server.Push("lobby", "Windows", new ArrayList { "PopUpSelect", true, new ArrayList { "winFriendlyFightsAddKraj", "Local", 3, "" },
+			new ArrayList { new ArrayList { 4, "Germany" }, new ArrayList { 5, "Spain" } } });
+		Opens(pick);
+		Rows(pick.Grid.transform, 2);
+	}
+
+	[Fact]
+	public void J29_AnAllianceFightGetsTheNewMapsPlayerCountWhenTheFieldWasCleared()
+	{
+		EnterLobby();
+		winFriendlyFights fights = FriendlyFights();
+		winFriendlyFightsAddSoj add = Win<winFriendlyFightsAddSoj>("SelectDate:UIPopupList", "SelectMap:UIPopupList", "Players:UIInput",
+			"Grid:UIGrid", "AddRowPrefab/Name1:UILabel", "AddRowPrefab/Name2:UILabel", "AddRowPrefab/Add1", "AddRowPrefab/Add2", "BT_Submit",
+			"Side1:UIInput", "Side2:UIInput");
+		EventDelegate.Add(add.SelectMap.onChange, add.MapChange);
+		UICamera.hoveredObject = fights.AddButtons.Find("BT_AddSoj").gameObject;
+		fights.BT_ADD();
+		Opens(add);
+
+		add.Players.value = "";
+		add.SelectMap.value = "docks (EU, 6)";
+		Assert.Equal("6", add.Players.value);
+		add.BT_Submit();
+		Asked("[FriendlyFightsAddSoj, [2024-06-08 18:00, m2, 6, Night Wolves, , True], [[7, 0]]]");
 	}
 
 	[Fact]

@@ -16,6 +16,11 @@ public class UIInput : MonoBehaviour
 		set { mValue = value ?? ""; }
 	}
 
+	/// <summary>
+	/// The hint the field shows while its value is empty.
+	/// </summary>
+	public string defaultText { get; set; }
+
 	public bool isSelected
 	{
 		get { return selection == this; }
