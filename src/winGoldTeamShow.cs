@@ -58,9 +58,8 @@ public class winGoldTeamShow : WIN
 		{
 			Debug.Log("Try download: " + avatar);
 			Transform AV = transform.Find("AV");
-			// A new AvatarImg is added on every open that has an avatar, so reopening stacks
-			// components on AV.
-			AV.gameObject.AddComponent<AvatarImg>();
+			// An AvatarImg is added only on the first open that has an avatar; later opens reuse it.
+			if (AV.GetComponent<AvatarImg>() == null) AV.gameObject.AddComponent<AvatarImg>();
             AvatarImg comp = AV.GetComponent<AvatarImg>();
             comp.SetUrl(avatar);
 		}

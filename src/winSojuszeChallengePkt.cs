@@ -29,10 +29,10 @@ public class winSojuszeChallengePkt : WIN
 		string logDir = (string)Info[3];
 		transform.Find("Nazwa").GetComponent<UILabel>().text = "[a9a9a9][ " + sShort + " ][-] " + sName;
 		// An avatar is loaded only when a logo path is supplied; an AvatarImg component is added
-		// on every open that has one.
+		// on the first open that has one and reused after.
 		if (logDir != string.Empty) {
 			Transform Ava = transform.Find("AV");
-			Ava.gameObject.AddComponent<AvatarImg>();
+			if (Ava.GetComponent<AvatarImg>() == null) Ava.gameObject.AddComponent<AvatarImg>();
 			AvatarImg A = Ava.GetComponent<AvatarImg>();
 			A.SetUrl(logDir);
 		}

@@ -72,9 +72,8 @@ public class winTeamShow : WIN
         {
             Debug.Log("Try download: " + Av);
             Transform trAV = transform.Find("AV");
-            // A new AvatarImg is added each time Open runs with an avatar, and GetComponent then
-            // returns the first one found on the object.
-            trAV.gameObject.AddComponent<AvatarImg>();
+            // An AvatarImg is added only the first time Open runs with an avatar; later opens reuse it.
+            if (trAV.GetComponent<AvatarImg>() == null) trAV.gameObject.AddComponent<AvatarImg>();
             AvatarImg scriptAV = trAV.GetComponent<AvatarImg>();
             
             scriptAV.SetUrl(Av);

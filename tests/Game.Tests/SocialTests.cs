@@ -162,6 +162,7 @@ public class SocialTests : GameTest
 		Assert.Equal("rookie", Text(del.transform, "Nick"));
 		Press<winTeamShow>(del.SendTeamDelUser, new object[] { "Team", "DelUser", 103 }, w => Text(w.Grid.GetChild(2), "Nick") == "");
 		Assert.False(del.gameObject.activeSelf);
+		Assert.Single(team.transform.Find("AV").GetComponents<AvatarImg>());
 	}
 
 	[Fact]
@@ -189,6 +190,7 @@ public class SocialTests : GameTest
 		Press<winGoldTeamShow>(edit.SendTeamEditUser, new object[] { "GoldTeam", "EditUser", 103, 2 },
 			w => w.Grid.GetChild(2).Find("Status").GetComponent<UISprite>().spriteName == "SojuszStatus2");
 		Assert.False(edit.gameObject.activeSelf);
+		Assert.Single(gold.transform.Find("AV").GetComponents<AvatarImg>());
 	}
 
 	List<ArrayList> Requests()
