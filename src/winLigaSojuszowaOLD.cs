@@ -46,6 +46,7 @@ public class winLigaSojuszowaOLD : WIN
             UILabel LBL = TR.Find("Label").GetComponent<UILabel>();
 
             LBL.text = "{lng_AllianceLeague" + u + "}";
+            STT(TR, "val", u);
 
             UIButton BTN = TR.GetComponent<UIButton>();
             bool is_Enabled = (u != TAB ? true : false);
