@@ -72,7 +72,7 @@ public class winSojuszShow : WIN
 		stepLabel.text = Val + "/" + Max;
 		if (logDir != string.Empty) {
 			Transform Ava = transform.Find("AV");
-			Ava.gameObject.AddComponent<AvatarImg>();
+			if (Ava.GetComponent<AvatarImg>() == null) Ava.gameObject.AddComponent<AvatarImg>();
 			AvatarImg A = Ava.GetComponent<AvatarImg>();
 			A.SetUrl(logDir);	
 		}

@@ -150,6 +150,7 @@ public class SocialTests : GameTest
 		Press<winSojuszShow>(() => WC.OnClickWinSojusz("Open"), new object[] { "Sojusz", "Open" }, w => first == null);
 		Assert.True(Run(() => alliance.Grid.childCount == 11));
 		Assert.Equal("hopeful", Text(alliance.Grid.GetChild(9), "Nick"));
+		Assert.Single(alliance.transform.Find("AV").GetComponents<AvatarImg>());
 	}
 
 	[Fact]
