@@ -75,6 +75,11 @@ public class NetworkConnection : MonoBehaviour
 		mainThread.Start();
 	}
 
+	private void OnDestroy()
+	{
+		_isRunning = false;
+	}
+
 	private void MainThread()
 	{
 		while (_isRunning)
@@ -142,6 +147,7 @@ public class NetworkConnection : MonoBehaviour
 		}
         catch (Exception ex)
 		{
+			isConnected = false;
 			Say("SocketException: " + ex);
 			GUIGameController.getInstance().LoadingUpdate("SocketException: " + ex);
 		}
@@ -194,7 +200,7 @@ public class NetworkConnection : MonoBehaviour
 	{
 		while (_isRunning)
 		{
-			while (isConnected)
+			while (_isRunning && isConnected)
 			{
 				try
 				{
@@ -251,7 +257,7 @@ public class NetworkConnection : MonoBehaviour
 	{
 		while (_isRunning)
 		{
-			while (isConnected)
+			while (_isRunning && isConnected)
 			{
 				try
 				{
@@ -270,8 +276,9 @@ public class NetworkConnection : MonoBehaviour
 						}
 					}
 				}
-                catch (Exception)
+                catch (Exception ex)
 				{
+					SayError("MyException SendCGE: " + ex);
 				}
 				Thread.Sleep(10);
 			}

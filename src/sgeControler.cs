@@ -291,8 +291,8 @@ public class sgeControler : MonoBehaviour
     {
         while (isActive)
         {
-            // Any exception, including a malformed message, is swallowed; the rest of that batch
-            // stays queued for the next pass.
+            // Any exception, including a malformed message, is logged and that message dropped; the
+            // rest of that batch stays queued for the next pass.
             try
             {
                 while (sgeQ.Count > 0)
@@ -305,8 +305,9 @@ public class sgeControler : MonoBehaviour
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.LogError("MyException execSGE: " + ex);
             }
             System.Threading.Thread.Sleep(10);
         }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -32,5 +34,41 @@ public class PacketPathTests : GameTest
 		listener.Stop();
 		Assert.Equal(300, nc.avgPing.average);
 		Assert.Equal(0.3f, NetworkInterpolatedTransform.LAG, 3);
+	}
+
+	[Fact]
+	public void AMessageThatCannotBeDecodedAndAWriteToADroppedLinkAreLogged()
+	{
+		Scene.Loading();
+		Scene.Root("GUI").gameObject.AddComponent<GUIGameController>().enabled = false;
+		new GameObject("sge").AddComponent<sgeControler>();
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		NetworkConnection nc = new GameObject("nc").AddComponent<NetworkConnection>();
+		nc.Connected += (s, e) => { };
+		nc.Disconnected += (s, e) => { };
+		nc.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+		StandInPlayer.Frame();
+		List<string> errors = new List<string>();
+		Action<string, bool> logged = (text, error) => { if (error) lock (errors) errors.Add(text); };
+		StandInPlayer.Logged += logged;
+		try {
+			// A string whose length prefix runs past the end of the body.
+			byte[] packet = new CGE(PID.Ping, new ArrayList { "ping" }).getBB();
+			packet[8] = 100;
+			using (TcpClient server = listener.AcceptTcpClient()) {
+				server.GetStream().Write(packet, 0, packet.Length);
+				Assert.True(StandInPlayer.RunUntil(() => { lock (errors) return errors.Exists(e => e.Contains("bb2al")); }, 300, 5));
+				server.LingerState = new LingerOption(true, 0);
+			}
+			listener.Stop();
+			Thread.Sleep(100);
+			Assert.True(StandInPlayer.RunUntil(() => {
+				nc.Send(PID.Ping, new ArrayList { 1 });
+				lock (errors) return errors.Exists(e => e.Contains("SendCGE"));
+			}, 300, 5));
+		} finally {
+			StandInPlayer.Logged -= logged;
+		}
 	}
 }
