@@ -124,13 +124,16 @@ public class UltraConnection : MonoBehaviour
 		string output = String.Empty;
 		// Tabs and newlines both separate fields and empty entries are dropped, so the first four
 		// non-empty fields must be server, port, asset URL and translation URL in that order;
-		// fewer fields throw, and a non-numeric port throws in int.Parse.
+		// a failed download, fewer fields or a non-numeric port are reported and start-up stops.
 		string[] lines = www.text.Split (delimiterChars, StringSplitOptions.RemoveEmptyEntries);
 		foreach (string s in lines) {
 			output += s + " ";
 		}
+		if (www.error != null || lines.Length < 4 || !int.TryParse (lines [1], out PORT)) {
+			OnError ("ERROR: Config\n" + www.error);
+			yield break;
+		}
 		SERV = lines [0].ToString ().Trim ();
-		PORT = int.Parse (lines [1]);
 		ASSET_URL = lines [2].ToString ().Trim ();
 		LNG_URL = lines [3].ToString ().Trim ();
 		// English is always loaded first so keys missing from the local language fall back to the
@@ -208,7 +211,7 @@ public class UltraConnection : MonoBehaviour
 		string[] lines = www.text.Split (delimiterChars, StringSplitOptions.RemoveEmptyEntries);
 		delimiterChars = new char[]{'='};
 		foreach (string s in lines) {
-			string[] tmp = s.Split (new char[]{'='});
+			string[] tmp = s.Split (new char[]{'='}, 2);
 			if (tmp.Length > 1) {
 				string id = tmp [0];
 				string val = tmp [1];
@@ -240,7 +243,7 @@ public class UltraConnection : MonoBehaviour
 			int Exit = 0;
 			string Args = "/Q";
 			string app = "Updater.exe";
-			ProcessStartInfo start = new ProcessStartInfo (app, Args);
+			ProcessStartInfo start = new ProcessStartInfo (app, new string[] { Args });
 			start.UseShellExecute = false;
 			start.CreateNoWindow = true;						
 			Process p = Process.Start (start);			
@@ -250,14 +253,16 @@ public class UltraConnection : MonoBehaviour
 			if (disposed) {
 				Exit = p.ExitCode;
 			}
+			p.Dispose ();
 			// A non-zero exit code starts the updater again with "/S" and quits the game so the
 			// updater can run alone.
 			if (Exit != 0) {
 				Args = "/S";
-				start = new ProcessStartInfo (app, Args);
+				start = new ProcessStartInfo (app, new string[] { Args });
 				start.UseShellExecute = false;
 				start.CreateNoWindow = true;	
 				p = Process.Start (start);
+				p.Dispose ();
 				Application.Quit ();
 				return;
 			}
@@ -387,10 +392,9 @@ public class UltraConnection : MonoBehaviour
 	//ponowna proba polaczenia sie z serwerem
 	public IEnumerator Reconnect ()
 	{
-		// The yield here only pauses one frame; execution then continues into the retry logic, so
-		// a hard disconnect does not stop the reconnect attempt by itself.
+		// A hard disconnect ends the coroutine, so a deliberately closed connection is not reopened.
 		if (HardDisconnet) {						
-			yield return null;
+			yield break;
 		}
 		ReconectCounter++;
 		GUIGC.LoadingActive (true);
@@ -894,11 +898,10 @@ public class UltraConnection : MonoBehaviour
 
 	public IEnumerator ReconnectW ()
 	{
-		// After a hard disconnect the URL is opened, but the coroutine still resumes after one
-		// frame and counts the attempt.
+		// After a hard disconnect the URL is opened and the coroutine ends without reconnecting.
 		if (HardDisconnet) {
 			Application.OpenURL ("../?hard");
-			yield return null;
+			yield break;
 		}
 		ReconectCounterW++;
 		GUIGC.LoadingActive (true);
