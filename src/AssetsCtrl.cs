@@ -82,11 +82,15 @@ public class AssetsCtrl : MonoBehaviour
     protected IEnumerator INIT()
     {
         // Unload(false) releases the bundles but keeps objects already loaded from them alive, so
-        // existing templates and spawns stay intact.
-        foreach(var p in ASSETS)
-            p.Value.Unload(false);
+        // existing templates and spawns stay intact. A bundle kept under several keys is unloaded
+        // once.
+        foreach(var p in new HashSet<AssetBundle>(ASSETS.Values))
+            p.Unload(false);
 
         ASSETS = new Dictionary<string, AssetBundle>();
+        MANIFESTS.Clear();
+        ManifestsLoaded = false;
+        BundlesFailed = false;
 
         // The cache queries in genBundles need the cache to be ready.
         while (Caching.ready == false)
@@ -102,6 +106,12 @@ public class AssetsCtrl : MonoBehaviour
         }
 
         yield return StartCoroutine(genBundles());
+
+        // A pack that fails to download does not raise onComplete either.
+        if (BundlesFailed)
+        {
+            yield break;
+        }
 
 #pragma warning disable 0618
         if (onComplete != null)
@@ -163,6 +173,7 @@ public class AssetsCtrl : MonoBehaviour
                 }
                 else
                 {
+                    attempts++;
                     fileContents = www.downloadHandler.text;
                 }
             }
@@ -203,7 +214,16 @@ public class AssetsCtrl : MonoBehaviour
 
             ///////////////////////
             AssetBundle assetBundle = DownloadHandlerAssetBundle.GetContent(uwr);
+            if (assetBundle == null)
+            {
+#pragma warning disable 0618
+                if (onError != null) onError("ERROR: Download manifest " + name + "\n" + uwr.error);
+#pragma warning restore
+                yield break;
+            }
             AssetBundleManifest abm = assetBundle.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
+            // Unload(false) keeps abm; releasing the bundle lets a later Init load it again.
+            assetBundle.Unload(false);
             ///////////////////////
 
             Curent++;
@@ -286,7 +306,7 @@ public class AssetsCtrl : MonoBehaviour
                 bool AllOK = false;
                 int tryTime = 5;
                 // The idle timer is shared by all attempts for this bundle and restarts on each
-                // frame where downloadedBytes is above zero. Ten seconds without that aborts the
+                // frame where downloadedBytes has grown. Ten seconds without that aborts the
                 // whole run, not just this attempt.
                 float lastDataTime = Time.time;
                 float idleTimeout = 10f;
@@ -296,6 +316,7 @@ public class AssetsCtrl : MonoBehaviour
                     ///////////////////////
                     UnityWebRequest request = UnityWebRequest.GetAssetBundle(url, Hash, 0);
                     request.SendWebRequest();
+                    ulong lastBytes = 0;
 
                     while(!request.isDone)
                     {
@@ -309,10 +330,14 @@ public class AssetsCtrl : MonoBehaviour
                             if(onError != null) onError("ERROR: Timeout " + aBN + " "+idleTimeout +"s. Restart game.");
 #pragma warning restore
                             request.Abort();
+                            BundlesFailed = true;
                             yield break;
                         }
-                        if(request.downloadedBytes > 0)
+                        if(request.downloadedBytes > lastBytes)
+                        {
+                            lastBytes = request.downloadedBytes;
                             lastDataTime = Time.time;
+                        }
                         yield return null;
                     }
 #pragma warning disable 0618
@@ -336,13 +361,14 @@ public class AssetsCtrl : MonoBehaviour
 
                     ///////////////////////
                 }
-                // After six failures no further bundle is downloaded or loaded, yet INIT still
-                // raises onComplete.
+                // After six failures no further bundle is downloaded or loaded, and INIT does not
+                // raise onComplete.
                 if (!AllOK)
                 {
 #pragma warning disable 0618
                     if (onError != null) onError("ERROR Download: " + aBN);
 #pragma warning restore
+                    BundlesFailed = true;
                     yield break;
                 }
             } //for
@@ -434,7 +460,7 @@ public static void LoadSceneAsync(string scene, LoadSceneMode loadSceneMode = Lo
         // On failure the error is logged and no completion callback fires.
         try
         {
-            asyncLoad = SceneManager.LoadSceneAsync(scene);
+            asyncLoad = SceneManager.LoadSceneAsync(scene, loadSceneMode);
         }
         catch(Exception e)
         {
@@ -560,7 +586,10 @@ public static void LoadSceneAsync(string scene, LoadSceneMode loadSceneMode = Lo
         if(PREFAB == null) {
             PREFAB = get(A);
             if (!PREFAB)
+            {
                 Debug.Log(">>>>>>>>>>>  BRAK: "+A.Bundle+", "+A.Name);
+                return null;
+            }
             Add(PREFAB, A);
 			                PREFAB = _PREFABS.TryPeek(A);
             if (PREFAB == null)
@@ -802,6 +831,7 @@ public static void LoadSceneAsync(string scene, LoadSceneMode loadSceneMode = Lo
     }
 
     static bool ManifestsLoaded = false;
+    static bool BundlesFailed = false;
 
     static string _Platform = null;
     public static string Platform

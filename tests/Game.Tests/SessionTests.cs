@@ -2,6 +2,7 @@ extern alias server;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using server::GameServer;
 using UnityEngine;
 using Xunit;
@@ -15,9 +16,9 @@ public class SessionTests : GameTest
 	}
 
 	/// <summary>Start-up with the loading screen and the login window only (no lobby HUD).</summary>
-	void StartToLogin()
+	void StartToLogin(string data = null)
 	{
-		StartServer();
+		StartServer(data);
 		Scene.Loading();
 		Scene.Window<winLogin>("Nick:UIInput", "Pass:UIInput", "CheckboxRemember:UIToggle");
 		StartScene.Create();
@@ -45,6 +46,25 @@ public class SessionTests : GameTest
 		login.BT_LOGIN();
 		Received sent = Sent("lobby", "Login");
 		Assert.Equal(new object[] { "1.49", "NickPass", "tester", "secret", "pl" }, sent.Values.GetRange(0, 5).ToArray());
+	}
+
+	[Fact]
+	public void J1_AConfigThatCannotBeHadIsShownOnTheLoadingScreen()
+	{
+		string data = CopyOfServerData();
+		File.Delete(Path.Combine(data, "www/game/config.txt"));
+		StartToLogin(data);
+		Assert.True(Run(() => LoadingText.StartsWith("ERROR: Config")));
+	}
+
+	[Fact]
+	public void J1_ATranslationKeepsTheEqualsSignsOfItsText()
+	{
+		string data = CopyOfServerData();
+		File.AppendAllText(Path.Combine(data, "www/lang/en.ini"), "Rule=1 win = 3 points;\n");
+		StartToLogin(data);
+		Assert.True(Run(() => Scene.Get<winLogin>("Windows/winLogin").gameObject.activeSelf));
+		Assert.Equal("1 win = 3 points", UC.TranslateIT("Rule"));
 	}
 
 	[Fact]
@@ -123,6 +143,58 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
+	public void J3_ASecondInitLoadsThePacksAgainAndAnUnknownAssetSpawnsNothing()
+	{
+		int completed = 0;
+		int[] loaded = new int[2];
+		AssetsCtrl.onComplete += () => completed++;
+		AssetsCtrl.onProgressLoad += (name, curent, all, p) => { loaded[0] = curent; loaded[1] = all; };
+		StartToLogin();
+		LogIn("tester", "secret");
+		Assert.True(Run(() => completed == 1, 3000));
+		int packs = loaded[1];
+		Assert.Equal(packs, loaded[0]);
+
+		Assert.Null(AssetsCtrl.Spawn("NoSuchAsset"));
+		AssetsCtrl.Init("http://127.0.0.1:" + Server.HttpPort + "/assets/");
+		Assert.True(Run(() => completed == 2, 3000));
+		Assert.Equal(new[] { packs, packs }, loaded);
+		Assert.Contains("hit", AssetsCtrl.getAll<AudioClip>("sounds").ConvertAll(c => c.name));
+	}
+
+	[Fact]
+	public void J3_AnEmptyAssetListFinishesTheLoad()
+	{
+		string data = CopyOfServerData();
+		File.WriteAllText(Path.Combine(data, "www/assets/Win/list.txt"), "");
+		StartToLogin(data);
+		LogIn("tester", "secret");
+		Assert.NotNull(Sent("lobby", "AfterLogin", 3000));
+	}
+
+	[Fact]
+	public void J3_AManifestThatCannotBeHadIsReported()
+	{
+		string data = CopyOfServerData();
+		File.AppendAllText(Path.Combine(data, "www/assets/Win/list.txt"), "\nmissing\n");
+		StartToLogin(data);
+		LogIn("tester", "secret");
+		Assert.True(Run(() => LoadingText.StartsWith("ERROR: Download manifest missing"), 3000));
+		Assert.Null(Sent("lobby", "AfterLogin", 200));
+	}
+
+	[Fact]
+	public void J3_APackThatCannotBeHadIsReportedAndTheLobbyIsNotEntered()
+	{
+		string data = CopyOfServerData();
+		File.Delete(Path.Combine(data, "www/assets/Win/main/sounds"));
+		StartToLogin(data);
+		LogIn("tester", "secret");
+		Assert.True(Run(() => LoadingText == "ERROR Download: sounds", 3000));
+		Assert.Null(Sent("lobby", "AfterLogin", 200));
+	}
+
+	[Fact]
 	public void J4_TheLobbyLevelLoadsAskForTheGuiAndShowsWhatTheServerSent()
 	{
 		EnterLobby();
@@ -157,6 +229,35 @@ public class SessionTests : GameTest
 		Server.Push("world", "Ping", new ArrayList { 0 });
 		Assert.True(Run(() => UC.NCW.avgPing.average > 0));
 		Assert.Equal(UC.NCW.avgPing.average / 1000f, NetworkInterpolatedTransform.LAG);
+	}
+
+	[Fact]
+	public void J5_ADestroyedWorldConnectionStopsPinging()
+	{
+		EnterLobby();
+		UC.ConnectW(StandInServer.Host, Server.WorldPort, "w1");
+		Assert.NotNull(Sent("world", "Ping", 6000));
+		Object.Destroy(UC.NCW);
+		StandInPlayer.Frame();
+		Thread.Sleep(300);
+		int pings = Server.Received.FindAll(r => r.Role == "world" && r.Pid == "Ping").Count;
+		Thread.Sleep(2500);
+		Assert.Equal(pings, Server.Received.FindAll(r => r.Role == "world" && r.Pid == "Ping").Count);
+	}
+
+	[Fact]
+	public void J5_AfterAHardDisconnectNeitherLinkIsOpenedAgain()
+	{
+		EnterLobby();
+		UC.ConnectW(StandInServer.Host, Server.WorldPort, "w1");
+		Assert.NotNull(Sent("world", "Login"));
+
+		UC.DisconnectFromServer();
+		UC.NCW.Disconnect();
+		Assert.True(Run(() => StandInPlayer.OpenedUrls.Contains("../?hard")));
+		Run(() => false, 300);
+		Assert.Single(Server.Received.FindAll(r => r.Role == "lobby" && r.Pid == "Login"));
+		Assert.Single(Server.Received.FindAll(r => r.Role == "world" && r.Pid == "Login"));
 	}
 
 	[Fact]
