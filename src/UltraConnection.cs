@@ -243,7 +243,7 @@ public class UltraConnection : MonoBehaviour
 			int Exit = 0;
 			string Args = "/Q";
 			string app = "Updater.exe";
-			ProcessStartInfo start = new ProcessStartInfo (app, new string[] { Args });
+			ProcessStartInfo start = new ProcessStartInfo (app, Args);
 			start.UseShellExecute = false;
 			start.CreateNoWindow = true;						
 			Process p = Process.Start (start);			
@@ -258,7 +258,7 @@ public class UltraConnection : MonoBehaviour
 			// updater can run alone.
 			if (Exit != 0) {
 				Args = "/S";
-				start = new ProcessStartInfo (app, new string[] { Args });
+				start = new ProcessStartInfo (app, Args);
 				start.UseShellExecute = false;
 				start.CreateNoWindow = true;	
 				p = Process.Start (start);
