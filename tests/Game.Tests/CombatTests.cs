@@ -144,7 +144,7 @@ public class CombatTests : GameTest
 		Assert.Null(me.AV.inHand_R);
 		Assert.Equal(0, me.AV.Hand_R.childCount);
 
-		// The cap the avatar wears comes back with it, not beside a hidden copy.
+		// The cap the avatar wears comes back with it, not beside a hidden copy; a mask no bundle holds is left off.
 		Server.PushReplies("world", "Windows Respawn");
 		Assert.True(Run(() => me.transform.position.Equals(new Vector3(18, 0, 18))));
 		Assert.Equal(1, me.AV.Head.childCount);
