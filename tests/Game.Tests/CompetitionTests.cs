@@ -369,6 +369,9 @@ public class CompetitionTests : GameTest
 		"RowPrefab/OnLine:UILabel", "RowPrefab/Lvl:UILabel", "Grid:UIGrid", "Scroll:UIScrollView", "AddButtons:UIGrid/BT_AddKlub",
 		"AddButtons/BT_AddSoj", "AddButtons/BT_AddKraj", "AddButtons/BT_AddFriends" };
 
+	static readonly string[] AddFightParts = { "SelectDate:UIPopupList", "SelectMap:UIPopupList", "Players:UIInput", "Grid:UIGrid",
+		"AddRowPrefab/Name1:UILabel", "AddRowPrefab/Name2:UILabel", "AddRowPrefab/Add1", "AddRowPrefab/Add2", "BT_Submit", "Side1:UIInput", "Side2:UIInput" };
+
 	static winFriendlyFights FriendlyFights()
 	{
 		winFriendlyFights win = Win<winFriendlyFights>(FightRows);
@@ -408,9 +411,7 @@ public class CompetitionTests : GameTest
 	{
 		EnterLobby();
 		winFriendlyFights fights = FriendlyFights();
-		winFriendlyFightsAddKraj add = Nested<winFriendlyFightsAddKraj>("SelectDate:UIPopupList", "SelectMap:UIPopupList", "Players:UIInput",
-			"Grid:UIGrid", "AddRowPrefab/Name1:UILabel", "AddRowPrefab/Name2:UILabel", "AddRowPrefab/Add1", "AddRowPrefab/Add2", "BT_Submit",
-			"Side1:UIInput", "Side2:UIInput");
+		winFriendlyFightsAddKraj add = Nested<winFriendlyFightsAddKraj>(AddFightParts);
 		winPopUpSelect pick = Win<winPopUpSelect>("Scroll:UIScrollView", "Grid:UIGrid", "PrefabRow/name:UILabel", "PrefabRow/id:UILabel", "Filtr:UIInput");
 		UICamera.hoveredObject = fights.AddButtons.Find("BT_AddKraj").gameObject;
 		fights.BT_ADD();
@@ -447,9 +448,7 @@ public class CompetitionTests : GameTest
 	{
 		EnterLobby();
 		winFriendlyFights fights = FriendlyFights();
-		winFriendlyFightsAddSoj add = Win<winFriendlyFightsAddSoj>("SelectDate:UIPopupList", "SelectMap:UIPopupList", "Players:UIInput",
-			"Grid:UIGrid", "AddRowPrefab/Name1:UILabel", "AddRowPrefab/Name2:UILabel", "AddRowPrefab/Add1", "AddRowPrefab/Add2", "BT_Submit",
-			"Side1:UIInput", "Side2:UIInput");
+		winFriendlyFightsAddSoj add = Win<winFriendlyFightsAddSoj>(AddFightParts);
 		EventDelegate.Add(add.SelectMap.onChange, add.MapChange);
 		UICamera.hoveredObject = fights.AddButtons.Find("BT_AddSoj").gameObject;
 		fights.BT_ADD();

@@ -9,19 +9,26 @@ using Xunit;
 
 public class PacketPathTests : GameTest
 {
-	[Fact]
-	public void PacketWrittenByCgeReachesItsHandlerThroughTheFraming()
+	/// <summary>Connects a NetworkConnection to the test's own listener; it reports on the loading screen.</summary>
+	static NetworkConnection Connect(TcpListener listener)
 	{
-		// NetworkConnection reports on the loading screen.
 		Scene.Loading();
 		Scene.Root("GUI").gameObject.AddComponent<GUIGameController>().enabled = false;
 		new GameObject("sge").AddComponent<sgeControler>();
-		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		NetworkConnection nc = new GameObject("nc").AddComponent<NetworkConnection>();
 		nc.Connected += (s, e) => { };
+		nc.Disconnected += (s, e) => { };
 		nc.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
 		StandInPlayer.Frame();
+		return nc;
+	}
+
+	[Fact]
+	public void PacketWrittenByCgeReachesItsHandlerThroughTheFraming()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		NetworkConnection nc = Connect(listener);
 
 		// comPing: the round trip is the local clock (frozen without a cTime) less the time sent.
 		byte[] packet = new CGE(PID.Ping, new ArrayList { -3000 }).getBB();
@@ -39,16 +46,8 @@ public class PacketPathTests : GameTest
 	[Fact]
 	public void AMessageThatCannotBeDecodedAndAWriteToADroppedLinkAreLogged()
 	{
-		Scene.Loading();
-		Scene.Root("GUI").gameObject.AddComponent<GUIGameController>().enabled = false;
-		new GameObject("sge").AddComponent<sgeControler>();
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		NetworkConnection nc = new GameObject("nc").AddComponent<NetworkConnection>();
-		nc.Connected += (s, e) => { };
-		nc.Disconnected += (s, e) => { };
-		nc.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
-		StandInPlayer.Frame();
+		NetworkConnection nc = Connect(listener);
 		List<string> errors = new List<string>();
 		Action<string, bool> logged = (text, error) => { if (error) lock (errors) errors.Add(text); };
 		StandInPlayer.Logged += logged;
