@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Scene singleton holding the two flags and two bases. The first instance to wake is kept across
-/// scene loads; a later one, as a reloaded scene brings, removes itself.
+/// scene loads; a later one, as a reloaded scene brings, removes itself with its flags and bases.
 /// </summary>
 public class CTFSystem : MonoBehaviour {
     public Transform flagRed;
@@ -15,6 +15,10 @@ public class CTFSystem : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
         if (instance != null && instance != this) {
+            Destroy(flagRed.gameObject);
+            Destroy(flagBlue.gameObject);
+            Destroy(BaseRed.gameObject);
+            Destroy(BaseBlue.gameObject);
             Destroy(gameObject);
             return;
         }

@@ -110,6 +110,16 @@ public class WorldTests : GameTest
 		Assert.Equal("21", ctf.flagRed.name);
 		Assert.Equal(new Vector3(80, 0, 80), ctf.flagRed.position);
 		Assert.Equal("Base", ctf.BaseBlue.tag);
+		// A second system, as a reloaded scene brings, goes with its own flags and bases; the first one stays.
+		GameObject again = new GameObject("CTF");
+		again.SetActive(false);
+		CTFSystem copy = again.AddComponent<CTFSystem>();
+		Transform[] parts = { copy.flagRed = new GameObject("FlagRed").transform, copy.flagBlue = new GameObject("FlagBlue").transform,
+			copy.BaseRed = new GameObject("BaseRed").transform, copy.BaseBlue = new GameObject("BaseBlue").transform };
+		again.SetActive(true);
+		StandInPlayer.Frame();
+		Assert.Same(ctf, CTFSystem.getInstance());
+		Assert.True(again == null && System.Array.TrueForAll(parts, t => t == null));
 		Assert.Equal(new Vector3(18, 0, 18), ctf.BaseBlue.position);
 	}
 
