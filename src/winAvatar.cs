@@ -426,7 +426,7 @@ public class winAvatar : WIN
     {
       string tname = UICamera.hoveredObject.transform.name;
 
-      string AvKlasa = Regex.Replace(tname,"bt",string.Empty);
+      string AvKlasa = Regex.Replace(tname,"^bt",string.Empty);
 
       // Previewing another class resets both outfits to "Default" but keeps the colours currently
       // being edited.
