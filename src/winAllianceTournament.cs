@@ -32,9 +32,9 @@ public class winAllianceTournament : WIN
 		var list = (ArrayList)da[5];
 
 		// Status 1 shows the add button, status 2 the added marker; other values hide both.
-		var bool_show_add = (status == 1) ? true : false;
+		var bool_show_add = (status == 1);
 		winGO.transform.Find ("btAdd").gameObject.SetActive (bool_show_add);
-		var bool_show_added = (status == 2) ? true : false;
+		var bool_show_added = (status == 2);
 		winGO.transform.Find ("Added").gameObject.SetActive (bool_show_added);
 
 		string idName = (string)tournament [0];
@@ -42,7 +42,7 @@ public class winAllianceTournament : WIN
 		int idPort = (int)tournament [2];
 		// Enter button is shown only when both name and host are non-empty; its child labels carry
 		// the connection data read back by BT_WorldEnter.
-		var bool_show_enter = (idName != string.Empty && idHost != string.Empty) ? true : false;
+		var bool_show_enter = (idName != string.Empty && idHost != string.Empty);
 		winGO.transform.Find ("btEnter").gameObject.SetActive (bool_show_enter);
 		winGO.transform.Find ("btEnter").Find ("wid").GetComponent<UILabel> ().text = idName;
 		winGO.transform.Find ("btEnter").Find ("host").GetComponent<UILabel> ().text = idHost;

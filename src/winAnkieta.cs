@@ -66,7 +66,7 @@ public class winAnkieta : WIN
 			// oid is the option already chosen, 0 meaning none; winner names the winning option;
 			// viewer 1 means results view.
 			int oid = (int)vote [15];
-			bool canVote = ((int)vote [16] == 1) ? true : false;
+			bool canVote = ((int)vote [16] == 1);
 		
 		Debug.Log ("canVote: " + canVote);
 		

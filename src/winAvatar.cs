@@ -201,7 +201,7 @@ public class winAvatar : WIN
             
         // The preview label is shown only when the displayed class differs from the player's own
         // class.
-        bool isUzywany = klasa==mKlasa ? false:true;
+        bool isUzywany = klasa!=mKlasa;
         winGO.transform.Find("Preview").GetComponentInChildren<UILabel>().enabled = isUzywany;
         
         PlayerShop.gameObject.SetActive(true);
@@ -443,7 +443,7 @@ public class winAvatar : WIN
     {
       // The skin section shows only when the class has more than one skin. The filter does not
       // affect this.
-      bool SkinCout       = ALL_SKINS.Count > 1 ? true : false;
+      bool SkinCout       = ALL_SKINS.Count > 1;
       Transform skinsTR   = transform.Find("TorsSkins");
       skinsTR.gameObject.SetActive(SkinCout);
     

@@ -27,13 +27,13 @@ public class winBag : WIN
         STT(UIG.transform.Find("Dop3"), "Val", Dop3.ToString("N0"));
         STT(UIG.transform.Find("Dop4"), "Val", Dop4.ToString("N0"));
 
-        UIG.transform.Find("PremiumKasa").gameObject.SetActive(PremiumKasa==0 ? false : true);
-        UIG.transform.Find("PremiumPD").gameObject.SetActive(PremiumPrzedmioty==0 ? false : true);
-        UIG.transform.Find("Kasa").gameObject.SetActive(Kasa==0 ? false : true);
-        UIG.transform.Find("Dop1").gameObject.SetActive(Dop1==0 ? false : true);
-        UIG.transform.Find("Dop2").gameObject.SetActive(Dop2==0 ? false : true);
-        UIG.transform.Find("Dop3").gameObject.SetActive(Dop3==0 ? false : true);
-        UIG.transform.Find("Dop4").gameObject.SetActive(Dop4==0 ? false : true);
+        UIG.transform.Find("PremiumKasa").gameObject.SetActive(PremiumKasa!=0);
+        UIG.transform.Find("PremiumPD").gameObject.SetActive(PremiumPrzedmioty!=0);
+        UIG.transform.Find("Kasa").gameObject.SetActive(Kasa!=0);
+        UIG.transform.Find("Dop1").gameObject.SetActive(Dop1!=0);
+        UIG.transform.Find("Dop2").gameObject.SetActive(Dop2!=0);
+        UIG.transform.Find("Dop3").gameObject.SetActive(Dop3!=0);
+        UIG.transform.Find("Dop4").gameObject.SetActive(Dop4!=0);
         // The grid is repositioned after rows are hidden so the remaining rows close up without
         // gaps.
         UIG.repositionNow = true;

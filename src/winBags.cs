@@ -26,7 +26,7 @@ public class winBags : WIN
 			rowTR.name = "Bag" + i.ToString ();
 			// Every row shares the same condition, so all bags unlock together when Stars reaches
 			// Max_Stars.
-			bool canGet = Stars >= Max_Stars ? true:false;
+			bool canGet = Stars >= Max_Stars;
 			// The button name "btGet"+n carries the bag number that BT_GET reads back.
 			Transform btTR =rowTR.Find ("bt");btTR.name = "btGet" + i.ToString ();
 

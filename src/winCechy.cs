@@ -115,7 +115,7 @@ public class winCechy : WIN
 
         // The block overlay appears only when the level total changed since the previous open; the
         // first open (PKTS 0) never blocks.
-        bool IsShow = (PKTS == 0 || PKTS == Pkty) ? false : true;
+        bool IsShow = !(PKTS == 0 || PKTS == Pkty);
         if (Block)
         {
             Block.gameObject.SetActive(IsShow);

@@ -28,10 +28,10 @@ public class winCountryTournament : WIN
            ArrayList tournamentsArchive = (ArrayList)A[5];
    
            // Status 1 offers sign-up, 2 shows registered; any other value shows neither.
-           bool boolAdd2Tournament = TorIDStatus == 1 ? true : false;
+           bool boolAdd2Tournament = TorIDStatus == 1;
            winGO.transform.Find("btAdd").gameObject.SetActive(boolAdd2Tournament);
    
-           bool boolRegisteredForTorInfo = TorIDStatus == 2 ? true : false;
+           bool boolRegisteredForTorInfo = TorIDStatus == 2;
            winGO.transform.Find("Added").gameObject.SetActive(boolRegisteredForTorInfo);
    
            string wid = (string)NextTorInfo[0];
@@ -39,7 +39,7 @@ public class winCountryTournament : WIN
            int port = (int)NextTorInfo[2];
            // Enter shows only with both world id and host; the labels still receive values so
            // BT_WorldEnter can read them back.
-           bool boolShowBtEnter = (wid != string.Empty && host != string.Empty) ? true : false;
+           bool boolShowBtEnter = (wid != string.Empty && host != string.Empty);
            winGO.transform.Find("btEnter").gameObject.SetActive(boolShowBtEnter);
            winGO.transform.Find("btEnter").Find("wid").GetComponent<UILabel>().text = wid;
            winGO.transform.Find("btEnter").Find("host").GetComponent<UILabel>().text = host;

@@ -31,17 +31,17 @@ public class winDMTournament : WIN
         ArrayList tournamentsArchive = (ArrayList)A[5];
 
         // Status 1 offers sign-up, 2 shows registered; other values show neither.
-        bool boolAdd2Tournament = TorIDStatus == 1 ? true : false;
+        bool boolAdd2Tournament = TorIDStatus == 1;
         winGO.transform.Find("btAdd").gameObject.SetActive(boolAdd2Tournament);
 
-        bool boolRegisteredForTorInfo = TorIDStatus == 2 ? true : false;
+        bool boolRegisteredForTorInfo = TorIDStatus == 2;
         winGO.transform.Find("Added").gameObject.SetActive(boolRegisteredForTorInfo);
 
         string wid = (string)NextTorInfo[0];
         string host = (string)NextTorInfo[1];
         int port = (int)NextTorInfo[2];
         // Port is written to its label even when Enter is hidden; BT_WorldEnter parses it back.
-        bool boolShowBtEnter = (wid != string.Empty && host != string.Empty) ? true : false;
+        bool boolShowBtEnter = (wid != string.Empty && host != string.Empty);
         winGO.transform.Find("btEnter").gameObject.SetActive(boolShowBtEnter);
         winGO.transform.Find("btEnter").Find("wid").GetComponent<UILabel>().text = wid;
         winGO.transform.Find("btEnter").Find("host").GetComponent<UILabel>().text = host;

@@ -81,17 +81,17 @@ public class winGoldCup : WIN
 			
 			// The button for the tab already shown is disabled, so it also marks which tab is
 			// current.
-			bool enable = (val == TAB ? false : true);
+			bool enable = (val != TAB);
 			
 			SetButtonEnabled(bt, enable);
 			
 			if(enable == false) aG = i;				
 		}
 		
-		bool	en_main = (PTAB != string.Empty ? true : false);		
+		bool	en_main = (PTAB != string.Empty);		
 		TopMenu.gameObject.SetActive(en_main);
 		// Page navigation appears only when there are at least 2 pages.
-		bool	en_page = (MAX_PAGE > 1 ? true : false);		
+		bool	en_page = (MAX_PAGE > 1);		
 		NavigationPage.gameObject.SetActive(en_page);
 		
 		
@@ -124,8 +124,8 @@ public class winGoldCup : WIN
 		// empty.
 		CleanGrid(GridElimination);	CleanGrid(GridTabela);	CleanGrid(GridWyniki);
 		
-		bool visTabela = (TAB != "Elimination" ? true : false);		transform.Find("TabHeadTabela").gameObject.SetActive(visTabela);
-		bool visElim = (TAB == "Elimination" ? true : false);		transform.Find("TabHeadElimination").gameObject.SetActive(visElim);
+		bool visTabela = (TAB != "Elimination");		transform.Find("TabHeadTabela").gameObject.SetActive(visTabela);
+		bool visElim = (TAB == "Elimination");		transform.Find("TabHeadElimination").gameObject.SetActive(visElim);
 		
 		
 		int mySojuszID = Me.GoldTeamID;

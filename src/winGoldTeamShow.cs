@@ -43,7 +43,7 @@ public class winGoldTeamShow : WIN
         string avatar = (string)INFO[10];
 				
 		// Type 0 means the player is invited, and the accept and reject panel is shown.
-		bool zap = (TYP == 0 ? true : false);				
+		bool zap = (TYP == 0);				
 		transform.Find("Zaproszenie").gameObject.SetActive(zap);		
 		
 		transform.Find("Nazwa").GetComponent<UILabel>().text = "[a9a9a9]["+shortName+"][-] "+nazwa;

@@ -95,7 +95,7 @@ public class winLigaKlubowa : WIN  {
 	      UIButton BT = MAIN_RowS.GetComponent<UIButton>() ;
 	      // The button of the open league is disabled, and its index is kept in aG to place the
 	      // scrollbar.
-	      bool isup = sks == TAB ? false : true ;
+	      bool isup = sks != TAB ;
 	      
 	     SetButtonEnabled(BT,isup) ; 
 	     if (!isup)
@@ -104,11 +104,11 @@ public class winLigaKlubowa : WIN  {
         }
       }
 
-      bool isP =PTAB != string.Empty ? true : false ;
+      bool isP =PTAB != string.Empty ;
       TopMenu.gameObject.SetActive(isP) ;
  
       // Page navigation shows only when there is more than one page; pages count from 1.
-      bool isNP = MAX_PAGE >1 ? true : false ;
+      bool isNP = MAX_PAGE >1 ;
       NavigationPage.gameObject.SetActive(isNP);
       
       
@@ -147,7 +147,7 @@ public class winLigaKlubowa : WIN  {
       
       // TAB is either "Elimination" or a league number; ShowTabela parses it, so "Tabela" must
       // never come with "Elimination".
-      bool isE = TAB == "Elimination"?true : false ;
+      bool isE = TAB == "Elimination" ;
       transform.Find("TabHeadElimination").gameObject.SetActive(isE) ;
       
       int KlubID = (int) Me.KlubID ;

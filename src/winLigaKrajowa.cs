@@ -77,21 +77,21 @@ public class winLigaKrajowa : WIN
 			UIButton Bt = Row.GetComponent<UIButton>();
 			// The button for the tab that is already open is disabled. This marks it as selected
 			// and stops a request being sent for the same view again.
-			bool val = (L == TAB) ? false : true;
+			bool val = (L != TAB);
 			SetButtonEnabled(Bt,  val);
 		}
 		// ustawianie grup
 		for (int i= 1; i<=2; i++)
 		{	
 			string BT = "BT_GR" +i;
-			bool val = (i.ToString() == GR) ? false : true;
+			bool val = (i.ToString() != GR);
 			SetButtonEnabled(winGO.transform.Find(BT).GetComponent<UIButton>(), val);
 		}
 		// przełączanie Elimination na Tabela itd.
-		bool actTop = (PTAB != string.Empty) ? true : false;
+		bool actTop = (PTAB != string.Empty);
 		TopMenu.gameObject.SetActive(actTop); 
 		// ustawianie stron przewijania
-		bool actNavigatioPage = (MAX_PAGE>1) ? true : false; 
+		bool actNavigatioPage = (MAX_PAGE>1); 
 		NavigationPage.gameObject.SetActive(actNavigatioPage); // ukrywa strony 
 		if (actNavigatioPage)
 		{
@@ -121,7 +121,7 @@ public class winLigaKrajowa : WIN
 		CleanGrid(GridWyniki);
 		CleanGrid(GridTheBest);
 		
-		bool ActTabHeadElimination = (TAB == "Elimination") ? true : false;
+		bool ActTabHeadElimination = (TAB == "Elimination");
 		transform.Find("TabHeadElimination").gameObject.SetActive(ActTabHeadElimination);
 		
 		if (TAB == "Elimination") ShowElimination (Data, Me.KrajID);

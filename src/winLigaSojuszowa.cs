@@ -75,7 +75,7 @@ public class winLigaSojuszowa : WIN
 			Tab.Find("val").GetComponent<UILabel>().text = Label; // ustawianie wartości dla identyfikatoa otweirania tej strony
 			
 			UIButton Bt = Tab.GetComponent<UIButton>();
-			bool val = (Label == TAB) ? false : true;
+			bool val = (Label != TAB);
 			SetButtonEnabled(Bt,  val);
 			// This records the index of the open tab for the scroll bar in AfterUpdateData. If no
 			// tab matches TAB, it keeps its previous value.
@@ -83,10 +83,10 @@ public class winLigaSojuszowa : WIN
 		}
 		
 		// przełączanie Elimination na Tabela itd.
-		bool actTop = (PTAB != string.Empty) ? true : false;
+		bool actTop = (PTAB != string.Empty);
 		TopMenu.gameObject.SetActive(actTop); 
 		// ustawianie stron przewijania
-		bool actNavigatioPage = (MAX_PAGE > 1) ? true : false; 
+		bool actNavigatioPage = (MAX_PAGE > 1); 
 		NavigationPage.gameObject.SetActive(actNavigatioPage); // ukrywa strony 
 		if (actNavigatioPage)
 		{
@@ -115,7 +115,7 @@ public class winLigaSojuszowa : WIN
 		CleanGrid(GridWyniki);
 		CleanGrid(GridTheBest);
 		
-		bool ActTabHeadElimination = (TAB == "Elimination") ? true : false;
+		bool ActTabHeadElimination = (TAB == "Elimination");
 		transform.Find("TabHeadElimination").gameObject.SetActive(ActTabHeadElimination);
 		
 		if (TAB == "Elimination") ShowElimination (Data, Me.SojID);

@@ -49,14 +49,14 @@ public class winLigaSojuszowaOLD : WIN
             STT(TR, "val", u);
 
             UIButton BTN = TR.GetComponent<UIButton>();
-            bool is_Enabled = (u != TAB ? true : false);
+            bool is_Enabled = (u != TAB);
             SetButtonEnabled(BTN, is_Enabled);
         }
 
-        bool SM = (PTAB != "" ? true : false);
+        bool SM = (PTAB != "");
         TopMenu.gameObject.SetActive(SM);
 
-        bool Pages = (MAX_PAGE > 1 ? true : false);
+        bool Pages = (MAX_PAGE > 1);
         NavigationPage.gameObject.SetActive(Pages);
         if (Pages)
         {

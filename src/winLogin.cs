@@ -12,7 +12,7 @@ public class winLogin : WIN
         transform.Find("Nick").GetComponent<UIInput>().value = nick;
         transform.Find("Pass").GetComponent<UIInput>().value = pass;
         UIToggle UI_Remember = transform.Find("CheckboxRemember").GetComponent<UIToggle>();
-        UI_Remember.value = (Remember == "true" ? true : false);
+        UI_Remember.value = (Remember == "true");
     }
     public void BT_LOGIN()
     {

@@ -41,13 +41,13 @@ public class winPromoPaczka : WIN {
 
         // Any reward with an amount of 0 is hidden, and the grid re-packs the rows that remain
         // visible.
-        UIG.transform.Find("PremiumKasa").gameObject.SetActive((P1 == 0) ? false : true);
-        UIG.transform.Find("PremiumPD").gameObject.SetActive((P2 == 0) ? false : true);
-        UIG.transform.Find("Kasa").gameObject.SetActive((P3 == 0) ? false : true);
-        UIG.transform.Find("Dop1").gameObject.SetActive((P4 == 0) ? false : true);
-        UIG.transform.Find("Dop2").gameObject.SetActive((P5 == 0) ? false : true);
-        UIG.transform.Find("Dop3").gameObject.SetActive((P6 == 0) ? false : true);
-        UIG.transform.Find("Dop4").gameObject.SetActive((P7 == 0) ? false : true);
+        UIG.transform.Find("PremiumKasa").gameObject.SetActive(P1 != 0);
+        UIG.transform.Find("PremiumPD").gameObject.SetActive(P2 != 0);
+        UIG.transform.Find("Kasa").gameObject.SetActive(P3 != 0);
+        UIG.transform.Find("Dop1").gameObject.SetActive(P4 != 0);
+        UIG.transform.Find("Dop2").gameObject.SetActive(P5 != 0);
+        UIG.transform.Find("Dop3").gameObject.SetActive(P6 != 0);
+        UIG.transform.Find("Dop4").gameObject.SetActive(P7 != 0);
 
         // The pack id is kept in a label on the buy button and read back from there when the
         // button is clicked.

@@ -55,7 +55,7 @@ public class winSojuszShow : WIN
 		
 		// A member count of zero marks a viewer who is being invited, so the accept/decline tab is
 		// shown.
-		bool isJoin = countUsers == 0 ? true : false;
+		bool isJoin = countUsers == 0;
 		
 		
 		//	window tab

@@ -68,7 +68,7 @@ public class winSojuszeChallenge : WIN
 		}
 		
 		// Navigation appears only for two or more pages; a single page needs no buttons.
-		bool v = MAX_PAGE > 1 ? true : false;
+		bool v = MAX_PAGE > 1;
 		NavigationPage.SetActive(v);
 		if (v) {
 			bool vPageUp = true;

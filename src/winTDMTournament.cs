@@ -29,10 +29,10 @@ public class winTDMTournament : WIN {
 		var ITEMS		= (ArrayList)I[5];
 		
 		// State 1 offers sign-up, and state 2 shows that the player has already signed up.
-		var ADD_OPEN     = (STATE == 1) ? true : false;
+		var ADD_OPEN     = (STATE == 1);
 		winGO.transform.Find("btAdd").gameObject.SetActive(ADD_OPEN);
 		
-		var ADD_ADDED     = (STATE == 2) ? true : false;
+		var ADD_ADDED     = (STATE == 2);
 		winGO.transform.Find("Added").gameObject.SetActive(ADD_ADDED);
 
 		var WID		= (string)NEXT[0];
@@ -41,7 +41,7 @@ public class winTDMTournament : WIN {
 		
 		// When both the world id and the host are set, the world is joined at once without a
 		// click; the button keeps the same data so the player can rejoin.
-		var WORLD   = (WID != string.Empty && HOST != string.Empty) ? true : false;
+		var WORLD   = (WID != string.Empty && HOST != string.Empty);
 		
 		winGO.transform.Find("btEnter").gameObject.SetActive(WORLD);
 		winGO.transform.Find("btEnter").Find("wid").GetComponent<UILabel>().text   = WID;

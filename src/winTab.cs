@@ -46,7 +46,7 @@ public class winTab : WIN {
 			TAB == "Elite" ||
 			TAB == "EliteKraj" ||
 			TAB == "EliteKlub" ||
-			TAB == "Exp") ? true : false;
+			TAB == "Exp");
 		
 		Title.text =  TranslateIT("Tab" + TAB );
 		
@@ -69,7 +69,7 @@ public class winTab : WIN {
 		// from the prefab are skipped.
 		for(var i=1;i<=8;++i) {
 			
-			var IS_BTG = (GR.Count >= i) ? true : false;
+			var IS_BTG = (GR.Count >= i);
 			
 			var Trs = transform.Find("BT" + i.ToString());
 			

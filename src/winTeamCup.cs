@@ -71,7 +71,7 @@ public class winTeamCup : WIN {
 			row.Find("val").GetComponent<UILabel>().text = el;
 
 			var BTN = row.GetComponent<UIButton>();
-			var IS_BTNENABLED = (el == TAB) ? false : true;
+			var IS_BTNENABLED = (el != TAB);
 			
 			SetButtonEnabled(BTN,IS_BTNENABLED);
 			// aG keeps the index of the button for the current tab.
@@ -80,11 +80,11 @@ public class winTeamCup : WIN {
 			}
 		}
 		
-		bool IS_PTAB  		= (PTAB != "") ? true : false;
+		bool IS_PTAB  		= (PTAB != "");
 		TopMenu.gameObject.SetActive(IS_PTAB);
 		
 		// PAGE NAVIGATION
-		var IS_NAVI = (MAX_PAGE > 1) ? true : false;
+		var IS_NAVI = (MAX_PAGE > 1);
 		NavigationPage.gameObject.SetActive(IS_NAVI);
 		if (IS_NAVI) {
 			bool PAGEDOWN   	= true;
@@ -111,8 +111,8 @@ public class winTeamCup : WIN {
 		CleanGrid(GridTabela);
 		CleanGrid(GridWyniki);
 		
-		var IS_TABELA 		= (TAB != "Elimination") ? true : false;
-		var IS_ELIMINATION 	= (TAB == "Elimination") ? true : false;
+		var IS_TABELA 		= (TAB != "Elimination");
+		var IS_ELIMINATION 	= (TAB == "Elimination");
 		
 		transform.Find("TabHeadTabela").gameObject.SetActive(IS_TABELA);
 		transform.Find("TabHeadElimination").gameObject.SetActive(IS_ELIMINATION);

@@ -50,7 +50,7 @@ public class winTeamShow : WIN
 
 
         // The invitation block is shown only when SojuszID is 0.
-        bool visibleZaproszenie = (SojuszID == 0) ? true : false;
+        bool visibleZaproszenie = (SojuszID == 0);
 
         transform.Find("Zaproszenie").gameObject.SetActive(visibleZaproszenie);
 
