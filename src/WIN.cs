@@ -210,7 +210,7 @@ public class WIN : MonoBehaviourExt
 
 	public T Add2Grid<T> (UIGrid Grid, T Prefab) where T : Component
 	{		
-		T newOne = GameObject.Instantiate (Prefab, new Vector3 (0, 0, 0), Quaternion.identity) as T;
+		T newOne = GameObject.Instantiate (Prefab, new Vector3 (0, 0, 0), Quaternion.identity);
 		// New items are named by their index at creation, e.g. the fourth child becomes "3".
 		newOne.name = Grid.transform.childCount.ToString ();
 		newOne.transform.SetParent (Grid.transform);
@@ -222,7 +222,7 @@ public class WIN : MonoBehaviourExt
 
 	public T AddChild<T> (Transform parent, T prefab) where T : Component
 	{
-		T newOne = GameObject.Instantiate (prefab, new Vector3 (0, 0, 0), Quaternion.identity) as T;
+		T newOne = GameObject.Instantiate (prefab, new Vector3 (0, 0, 0), Quaternion.identity);
 		newOne.name = parent.childCount.ToString ();
 		newOne.transform.SetParent (parent);
 		newOne.transform.localScale = new Vector3 (1, 1, 1);

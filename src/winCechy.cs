@@ -54,7 +54,7 @@ public class winCechy : WIN
 
             // Row index becomes the object name, so rows sort in server order when the grid
             // repositions.
-            Transform wiersz = (Transform)Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            Transform wiersz = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             wiersz.name = n.ToString();
             wiersz.transform.parent = Grid;
             wiersz.localScale = new Vector3(1f, 1f, 1f);
@@ -142,7 +142,7 @@ public class winCechy : WIN
            // strDays is computed but not used below.
            string strDays = Time <= 0 ? string.Empty : Time.ToString();
 
-           Transform wiersz = (Transform)Instantiate(BonusStat_RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+           Transform wiersz = Instantiate(BonusStat_RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
            wiersz.name = "BS_"+k.ToString();
            wiersz.transform.parent = BonusStat_Grid;
            wiersz.localScale = new Vector3(1f, 1f, 1f);

@@ -45,7 +45,7 @@ public class winConfig : WIN
         // get current resolution
         if (LabelResolution == null)
         {
-            LabelResolution = (UILabel)transform.Find("LabelResolution").GetComponent<UILabel>();
+            LabelResolution = transform.Find("LabelResolution").GetComponent<UILabel>();
         }
 		
         Resolution[] reso = Screen.resolutions;
@@ -58,8 +58,8 @@ public class winConfig : WIN
         {
             ResolutionData.Add(
                 new ArrayList(){
-                    (int)natural_i, 
-                    (string)res.ToString()
+                    natural_i, 
+                    res.ToString()
                 }
             );
             natural_i++;

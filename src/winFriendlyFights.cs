@@ -79,7 +79,7 @@ public class winFriendlyFights : WIN
 			// Row names restart at 1 for each list, so names repeat across the three lists.
 			int ord = i + 1;
 
-			Transform row = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+			Transform row = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 			row.name = ord.ToString();
 			row.transform.parent = Gr.transform;
 			row.localScale = new Vector3(1f, 1f, 1f);

@@ -48,7 +48,7 @@ public class winFriends : WIN
 		{
 			pRank = i + 1;
 			
-			Transform crtGo = (Transform)GameObject.Instantiate(
+			Transform crtGo = GameObject.Instantiate(
 				RowPrefab,
 				new Vector3(0, 0, 0),
 				Quaternion.identity 

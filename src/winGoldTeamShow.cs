@@ -79,7 +79,7 @@ public class winGoldTeamShow : WIN
 			
 			// Rows are named with their 1-based position and put on the grid's layer so NGUI draws
 			// them.
-			Transform prefab = (Transform)Transform.Instantiate(RowPrefab, new Vector3(0f,0f,0f) ,  Quaternion.identity);
+			Transform prefab = Transform.Instantiate(RowPrefab, new Vector3(0f,0f,0f) ,  Quaternion.identity);
 	    	prefab.name = num.ToString();
 	    	prefab.transform.parent = G.transform;
 	    	prefab.localScale = new Vector3(1f, 1f, 1f);

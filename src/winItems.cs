@@ -83,7 +83,7 @@ public class winItems : WIN  {
       for(int t=0;t< Count; t++){
       
       
-            Transform Item = Instantiate(ItemPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            Transform Item = Instantiate(ItemPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             UISprite UIav = Item.Find("av").GetComponent<UISprite>() ;
             UISprite UIav_logo = Item.Find("av_logo").GetComponent<UISprite>() ;
             ToolTip UIToolTip = UIav_logo.transform.GetComponent<ToolTip>();

@@ -150,7 +150,7 @@ public class winLigaKlubowa : WIN  {
       bool isE = TAB == "Elimination" ;
       transform.Find("TabHeadElimination").gameObject.SetActive(isE) ;
       
-      int KlubID = (int) Me.KlubID ;
+      int KlubID = Me.KlubID ;
       Debug.Log("win KlubID:"+KlubID) ;
       
 	    if(TAB == "Elimination"){

@@ -4,7 +4,7 @@ public class winLogout : WIN
     public override void Open(ArrayList D)
     {
         int time_msec = (int)D[2];
-        float time = (float)time_msec / 1000f;
+        float time = time_msec / 1000f;
         Close(time);
     }
 }

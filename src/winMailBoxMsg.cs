@@ -54,7 +54,7 @@ public class winMailBoxMsg : WIN
             string sMsg = (string)D[2];
             string sData = (string)D[3];
             
-            Transform TR = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            Transform TR = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             TR.name = pos.ToString();
             TR.transform.parent = gg.transform;
             string sNick = "";

@@ -55,7 +55,7 @@ public class winMailBoxShow : WIN
 
             int isnew = (int)DD[5];
 
-            Transform TR = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            Transform TR = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             TR.name = pos.ToString();
             TR.transform.parent = gg.transform;
             TR.Find("uid").GetComponent<UILabel>().text = uid.ToString();

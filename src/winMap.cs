@@ -13,14 +13,14 @@ public class winMap : WIN
 
         UIPanel P_Grid = transform.Find("MAP").GetComponent<UIPanel>();
         Vector4 M = P_Grid.baseClipRegion;
-        M.z = 30+((int)x) * 40;
-        M.w = 30 + ((int)y) * 40;
+        M.z = 30+x * 40;
+        M.w = 30 + y * 40;
         P_Grid.baseClipRegion = M;
 
         UISprite SP = transform.Find("MAP").Find("YouAreHere").GetComponent<UISprite>();
 
-        int XD = (int)posX;
-        int YD = (int)y * 40 - (int)posY;
+        int XD = posX;
+        int YD = y * 40 - posY;
 
         int X1 = 18 + XD;
         int X2 = X1 + 25;

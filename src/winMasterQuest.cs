@@ -43,7 +43,7 @@ public class winMasterQuest : WIN
             int need = (int)MQ[3];
             int  next_reward = (int)MQ[4];
 
-            Transform TR = Instantiate(ItemPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            Transform TR = Instantiate(ItemPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             TR.name = (i + 1).ToString();
             TR.transform.parent = Grid;
             TR.localScale = new Vector3(1, 1, 1);

@@ -123,7 +123,7 @@ public class winRefQuest : WIN {
 			 
 			if( Class == "Avatar" ){
 				
-				UITexture Texture = (UITexture)Add.Find("Avatar").GetComponent<UITexture>();
+				UITexture Texture = Add.Find("Avatar").GetComponent<UITexture>();
 				
 				string AvatarName = "Avatar"+(string)Reward[1];
 				

@@ -60,11 +60,11 @@ public class winShop : WIN
 		int NEW_ELEMENTS = AL.Count;
 		for (int i = 0; i < NEW_ELEMENTS; i++) 
 		{
-			Transform Tmp = (Transform)Transform.Instantiate(ItemPrefab, new Vector3(0,0,0), Quaternion.identity);
+			Transform Tmp = Transform.Instantiate(ItemPrefab, new Vector3(0,0,0), Quaternion.identity);
 			
-			UISprite Img = (UISprite)Tmp.Find("img").GetComponent<UISprite>();
+			UISprite Img = Tmp.Find("img").GetComponent<UISprite>();
 			
-			ToolTip ToolTipObject = (ToolTip)Img.transform.GetComponent<ToolTip>();
+			ToolTip ToolTipObject = Img.transform.GetComponent<ToolTip>();
 			
 			ArrayList Item = (ArrayList)AL[i];
 			

@@ -69,12 +69,12 @@ public class winShopOLD : WIN {
 		
 		for (int i = 0; i < NEW_ELEMENTS; i++) 
 		{
-			Transform Tmp = (Transform)Transform.Instantiate(ItemPrefab, new Vector3(0,0,0), Quaternion.identity);
+			Transform Tmp = Transform.Instantiate(ItemPrefab, new Vector3(0,0,0), Quaternion.identity);
 			
-			UISprite Avatar = (UISprite)Tmp.Find("av").GetComponent<UISprite>();
-			UISprite Logo = (UISprite)Tmp.Find("av_logo").GetComponent<UISprite>();
+			UISprite Avatar = Tmp.Find("av").GetComponent<UISprite>();
+			UISprite Logo = Tmp.Find("av_logo").GetComponent<UISprite>();
 			
-			ToolTip ToolTipObject = (ToolTip)Logo.transform.GetComponent<ToolTip>();
+			ToolTip ToolTipObject = Logo.transform.GetComponent<ToolTip>();
 			
 			ArrayList Item = (ArrayList)AL[i];
 			
@@ -132,7 +132,7 @@ public class winShopOLD : WIN {
 					// The first colour becomes the initially selected variant.
 					if( NewMenu == null ){NewMenu = TCol;}
 					
-					Transform TR = (Transform)Transform.Instantiate(TmpCol, new Vector3(0,0,0), Quaternion.identity);
+					Transform TR = Transform.Instantiate(TmpCol, new Vector3(0,0,0), Quaternion.identity);
 					TR.gameObject.SetActive(true);
 					
 					// The name is "index.Class_colour"; BT_COL strips the "index." part.
@@ -285,8 +285,8 @@ public class winShopOLD : WIN {
 		
 		AV = "Shop"+AV;
 		
-		UISprite Avatar = (UISprite)Item.Find("av").GetComponent<UISprite>();
-		UISprite Logo = (UISprite)Item.Find("av_logo").GetComponent<UISprite>();
+		UISprite Avatar = Item.Find("av").GetComponent<UISprite>();
+		UISprite Logo = Item.Find("av_logo").GetComponent<UISprite>();
 		Transform btBuy = Item.Find("btBuy");
 		// The buy button always follows the currently selected variant.
 		btBuy.Find("Type").GetComponent<UILabel>().text = id;

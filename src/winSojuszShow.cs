@@ -81,7 +81,7 @@ public class winSojuszShow : WIN
 		// plus free slots
 		for (int i = 0; i < SojuszStart; ++i) {
 			int sPos = i + 1;
-            Transform row = UnityEngine.Object.Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            Transform row = UnityEngine.Object.Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             row.name = sPos.ToString();
             row.transform.parent = GRID.transform;
             row.localScale = new Vector3(1, 1, 1);

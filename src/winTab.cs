@@ -145,7 +145,7 @@ public class winTab : WIN {
 				int tp		= (int)  row[6];
 
 				// The row is named by its position so the UIGrid sorts it by name.
-				var O = (Transform)Instantiate(RowPrefabSojusz, new Vector3(0, 0, 0), Quaternion.identity);
+				var O = Instantiate(RowPrefabSojusz, new Vector3(0, 0, 0), Quaternion.identity);
 				O.name = p.ToString();
 				O.transform.parent = G.transform;
 				
@@ -202,7 +202,7 @@ public class winTab : WIN {
 					win 	= ((int)row[7]).ToString();	
 				}
 				
-				var O = (Transform)Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+				var O = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 				O.name = p.ToString();
 				O.transform.parent = G.transform;
 				

@@ -149,7 +149,7 @@ public class winTeamCup : WIN {
 			// green, otherwise red.
 			bool lvl	= (bool)row[6];
 			
-			var O = (Transform)Add2Grid(GridTabela,RowPrefabTabela);
+			var O = Add2Grid(GridTabela,RowPrefabTabela);
 			
 			STT(O,"tid",	tid.ToString());
 			STT(O,"Pos", 	p.ToString() + ".");
@@ -196,7 +196,7 @@ public class winTeamCup : WIN {
 			var O1 		= w1.ToString();
 			var O2 		= w2.ToString();
 			
-			var O = (Transform)Add2Grid(GridWyniki,RowPrefabWyniki);
+			var O = Add2Grid(GridWyniki,RowPrefabWyniki);
 			
 			STT(O,"kuid",kuid.ToString());
 			STT(O,"Start",dt);
@@ -229,7 +229,7 @@ public class winTeamCup : WIN {
 			int uid		= (int) row[5];
 			int tp	    = (int) row[6];
 			
-			var O = (Transform)Add2Grid(GridElimination,RowPrefabElimination);
+			var O = Add2Grid(GridElimination,RowPrefabElimination);
 			
 			STT(O,"tid",	tid.ToString());
 			STT(O,"uid",	uid.ToString());

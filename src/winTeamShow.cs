@@ -120,10 +120,10 @@ public class winTeamShow : WIN
                 uid = (int)RowUser[0];
                 Nick = (string)RowUser[1];
                 Klub = (string)RowUser[2];
-                Pkt = ((object)RowUser[3]).ToString();
+                Pkt = RowUser[3].ToString();
                 // Points and status may arrive as any boxed type, so they are taken through
                 // ToString instead of a cast.
-                Status = ((object)RowUser[4]).ToString();
+                Status = RowUser[4].ToString();
                 OnLine = (bool)RowUser[5];
                 canEdit = (bool)RowUser[6];
                 canDel = (bool)RowUser[7];

@@ -40,7 +40,7 @@ public class winWorldStat1 : WIN
 				int  AMOUNTWIN= (int)da[8];
 				int Pos=j;
 				
-				Transform Row=Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+				Transform Row=Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 				Row.name =  Pos.ToString();
 				Row.transform.parent=Grid_.transform;
 

@@ -52,7 +52,7 @@ public class winWorldStatPro : WIN
 			string ClubTag = (string)da[3];	//tag
 			int  AMOUNTWIN= (int)da[4];
 
-			Transform Row=Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+			Transform Row=Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 			Row.name =  Pos.ToString();
 			Row.transform.parent=Grid_.transform;
 

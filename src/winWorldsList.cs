@@ -56,7 +56,7 @@ public class winWorldsList : WIN {
 
 			// Row numbering starts again at 1 for each group, so names repeat between groups.
 			int RowNr = i+1;
-			Transform Row=Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+			Transform Row=Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 			Row.name =  RowNr.ToString();
 			Row.transform.parent=Grid_.transform;
 			Row.localScale=new Vector3(1,1,1);
