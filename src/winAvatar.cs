@@ -163,8 +163,8 @@ public class winAvatar : WIN
             PlayerShop.position = new Vector3(0,-100,0);
         }
         PlayerShop.name = "PlayerShop";
-        PlayerShop.gameObject.layer = 9;
-        NGUITools.SetChildLayer(PlayerShop, 9);
+        PlayerShop.gameObject.layer = UnityConstants.Layers.ShopPlayer;
+        NGUITools.SetChildLayer(PlayerShop, UnityConstants.Layers.ShopPlayer);
 
         AvatarColorCtrl avc = PlayerShop.GetComponent<AvatarColorCtrl>();
         if (avc != null) {

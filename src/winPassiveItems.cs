@@ -87,7 +87,7 @@ public class winPassiveItems : WIN {
         CleanChildrens(MenuCategory, true);
         foreach (ItemCategory category in Enum.GetValues(typeof(ItemCategory))) {
             // Enum value 0 is left out of the menu.
-            if ((int)category == 0) {
+            if (category == ItemCategory.None) {
                 continue;
             }
 
