@@ -188,10 +188,10 @@ public class winLigaSojuszowaOLD : WIN
         Debug.Log("uid:" + uid);
 
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Msg";
+        string action = "Msg";
         ArrayList D = new ArrayList();
         D.Add(uid);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
     }
 }

@@ -20,9 +20,9 @@ public class winMailBoxBlackListDel : WIN
         int iuid = Convert.ToInt32(uid);
 
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Del";
+        string action = "Del";
         ArrayList D = new ArrayList();
         D.Add(iuid);
-        WCTRL.OnClickWinMailBoxBlackList(WIN, D);
+        WCTRL.OnClickWinMailBoxBlackList(action, D);
     }
 }

@@ -21,10 +21,10 @@ public class winMailBoxBlackListNew : WIN
         string nick = transform.Find("Nick").GetComponentInChildren<UILabel>().text;
 
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "New";
+        string action = "New";
         ArrayList D = new ArrayList();
         D.Add(nick);
-        WCTRL.OnClickWinMailBoxBlackList(WIN, D);
+        WCTRL.OnClickWinMailBoxBlackList(action, D);
 
         CloseNow();
     }

@@ -19,10 +19,10 @@ public class winMailBoxDelMsg : WIN
         int imid = Convert.ToInt32(mid);
 
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "DelMsg";
+        string action = "DelMsg";
         ArrayList D = new ArrayList();
         D.Add(imid);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
         CloseNow();
     }

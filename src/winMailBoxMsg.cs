@@ -95,35 +95,35 @@ public class winMailBoxMsg : WIN
         string MSG = transform.Find("NewMsg").GetComponentInChildren<UILabel>().text;
 
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Msg";
+        string action = "Msg";
         ArrayList D = new ArrayList();
         D.Add(fUID);
         D.Add(1);
         D.Add(MSG);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
     }
 
     public void PageUp()
     {
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Msg";
+        string action = "Msg";
 
         ArrayList D = new ArrayList();
         D.Add(fUID);
         D.Add(PAGE - 1);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
     }
     public void PageDown()
     {
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Msg";
+        string action = "Msg";
 
         ArrayList D = new ArrayList();
         D.Add(fUID);
         D.Add(PAGE + 1);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
     }
 }

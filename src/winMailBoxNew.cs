@@ -24,10 +24,10 @@ public class winMailBoxNew : WIN
         string nick = transform.Find("Nick").GetComponentInChildren<UILabel>().text;
 
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "New";
+        string action = "New";
         ArrayList D = new ArrayList();
         D.Add(nick);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
         CloseNow();
     }

@@ -93,10 +93,10 @@ public class winMailBoxShow : WIN
         int uid = Convert.ToInt32(suid);
 
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-                string WIN = "Msg";
+                string action = "Msg";
                ArrayList D = new ArrayList();
                D.Add(uid);
-                 WCTRL.OnClickWinMailBox(WIN, D);
+                 WCTRL.OnClickWinMailBox(action, D);
 
     }
     public void BT_New()
@@ -114,20 +114,20 @@ public class winMailBoxShow : WIN
     public void PageUp()
     {
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Show";
+        string action = "Show";
 
         ArrayList D = new ArrayList();
         D.Add(PAGE - 1);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
     }
     public void PageDown()
     {
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Show";
+        string action = "Show";
 
         ArrayList D = new ArrayList();
         D.Add(PAGE + 1);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
     }
     public void BT_DelMsg()

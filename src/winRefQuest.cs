@@ -290,11 +290,11 @@ public class winRefQuest : WIN {
 		
 		GUIWindowsCtrl GWC = GUIWindowsCtrl.getInstance();
 		
-		string Class = "Msg";
+		string action = "Msg";
 		ArrayList L = new ArrayList();
 		L.Add(Uid);
 		
-		GWC.OnClickWinMailBox(Class,L);
+		GWC.OnClickWinMailBox(action,L);
 	}
 	
 	public void BT_COPY_URL(){

@@ -25,10 +25,10 @@ public class winSojuszAddFreeUser : WIN {
 		// Reads the first UILabel under the Nick input.
 		string Nick = transform.Find("Nick").GetComponentInChildren<UILabel>().text;
 		GUIWindowsCtrl GWC = GUIWindowsCtrl.getInstance();
-		string Class = "AddFreeUser";
+		string action = "AddFreeUser";
 		ArrayList L = new ArrayList();
 		L.Add(Nick);
-		GWC.OnClickWinSojusz(Class,L);
+		GWC.OnClickWinSojusz(action,L);
 		CloseNow();
 	}
 }

@@ -24,10 +24,10 @@ public class winSojuszAddUser : WIN {
 		string Nick = transform.Find("Nick").GetComponentInChildren<UILabel>().text;
 		GUIWindowsCtrl GWC = GUIWindowsCtrl.getInstance();
 		
-		string Class = "AddUser";
+		string action = "AddUser";
 		ArrayList L = new ArrayList();
 		L.Add(Nick);
-		GWC.OnClickWinSojusz(Class,L);
+		GWC.OnClickWinSojusz(action,L);
 		
 		CloseNow();
 		

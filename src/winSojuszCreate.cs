@@ -29,11 +29,11 @@ public class winSojuszCreate : WIN {
 		
 		GUIWindowsCtrl GWC = GUIWindowsCtrl.getInstance();
 		
-		string Class = "Create";
+		string action = "Create";
 		ArrayList L = new ArrayList();
 		L.Add(Nazwa);
 		L.Add(Short);
-		GWC.OnClickWinSojusz(Class,L);
+		GWC.OnClickWinSojusz(action,L);
 		
 		CloseNow();
 		

@@ -24,10 +24,10 @@ public class winSojuszDelUser : WIN {
 		int Uid = Convert.ToInt32(uid);
 		GUIWindowsCtrl GWC = GUIWindowsCtrl.getInstance();
 		
-		string Class = "DelUser";
+		string action = "DelUser";
 		ArrayList L = new ArrayList();
 		L.Add(Uid);
-		GWC.OnClickWinSojusz(Class,L);
+		GWC.OnClickWinSojusz(action,L);
 		
 		CloseNow();
 		
