@@ -223,8 +223,8 @@ public class winAtaki : WIN
 	{
 		string _tname = UICamera.hoveredObject.transform.name;
         string _Upgrade = Regex.Replace(_tname,"BT_",string.Empty);
-		System.Collections.ArrayList Send = new System.Collections.ArrayList();
-		Send.Add("Ataki");Send.Add(_Upgrade);
-		base.Send(Send,true);
+		System.Collections.ArrayList request = new System.Collections.ArrayList();
+		request.Add("Ataki");request.Add(_Upgrade);
+		Send(request,true);
 	}
 }

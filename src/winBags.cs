@@ -56,10 +56,10 @@ public class winBags : WIN
     public void BT_GET()
 	{
 		string tname = UICamera.hoveredObject.transform.name;
-		string GetOn = Regex.Replace(tname,"btGet",string.Empty);
-		int GetOn_ = System.Convert.ToInt32(GetOn);
-		System.Collections.ArrayList Send = new System.Collections.ArrayList();
-		Send.Add("Bags");Send.Add(GetOn_);
-		base.Send(Send,true);
+		string sBag = Regex.Replace(tname,"btGet",string.Empty);
+		int bag = System.Convert.ToInt32(sBag);
+		System.Collections.ArrayList request = new System.Collections.ArrayList();
+		request.Add("Bags");request.Add(bag);
+		Send(request,true);
 	}
 }

@@ -222,10 +222,10 @@ public class winSojuszeChallenge : WIN
 		
 		int SID = Convert.ToInt32(sSID);
 		
-		var Send = new ArrayList();
-		Send.Add("SojuszeChallengePkt");
-		Send.Add(ID);
-		Send.Add(SID);
-		GUIWindowsCtrl.getInstance().Send(Send);
+		var request = new ArrayList();
+		request.Add("SojuszeChallengePkt");
+		request.Add(ID);
+		request.Add(SID);
+		GUIWindowsCtrl.getInstance().Send(request);
 	}
 }
