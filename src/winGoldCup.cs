@@ -97,27 +97,27 @@ public class winGoldCup : WIN
 		
 		if(en_page)
 		{
-			bool BHU = true;
-			bool BDN = true;
-			bool BHD = true;
-			bool BHE = true;
+			bool pageUp = true;
+			bool pageDown = true;
+			bool pageUpHome = true;
+			bool pageDownEnd = true;
 			// On the first page the home and up buttons are disabled, and on the last page the
 			// down and end buttons; with MAX_PAGE 2 and PAGE 1 only down and end stay enabled.
 			if(PAGE == 1)
 			{
-				BHU = false;
-				BHD = false;
+				pageUp = false;
+				pageUpHome = false;
 			}
 			if(PAGE == MAX_PAGE)
 			{
-				BDN = false;
-				BHE = false;
+				pageDown = false;
+				pageDownEnd = false;
 			}
             
-			NavigationPage.Find("PageUpHome").GetComponent<UIButton>().isEnabled = BHD;
-            NavigationPage.Find("PageUp").GetComponent<UIButton>().isEnabled = BHU;
-            NavigationPage.Find("PageDown").GetComponent<UIButton>().isEnabled = BDN;
-            NavigationPage.Find("PageDownEnd").GetComponent<UIButton>().isEnabled = BHE;
+			NavigationPage.Find("PageUpHome").GetComponent<UIButton>().isEnabled = pageUpHome;
+            NavigationPage.Find("PageUp").GetComponent<UIButton>().isEnabled = pageUp;
+            NavigationPage.Find("PageDown").GetComponent<UIButton>().isEnabled = pageDown;
+            NavigationPage.Find("PageDownEnd").GetComponent<UIButton>().isEnabled = pageDownEnd;
 		}
 				
 		// All three content grids are cleared on every open, so the tab not being shown ends up
@@ -128,7 +128,7 @@ public class winGoldCup : WIN
 		bool visElim = (TAB == "Elimination");		transform.Find("TabHeadElimination").gameObject.SetActive(visElim);
 		
 		
-		int mySojuszID = Me.GoldTeamID;
+		int myTeamID = Me.GoldTeamID;
 		
 		
 		if(TAB == "Elimination") 
@@ -137,20 +137,20 @@ public class winGoldCup : WIN
 			// green and later ones red.
 			int maxLP = (int)MENU[4];
 					
-			ShowElimination(DATA, mySojuszID, maxLP);
+			ShowElimination(DATA, myTeamID, maxLP);
 		}
 		// Group tables are drawn only when the sub-tab is "Tabela"; then DATA[0] is the standings
 		// and DATA[1] the results.
 		if(PTAB == "Tabela") 
 		{	
-			ShowTabela((ArrayList)DATA[0], mySojuszID);			
-			ShowWyniki((ArrayList)DATA[1], mySojuszID);
+			ShowTabela((ArrayList)DATA[0], myTeamID);			
+			ShowWyniki((ArrayList)DATA[1], myTeamID);
 		}
 		
 		isAfterUpdateData = true;
 	}
 	
-	private void ShowTabela(ArrayList D, int SojID)
+	private void ShowTabela(ArrayList D, int TeamID)
 	{
 		// Each row holds position, team id, name, points, wins and flag sprite name, in that
 		// order.
@@ -197,7 +197,7 @@ public class winGoldCup : WIN
 			T.Find("Pos").GetComponent<UILabel>().color = (E == true ? Color.green : Color.red);
 			
 			// The player's own team row is tinted green at half alpha.
-			if(SojID == tid)
+			if(TeamID == tid)
 			{					
 				T.Find("Tlo").GetComponent<UISprite>().color = Color.green;
 				T.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f;
@@ -206,7 +206,7 @@ public class winGoldCup : WIN
 		}	
 	}
 	
-	private void ShowWyniki(ArrayList D, int SojID)
+	private void ShowWyniki(ArrayList D, int TeamID)
 	{
 		// Each row holds match id, start text, both side ids, both names, both scores and a
 		// status.
@@ -215,9 +215,9 @@ public class winGoldCup : WIN
 		{
 			ArrayList DD = (ArrayList)D[i];			
 			int id = (int)DD[0];
-			string flag = (string)DD[1];
-			int s1    = (int)DD[2];
-			int s2    = (int)DD[3];
+			string start = (string)DD[1];
+			int side1ID    = (int)DD[2];
+			int side2ID    = (int)DD[3];
 			string nazwa1 = (string)DD[4];
 			string nazwa2 = (string)DD[5];			
 			int pkt1 = (int)DD[6];
@@ -231,14 +231,14 @@ public class winGoldCup : WIN
 			Transform T = Add2Grid(GridWyniki, RowPrefabWyniki);
 	
 			STT(T, "kuid",    id.ToString());
-    		STT(T, "Start",   flag);
+    		STT(T, "Start",   start);
 			STT(T, "Strona1", nazwa1);
 			STT(T, "Strona2", nazwa2);			
 			STT(T, "Pkt1",    pkt1_v);
 			STT(T, "Pkt2",    pkt2_v);
 						
 			// A match is highlighted when the player's team is on either side.
-			if(SojID == s1 || SojID == s2)           
+			if(TeamID == side1ID || TeamID == side2ID)           
 			{					
 				T.Find("Tlo").GetComponent<UISprite>().color = Color.green;
 				T.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f;
@@ -257,7 +257,7 @@ public class winGoldCup : WIN
 			
 			int POS = (int)DD[0];
 			
-			int sojuszID = (int)DD[1];
+			int tid = (int)DD[1];
 			
 			string short_nazwa = (string)DD[2];
 			
@@ -272,7 +272,7 @@ public class winGoldCup : WIN
 			Transform T = Add2Grid(GridElimination, RowPrefabElimination);
 	
 	
-			STT(T, "tid",   sojuszID.ToString());
+			STT(T, "tid",   tid.ToString());
 			STT(T, "uid", uid.ToString());
 			STT(T, "Pos",   POS.ToString()+".");						
 			STT(T, "Short", short_nazwa);			
@@ -288,7 +288,7 @@ public class winGoldCup : WIN
 			if(poz_change > 0) Spr.spriteName = "arrowRank_up";
 			else if(poz_change < 0) Spr.spriteName = "arrowRank_down";
 			
-			if(TeamID == sojuszID)
+			if(TeamID == tid)
 			{					
 				T.Find("Tlo").GetComponent<UISprite>().color = Color.green;
 				T.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f;

@@ -114,26 +114,26 @@ public class winLigaKlubowa : WIN  {
       
       if(isNP){
       
-        bool UP1 = true, DOWN1 = true ,DOWN0 = true, UP0 = true;
+        bool pageUp = true, pageDown = true ,pageDownEnd = true, pageUpHome = true;
       
       
         if(PAGE ==1 ){
-            UP1 = false;
-            UP0 = false;
+            pageUp = false;
+            pageUpHome = false;
         }
         
         if(PAGE == MAX_PAGE){
        
-          DOWN1 = false;
+          pageDown = false;
 
-          DOWN0 = false;
+          pageDownEnd = false;
         }
         
-          NavigationPage.Find("PageUpHome").GetComponent<UIButton>().isEnabled = UP0 ;
-          NavigationPage.Find("PageUp").GetComponent<UIButton>().isEnabled = UP1 ;
+          NavigationPage.Find("PageUpHome").GetComponent<UIButton>().isEnabled = pageUpHome ;
+          NavigationPage.Find("PageUp").GetComponent<UIButton>().isEnabled = pageUp ;
           
-          NavigationPage.Find("PageDown").GetComponent<UIButton>().isEnabled = DOWN1 ;
-          NavigationPage.Find("PageDownEnd").GetComponent<UIButton>().isEnabled = DOWN0 ;
+          NavigationPage.Find("PageDown").GetComponent<UIButton>().isEnabled = pageDown ;
+          NavigationPage.Find("PageDownEnd").GetComponent<UIButton>().isEnabled = pageDownEnd ;
           
           
           
@@ -277,7 +277,7 @@ public class winLigaKlubowa : WIN  {
       }
     }
 
-    private void ShowWyniki( ArrayList D,int  TeamID){
+    private void ShowWyniki( ArrayList D,int  KlubID){
           
       int ICO = D.Count ;
       
@@ -288,8 +288,8 @@ public class winLigaKlubowa : WIN  {
         
           int kuid= (int) row[0] ;
           string TimeStart = (string) row[1] ;
-          int KGDK1ID= (int) row[2] ;
-          int KGDK2ID = (int) row[3] ;
+          int side1ID= (int) row[2] ;
+          int side2ID = (int) row[3] ;
           string Strona1 = (string) row[4] ;
           string Strona2 = (string) row[5] ;
           int Pkt1 = (int) row[6] ;
@@ -312,7 +312,7 @@ public class winLigaKlubowa : WIN  {
           STT(RowsG, "Pkt2",  SPB) ;
 
           
-          if(TeamID == KGDK1ID || TeamID == KGDK2ID){
+          if(KlubID == side1ID || KlubID == side2ID){
                 RowsG.Find("Tlo").GetComponent<UISprite>().color = Color.green ;
                 RowsG.Find("Tlo").GetComponent<UISprite>().alpha = .5f ;
           }
@@ -435,10 +435,10 @@ public class winLigaKlubowa : WIN  {
 
   public void BT_KAT(){
   
-      string DBItemID = UICamera.hoveredObject.transform.name;
+      string kat = UICamera.hoveredObject.transform.name;
 
-      DBItemID =System.Text.RegularExpressions.Regex.Replace(DBItemID, "BT_", string.Empty);
-      SEND(TAB,DBItemID,0) ;
+      kat =System.Text.RegularExpressions.Regex.Replace(kat, "BT_", string.Empty);
+      SEND(TAB,kat,0) ;
      
 
   }

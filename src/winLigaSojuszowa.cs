@@ -91,19 +91,19 @@ public class winLigaSojuszowa : WIN
 		if (actNavigatioPage)
 		{
 			// custom naviagation 
-			bool p1 = true;
-			bool p2 = true;
-			bool p3 = true;
-			bool p4 = true;
+			bool pageUp = true;
+			bool pageDown = true;
+			bool pageUpHome = true;
+			bool pageDownEnd = true;
 			// Pages are counted from 1. The first page disables home and up, and the last page
 			// disables down and end.
-			if (PAGE == 1) { p1 = false; p3 = false; }
-			if (PAGE == MAX_PAGE) { p2 = false; p4 = false; }
+			if (PAGE == 1) { pageUp = false; pageUpHome = false; }
+			if (PAGE == MAX_PAGE) { pageDown = false; pageDownEnd = false; }
 			
-			NavigationPage.Find("PageUpHome").GetComponent<UIButton>().isEnabled = p3;
-			NavigationPage.Find("PageUp").GetComponent<UIButton>().isEnabled = p1;
-			NavigationPage.Find("PageDown").GetComponent<UIButton>().isEnabled = p2;
-			NavigationPage.Find("PageDownEnd").GetComponent<UIButton>().isEnabled = p4;
+			NavigationPage.Find("PageUpHome").GetComponent<UIButton>().isEnabled = pageUpHome;
+			NavigationPage.Find("PageUp").GetComponent<UIButton>().isEnabled = pageUp;
+			NavigationPage.Find("PageDown").GetComponent<UIButton>().isEnabled = pageDown;
+			NavigationPage.Find("PageDownEnd").GetComponent<UIButton>().isEnabled = pageDownEnd;
 		}
 		#endregion		
 		
@@ -217,8 +217,8 @@ public class winLigaSojuszowa : WIN
 			ArrayList Row = (ArrayList) D[i];
 			int kuid 		= (int) Row[ 0 ];			
 			string Start 	= (string) Row[ 1 ];
-			int country1pos	= (int) Row[ 2 ];
-			int country2pos	= (int) Row[ 3 ];
+			int side1ID	= (int) Row[ 2 ];
+			int side2ID	= (int) Row[ 3 ];
 			string Strona1 	= (string) Row[ 4 ];			
 			string Strona2	= (string) Row[ 5 ];			
 			int Pkt1		= (int) Row[ 6 ];			
@@ -239,7 +239,7 @@ public class winLigaSojuszowa : WIN
 			STT(Rw, "Pkt2", P2);
 			
 			// zaznaczanie swojego kraju
-			if (SojID == country1pos || SojID == country2pos) { Rw.Find("Tlo").GetComponent<UISprite>().color = Color.green; Rw.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f; }
+			if (SojID == side1ID || SojID == side2ID) { Rw.Find("Tlo").GetComponent<UISprite>().color = Color.green; Rw.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f; }
 			}
 			
 			

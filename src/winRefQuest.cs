@@ -165,28 +165,28 @@ public class winRefQuest : WIN {
 		PAGE = (int)P[0];
 		MAX_PAGE = (int)P[1];
 		
-		bool Page_Next = true;
+		bool Page_Up = true;
 		bool Page_Last = true;
 		
 		bool Page_First = true;
-		bool Page_Prev = true;
+		bool Page_Down = true;
 		
 		// With a single page both checks match, so all four navigation buttons are disabled.
 		if( PAGE == 1 ){
 			// pierwszy
-			Page_Next = false;
+			Page_Up = false;
 			Page_First = false;
 		}
 		 
 		if( PAGE== MAX_PAGE ){
 			// ostatni
 			Page_Last = false;
-			Page_Prev = false;
+			Page_Down = false;
 		}
 		
 		NavigationPage.Find("PageUpHome").GetComponent<UIButton>().isEnabled = Page_First;
-		NavigationPage.Find("PageUp").GetComponent<UIButton>().isEnabled = Page_Next;
-		NavigationPage.Find("PageDown").GetComponent<UIButton>().isEnabled = Page_Prev;
+		NavigationPage.Find("PageUp").GetComponent<UIButton>().isEnabled = Page_Up;
+		NavigationPage.Find("PageDown").GetComponent<UIButton>().isEnabled = Page_Down;
 		NavigationPage.Find("PageDownEnd").GetComponent<UIButton>().isEnabled = Page_Last;
 		
 		int NEW_ELEMENTS = AL.Count;

@@ -262,11 +262,11 @@ public class winTab : WIN {
 	/// </summary>
 	public void BT_TAB() {
 		var BTNAME		= UICamera.hoveredObject.transform.name;
-		var TAB		 	= Regex.Replace(BTNAME,"BT_",string.Empty);
+		var NewTAB		 	= Regex.Replace(BTNAME,"BT_",string.Empty);
 
 		var Data = new ArrayList();
 		Data.Add("Tab");
-		Data.Add(TAB);
+		Data.Add(NewTAB);
 		Data.Add("0");
 		Data.Add(0);
 		Send(Data);

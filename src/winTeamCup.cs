@@ -117,23 +117,23 @@ public class winTeamCup : WIN {
 		transform.Find("TabHeadTabela").gameObject.SetActive(IS_TABELA);
 		transform.Find("TabHeadElimination").gameObject.SetActive(IS_ELIMINATION);
 		
-		var SojID = Me.TeamID;
+		var TeamID = Me.TeamID;
 		
 		// For Elimination, D is the row list itself. For "Tabela", D[0] holds the standings and
 		// D[1] the results.
 		if (TAB == "Elimination") {
 			var DB = (ArrayList)D;
-			ShowElimination(DB,SojID);
+			ShowElimination(DB,TeamID);
 		}
 		
 		if (PTAB == "Tabela") {
-			ShowTabela((ArrayList)D[0],SojID);
-			ShowWyniki((ArrayList)D[1],SojID);
+			ShowTabela((ArrayList)D[0],TeamID);
+			ShowWyniki((ArrayList)D[1],TeamID);
 		}
 		
 		isAfterUpdateData = true;	
 	}
-	private void ShowTabela(ArrayList D,int SojID) {
+	private void ShowTabela(ArrayList D,int TeamID) {
 		var L = D.Count;
 		for(var i=0;i<L;++i) {
 			
@@ -169,14 +169,14 @@ public class winTeamCup : WIN {
 			RJ.spriteName = "none";
 			O.Find("Pos").GetComponent<UILabel>().color = (lvl == true) ? Color.green : Color.red;
 			
-			if (SojID == tid) {
+			if (TeamID == tid) {
 				O.Find("Tlo").GetComponent<UISprite>().color = Color.green;
 				O.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f;				
 			}
 		}
 	}
 	
-	private void ShowWyniki(ArrayList D,int SojID) {
+	private void ShowWyniki(ArrayList D,int TeamID) {
 		var L = D.Count;
 		for(var i=0;i<L;++i) {
 			
@@ -205,7 +205,7 @@ public class winTeamCup : WIN {
 			STT(O,"Pkt1",  (p==2) ? O1 : "-");
 			STT(O,"Pkt2",  (p==2) ? O2 : "-");
 			
-			if (SojID == tid1 || SojID == tid2) {
+			if (TeamID == tid1 || TeamID == tid2) {
 				O.Find("Tlo").GetComponent<UISprite>().color = Color.green;
 				O.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f;				
 			}
@@ -358,13 +358,13 @@ public class winTeamCup : WIN {
 		var O 		= UICamera.hoveredObject.transform;
 		var P 		= O.parent;
 		
-		var UIDS    = P.Find("tid").GetComponent<UILabel>().text;
-		var UID 	= Convert.ToInt32(UIDS);
+		var TIDS    = P.Find("tid").GetComponent<UILabel>().text;
+		var TID 	= Convert.ToInt32(TIDS);
 		
 		var gui     = GUIWindowsCtrl.getInstance();
 		var func    = "Show";
 		var data    = new ArrayList();
-		data.Add(UID);
+		data.Add(TID);
 		gui.OnClickWinTeam(func,data);
 	}
 
