@@ -73,9 +73,9 @@ public class winAtaki : WIN
                 // of the list.
                 if(akt_poziom<all_poziom)
                 {
-                    System.Collections.ArrayList NextoziomPoziom = (System.Collections.ArrayList)Poziomy[akt_poziom+1];
+                    System.Collections.ArrayList NextPoziom = (System.Collections.ArrayList)Poziomy[akt_poziom+1];
                     onInfo += "[006400]{lng_NextPoziom}:[-]\n";
-                    onInfo += getCechyOpis(NextoziomPoziom);
+                    onInfo += getCechyOpis(NextPoziom);
                 }
                 // Example: level 3 of 5 gives a bar at 0.6 and the text "3/5". Level 0 shows an
                 // empty bar, and all_poziom of 0 would divide zero by zero.
@@ -134,9 +134,9 @@ public class winAtaki : WIN
                 onInfo+="\n";
                 if(akt_poziom<all_poziom)
                 {
-                    System.Collections.ArrayList NextoziomPoziom = (System.Collections.ArrayList)Poziomy[akt_poziom+1];
+                    System.Collections.ArrayList NextPoziom = (System.Collections.ArrayList)Poziomy[akt_poziom+1];
                     onInfo+="[006400]{lng_NextPoziom}:[-]\n";
-                    onInfo+=getPassiveOpis(NextoziomPoziom);
+                    onInfo+=getPassiveOpis(NextPoziom);
                 }
                 progTR.GetComponent<UIProgressBar>().value = (float)akt_poziom/(float)all_poziom;
                 progTR.Find("txt").GetComponent<UILabel>().text = akt_poziom+"/"+all_poziom;

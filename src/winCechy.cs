@@ -212,11 +212,11 @@ public class winCechy : WIN
     {
         // Relies on the clicked button still being hovered; its name carries the trait key.
         string s = UICamera.hoveredObject.transform.name;
-        string s2 = Regex.Replace(s, "btUpgrade", string.Empty);
+        string traitKey = Regex.Replace(s, "btUpgrade", string.Empty);
 
         ArrayList ar = new ArrayList();
         ar.Add("Cechy");
-        ar.Add(s2);
+        ar.Add(traitKey);
 
         Send(ar, true);
     }  

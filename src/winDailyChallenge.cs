@@ -62,11 +62,11 @@ public class winDailyChallenge : WIN
     {
         string s = UICamera.hoveredObject.transform.name;
         // Every "bt" occurrence in the name is removed, not only the prefix.
-        string s2 = Regex.Replace(s, "bt", string.Empty);
+        string action = Regex.Replace(s, "bt", string.Empty);
 
         ArrayList ar = new ArrayList();
         ar.Add("DailyChallenge");
-        ar.Add(s2);
+        ar.Add(action);
 
         Send(ar, true);
     }

@@ -111,11 +111,11 @@ public class winDailyQuest : WIN
     public void BT_KAT()
     {
         string s = UICamera.hoveredObject.transform.name;
-        string s2 = Regex.Replace(s, "bt", string.Empty);
+        string kat = Regex.Replace(s, "bt", string.Empty);
 
         ArrayList ar = new ArrayList();
         ar.Add("DailyQuest");
-        ar.Add(s2);
+        ar.Add(kat);
 
         Send(ar, true);
     }

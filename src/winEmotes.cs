@@ -114,9 +114,9 @@ public class winEmotes : WIN
 
 	void CleanGrid(UIGrid grid, GameObject dontClean)
 	{
-		int sile = grid.transform.childCount;
+		int childCount = grid.transform.childCount;
 		// Destroy is deferred to the end of the frame, so indices stay valid while iterating.
-		for (int i = 0; i < sile; i++)
+		for (int i = 0; i < childCount; i++)
 		{
 			Transform aChild = grid.transform.GetChild(i);
 			if (aChild.gameObject == dontClean) continue;

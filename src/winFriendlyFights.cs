@@ -18,9 +18,9 @@ public class winFriendlyFights : WIN
 		ArrayList DA = (ArrayList)Da[2];
 
 		//sprzatamy wiersze
-		int grildsile = Grid.childCount;
+		int childCount = Grid.childCount;
 		// Children are destroyed at frame end, so new rows are added alongside them until then.
-		for (int i = 0; i < grildsile; i++)
+		for (int i = 0; i < childCount; i++)
 		{
 			Transform aChild = Grid.GetChild(i);
 			Destroy(aChild.gameObject);

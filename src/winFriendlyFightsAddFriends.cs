@@ -62,12 +62,12 @@ public class winFriendlyFightsAddFriends : WIN
 		ArrayList POST = (ArrayList)Post[0];
 		Sides = (ArrayList)Post[1];
 
-		bool blokada = (bool)POST[5];
+		bool IsAllowAdd = (bool)POST[5];
 
 
 
 		// The flag in POST[5] decides whether the submit button is shown.
-		transform.Find("BT_Submit").gameObject.SetActive(blokada);
+		transform.Find("BT_Submit").gameObject.SetActive(IsAllowAdd);
 
 
 
@@ -262,24 +262,24 @@ public class winFriendlyFightsAddFriends : WIN
 			try
 			{
 				int ID1 = (int)SIDE[0];
-				string id1 = (string)NazwyByID[ID1];
-				Row.Find("Name1").GetComponent<UILabel>().text = id1;
+				string name1 = (string)NazwyByID[ID1];
+				Row.Find("Name1").GetComponent<UILabel>().text = name1;
 
 				// The first slot of the first row cannot be changed from here.
 				if (i == 0)
 					Row.Find("Add1").gameObject.SetActive(false);
 
 				int ID2 = (int)SIDE[1];
-				string id2 = (string)NazwyByID[ID2];
-				Row.Find("Name2").GetComponent<UILabel>().text = id2;
+				string name2 = (string)NazwyByID[ID2];
+				Row.Find("Name2").GetComponent<UILabel>().text = name2;
 
 				// Side names default to the first row's players, with BBCode removed, only while
 				// still empty.
-				if (i == 0 && Side1.value == "" && id1 != null && id1.Length > 0)
-					Side1.value = hsUtils.RemoveBBCodeAndContent(id1);
+				if (i == 0 && Side1.value == "" && name1 != null && name1.Length > 0)
+					Side1.value = hsUtils.RemoveBBCodeAndContent(name1);
 
-				if (i == 0 && Side2.value == "" && id2 != null && id2.Length > 0)
-					Side2.value = hsUtils.RemoveBBCodeAndContent(id2);
+				if (i == 0 && Side2.value == "" && name2 != null && name2.Length > 0)
+					Side2.value = hsUtils.RemoveBBCodeAndContent(name2);
 			}
 			catch (System.Exception e)
 			{

@@ -42,7 +42,7 @@ public class winFriends : WIN
 		#region Tworzenie gridu z wierszami
 		int pRank = 0;
 		int pLen = pData.Count;
-		// Always builds maxRow rows even if fewer friends are returned; b marks a row with no
+		// Always builds maxRow rows even if fewer friends are returned; isEmpty marks a row with no
 		// friend.
 		for (int i = 0; i < maxRow; ++i)
 		{
@@ -65,7 +65,7 @@ public class winFriends : WIN
 			bool isOnline = false;
 			bool isDel = false;
 			string status = String.Empty;
-			bool b = true;
+			bool isEmpty = true;
 			if (pData.Count > i)
 			{
 				ArrayList ArrRow = (ArrayList)pData[i];
@@ -77,7 +77,7 @@ public class winFriends : WIN
 				// Status becomes part of a translation key, for example 3 gives
 				// "{lng_FriendsStatus3}".
 				status = ArrRow[5].ToString();
-				b = false;
+				isEmpty = false;
 			}
 			STT( crtGo, "Status", "{lng_FriendsStatus" + status + "}" );
 
@@ -86,7 +86,7 @@ public class winFriends : WIN
 			crtGo.Find( "Nick" ).GetComponent<UILabel>().text = nick; 
 			crtGo.Find( "Klub" ).GetComponent<UILabel>().text = klub;
 			crtGo.Find( "OnLine" ).GetComponent<UISprite>().spriteName = (isOnline ? "OnLine_on" : "OnLine_off");
-			if (b)
+			if (isEmpty)
 			{
 				crtGo.Find("OnLine").gameObject.SetActive(false);
 				crtGo.Find("BT_Msg").gameObject.SetActive(false);
@@ -107,7 +107,7 @@ public class winFriends : WIN
 			
 			// The add button stays only on empty rows, and only when the server allows a new
 			// friend.
-			if (crtSpaceForNewUser && b)
+			if (crtSpaceForNewUser && isEmpty)
 			{
 				continue;
 			}

@@ -79,12 +79,12 @@ public class winGoldTeamShow : WIN
 			
 			// Rows are named with their 1-based position and put on the grid's layer so NGUI draws
 			// them.
-			Transform prefab = Transform.Instantiate(RowPrefab, new Vector3(0f,0f,0f) ,  Quaternion.identity);
-	    	prefab.name = num.ToString();
-	    	prefab.transform.parent = G.transform;
-	    	prefab.localScale = new Vector3(1f, 1f, 1f);
-	    	prefab.gameObject.SetActive(true);
-	    	prefab.gameObject.layer = G.gameObject.layer;
+			Transform row = Transform.Instantiate(RowPrefab, new Vector3(0f,0f,0f) ,  Quaternion.identity);
+	    	row.name = num.ToString();
+	    	row.transform.parent = G.transform;
+	    	row.localScale = new Vector3(1f, 1f, 1f);
+	    	row.gameObject.SetActive(true);
+	    	row.gameObject.layer = G.gameObject.layer;
 			
 			
 			int uid = 0;
@@ -115,37 +115,37 @@ public class winGoldTeamShow : WIN
 				nobody = false;
 			}
 			
-			prefab.Find("uid").GetComponent<UILabel>().text = uid.ToString();		
-			prefab.Find("Pos").GetComponent<UILabel>().text = num.ToString()+".";
-			prefab.Find("Nick").GetComponent<UILabel>().text = nick;
-			prefab.Find("Klub").GetComponent<UILabel>().text = klub;
-			prefab.Find("Pkt").GetComponent<UILabel>().text = pkt_team;
-			prefab.Find("status").GetComponent<UILabel>().text = tstatus.ToString();
+			row.Find("uid").GetComponent<UILabel>().text = uid.ToString();		
+			row.Find("Pos").GetComponent<UILabel>().text = num.ToString()+".";
+			row.Find("Nick").GetComponent<UILabel>().text = nick;
+			row.Find("Klub").GetComponent<UILabel>().text = klub;
+			row.Find("Pkt").GetComponent<UILabel>().text = pkt_team;
+			row.Find("status").GetComponent<UILabel>().text = tstatus.ToString();
 			
 			// The status sprite name is "SojuszStatus" plus the status id; empty rows get the bare
 			// prefix.
-			prefab.Find("Status").GetComponent<UISprite>().spriteName = "SojuszStatus"+tstatus;
-			prefab.Find("OnLine").GetComponent<UISprite>().spriteName = (tOL ? "OnLine_on" : "OnLine_off");
+			row.Find("Status").GetComponent<UISprite>().spriteName = "SojuszStatus"+tstatus;
+			row.Find("OnLine").GetComponent<UISprite>().spriteName = (tOL ? "OnLine_on" : "OnLine_off");
 						
 			if(nobody)
 			{
-				prefab.Find("OnLine").gameObject.SetActive(false);
+				row.Find("OnLine").gameObject.SetActive(false);
 				// The status label is cleared on empty rows, so BT_EditUser would read an empty
 				// status there.
-				prefab.Find("status").GetComponent<UILabel>().text = string.Empty;
-				prefab.Find("BT_Msg").gameObject.SetActive(false);
+				row.Find("status").GetComponent<UILabel>().text = string.Empty;
+				row.Find("BT_Msg").gameObject.SetActive(false);
 			}
 			
-			Transform BT_ED = prefab.Find("BT_Edit");
+			Transform BT_ED = row.Find("BT_Edit");
 			
 			// The edit and delete buttons follow each member row's own flags, not permEdit.
 			BT_ED.gameObject.SetActive(tD);
 			
-			Transform BT_DE = prefab.Find("BT_Del");
+			Transform BT_DE = row.Find("BT_Del");
 			
 			BT_DE.gameObject.SetActive(tA);
 			
-			Transform BT_ADD = prefab.Find("BT_Add");			
+			Transform BT_ADD = row.Find("BT_Add");			
 			// The add button stays visible only on empty slots when the player has edit
 			// permission; every other row hides it.
 			if(permEdit && nobody)continue;			

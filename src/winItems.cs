@@ -113,9 +113,9 @@ public class winItems : WIN  {
             if(BT == null) Debug.LogError("btTakeOnOff NULL");
             if(bLabel == null) Debug.LogError("bL NULL");
 
-            // The button stays hidden unless a rule below sets T, so non-"Ciuch" items never show
-            // it.
-            bool T = false ;
+            // The button stays hidden unless a rule below sets showButton, so non-"Ciuch" items never
+            // show it.
+            bool showButton = false ;
             // Item har btTakeOnOff wlaczony
             if(ItemCategory == "Ciuch"){ //ciuchy, czesc templatu  
 
@@ -124,12 +124,12 @@ public class winItems : WIN  {
                 // itemDetails[3] is true.
                 if(! isActive){
                    bLabel.text = "TakeOn";
-                    T = true ;
+                    showButton = true ;
                 }else{
                           if(isItemActive){
 
                                 bLabel.text = "TakeOff";
-                                T = true ;
+                                showButton = true ;
                           }
 
                 }
@@ -137,17 +137,17 @@ public class winItems : WIN  {
 
                 // Stats order is fixed: strength, health, critical, block, aggression, speed, with
                 // ints and floats at set positions, or the casts throw.
-                System.Collections.ArrayList ladenC= (System.Collections.ArrayList)itemDetails[4];
+                System.Collections.ArrayList stats= (System.Collections.ArrayList)itemDetails[4];
          
                 string TELT = "{lng_"+CatID+"}\n";
                 
 
-                int sila = (int)ladenC[0];
-                int zdrowie = (int)ladenC[1];
-                float krytyczne = (float)ladenC[2];
-                float blok = (float)ladenC[3];
-                int agresja = (int)ladenC[4];
-                float speed = (float)ladenC[5];
+                int sila = (int)stats[0];
+                int zdrowie = (int)stats[1];
+                float krytyczne = (float)stats[2];
+                float blok = (float)stats[3];
+                int agresja = (int)stats[4];
+                float speed = (float)stats[5];
                   
                 
                 // Only positive stats go into the tooltip, so zero or negative values are left
@@ -168,7 +168,7 @@ public class winItems : WIN  {
             // BT_TAKE gets the item id back from this name by stripping "bt", e.g. "btShirt_A_Red"
             // gives "Shirt_A_Red".
             BT.name= "bt" + DbItemID;
-            BT.gameObject.SetActive(T);
+            BT.gameObject.SetActive(showButton);
 
             Item.transform.parent = UIGrid_.transform ;
             Item.localScale= new Vector3(1,1,1) ;

@@ -20,8 +20,8 @@ public class winLogin : WIN
         string nick = transform.Find("Nick").GetComponent<UIInput>().value;
         string pass = transform.Find("Pass").GetComponent<UIInput>().value;
 
-        UltraConnection k = UltraConnection.getInstance();
-        k.ConnectToServer(nick, pass);
+        UltraConnection uc = UltraConnection.getInstance();
+        uc.ConnectToServer(nick, pass);
 
         UIToggle UI_Remember = transform.Find("CheckboxRemember").GetComponent<UIToggle>();
         string Remember = (UI_Remember.value ? "true" : "false");

@@ -61,13 +61,13 @@ public class winMasterQuest : WIN
         
             STT(TR, "Lvl", lvl.ToString());
 
-            Transform with = TR.Find("Progress");
-            with.GetComponent<UIProgressBar>().value = (float)actual / (float)need;
+            Transform progress = TR.Find("Progress");
+            progress.GetComponent<UIProgressBar>().value = (float)actual / (float)need;
 
-            with.Find("txt").GetComponent<UILabel>().text = actual.ToString() + "/" + need.ToString();
+            progress.Find("txt").GetComponent<UILabel>().text = actual.ToString() + "/" + need.ToString();
             if (need == 0)
             {
-                with.gameObject.SetActive(false);
+                progress.gameObject.SetActive(false);
 
                 STT(TR, "Kasa", "MAX");
 

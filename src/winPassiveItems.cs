@@ -91,10 +91,10 @@ public class winPassiveItems : WIN {
                 continue;
             }
 
-            var newCore = this.AddChild(MenuCategory, CategoryPrefab);
-            newCore.Set(category);
-            newCore.isSelected = CAT == category;
-            newCore.onClick += OnClickCategory;
+            var categoryItem = this.AddChild(MenuCategory, CategoryPrefab);
+            categoryItem.Set(category);
+            categoryItem.isSelected = CAT == category;
+            categoryItem.onClick += OnClickCategory;
         }
 
     }

@@ -149,9 +149,9 @@ public class winPlayOff : WIN {
             sy -= Mathf.FloorToInt((nr - 1) / 2) * 15;
         } else {
             int pnr = nr * 2 - 1;
-            float ottom = getY(k - 1, pnr);
+            float bottom = getY(k - 1, pnr);
             float top = getY(k - 1, pnr + 1);
-            return top - ((top - ottom) / 2);
+            return top - ((top - bottom) / 2);
         }
         return sy;
     }

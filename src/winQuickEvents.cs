@@ -62,27 +62,27 @@ public class winQuickEvents : WIN {
             // amount of the currency named by n.
             if (n == "PassiveItem") {
                 int itemAssignedId = (int)C[2];
-                ItemRarity val2 = (ItemRarity)((int)C[3]);
-                PassiveItem.Set(val2, itemAssignedId, 0);
+                ItemRarity rarity = (ItemRarity)((int)C[3]);
+                PassiveItem.Set(rarity, itemAssignedId, 0);
                 PassiveItem.SetActive(true);
             } else if (n == "Item") {
-                String s2 = (String)C[2];
-                String s3 = (String)C[3];
-                if (s2 == "Avatar") {
+                String itemKind = (String)C[2];
+                String itemId = (String)C[3];
+                if (itemKind == "Avatar") {
 
-                    String avatar_name = "Avatar" + s3;
+                    String avatar_name = "Avatar" + itemId;
                     Texture2D Avt = AssetsCtrl.get<Texture2D>("avatar", avatar_name);
                     if (Avt != null && Avatar!=null) {
                         Avatar.mainTexture = Avt;
                     }
                     t_Avatar.SetActive();
                 } else {
-                    Kasa.text = "{" + s2 + s3 + "}";
+                    Kasa.text = "{" + itemKind + itemId + "}";
                     Kasa.SetActive();
                 }
             } else {
-                Int32 s4 = (Int32)C[2];
-                Kasa.text = s4.ToString("N0") + " {" + n + "}";
+                Int32 amount = (Int32)C[2];
+                Kasa.text = amount.ToString("N0") + " {" + n + "}";
                 Kasa.SetActive();
             }
 

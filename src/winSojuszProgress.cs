@@ -16,12 +16,12 @@ public class winSojuszProgress : WIN
 	/// </summary>
 	public override void Open(ArrayList Da)
 	{
-		int belt2 = 0;
+		int reached = 0;
 		
 		var Win = (ArrayList)Da[2];
 		var Belts = (ArrayList)Da[3];
 		
-		int b = (int)Win[0];
+		int score = (int)Win[0];
 		int m = Belts.Count;
 		
 		for (int i = 0; i < m; i++) {
@@ -37,12 +37,12 @@ public class winSojuszProgress : WIN
 			belt.text = mWym.ToString();
 			name.text = mNazwa;
 			
-			if (b >= mWym) belt2 = belt2 + 1;
+			if (score >= mWym) reached = reached + 1;
 		}
 
-		// Example: thresholds 100, 200, 400 with score 250 give belt2 2 and perc 2/3, then 2/3 +
+		// Example: thresholds 100, 200, 400 with score 250 give reached 2 and perc 2/3, then 2/3 +
 		// (250-200)/(400-200)/3 = 0.75.
-		float perc = belt2 * ( 1.0f / m  );
+		float perc = reached * ( 1.0f / m  );
 		
 		if ( perc < 1 )
 		{
@@ -51,15 +51,15 @@ public class winSojuszProgress : WIN
 			
 			ArrayList Min = null;
 			ArrayList Max = null;
-			if ( belt2 > 0 )
+			if ( reached > 0 )
 			{
-				Min = (ArrayList)Belts[belt2-1];
+				Min = (ArrayList)Belts[reached-1];
 			}
-			if ( belt2 < m )
+			if ( reached < m )
 			{
-				Max = (ArrayList)Belts[belt2];
+				Max = (ArrayList)Belts[reached];
 			}
-			if ( belt2 > 0 )
+			if ( reached > 0 )
 			{
 			   min = (int)Min[0];
 			}
@@ -67,12 +67,12 @@ public class winSojuszProgress : WIN
 			// Float division by zero does not throw, so this catch does not cover equal
 			// neighbouring thresholds.
 			try {
-			perc = perc + (( (float)b - (float)min) / ((float)max - (float)min)) * (1.0f / m  );
+			perc = perc + (( (float)score - (float)min) / ((float)max - (float)min)) * (1.0f / m  );
 			} catch {}
 		}
 		
 		transform.Find("Progress").GetComponent<UISlider>().value = perc;
-		transform.Find("Progress").Find("val").GetComponent<UILabel>().text = b.ToString();
+		transform.Find("Progress").Find("val").GetComponent<UILabel>().text = score.ToString();
 	}
 
 }

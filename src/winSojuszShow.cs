@@ -141,11 +141,11 @@ public class winSojuszShow : WIN
 			}
 			
 			//	BTN
-			Transform BtResend= row.Find("BT_Edit");
-            BtResend.gameObject.SetActive(canEdit);
+			Transform BtEdit= row.Find("BT_Edit");
+            BtEdit.gameObject.SetActive(canEdit);
 			if (canEdit) { }
-			Transform BtSzafa = row.Find("BT_Del");
-            BtSzafa.gameObject.SetActive(canDel);
+			Transform BtDel = row.Find("BT_Del");
+            BtDel.gameObject.SetActive(canDel);
 			if (canDel) { }
 			Transform BtAdd = row.Find("BT_Add");
 			// The add button stays visible only on an empty slot when the viewer may add members.
@@ -213,11 +213,11 @@ public class winSojuszShow : WIN
 			}
 			
 			//	BTN
-			Transform BtResend= row.Find("BT_Edit");
-            BtResend.gameObject.SetActive(fCanEdit);
+			Transform BtEdit= row.Find("BT_Edit");
+            BtEdit.gameObject.SetActive(fCanEdit);
 			if (fCanEdit) { }
-			Transform BtSzafa = row.Find("BT_Del");
-            BtSzafa.gameObject.SetActive(fCanDel);
+			Transform BtDel = row.Find("BT_Del");
+            BtDel.gameObject.SetActive(fCanDel);
 			if (fCanDel) { }
 			Transform BtAdd = row.Find("BT_Add");
 			if (fIsFreeSlot) { }

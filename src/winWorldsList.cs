@@ -46,7 +46,7 @@ public class winWorldsList : WIN {
 			string host = (string)list[0];
 			int port = (int)list[1];
 			int type = (int)list[2];
-			string uid = (string)list[3];
+			string wid = (string)list[3];
 			string NameWor = (string)list[4];
 			string mapName = (string)list[5];
 			// A world that is not abroad gets no enter button at all. Otherwise the button is
@@ -74,7 +74,7 @@ public class winWorldsList : WIN {
 			}
 			Row.Find("HOST").GetComponent<UILabel>().text=host;
 			Row.Find("PORT").GetComponent<UILabel>().text=port.ToString();
-			Row.Find("wid").GetComponent<UILabel>().text=uid.ToString();
+			Row.Find("wid").GetComponent<UILabel>().text=wid.ToString();
 			Row.Find("Nazwa").GetComponent<UILabel>().text=NameWor;
 			Row.Find("Mapa").GetComponent<UILabel>().text=mapName;
 			Row.Find("OnLine").GetComponent<UILabel>().text=string.Empty;
@@ -123,11 +123,11 @@ public class winWorldsList : WIN {
 	 	 // port and world id.
 	 	 Transform o=UICamera.hoveredObject.transform;
 		 Transform O=o.parent;
-		  string uid=O.Find("wid").GetComponent<UILabel>().text;
+		  string wid=O.Find("wid").GetComponent<UILabel>().text;
    	  string host = O.Find("HOST").GetComponent<UILabel>().text;
    	  string sport = O.Find("PORT").GetComponent<UILabel>().text;
 	  int port=int.Parse(sport);
 	  GUIWC.CloseAllWindows();
-	  UC.ConnectW(host,port, uid);
+	  UC.ConnectW(host,port, wid);
    }
 }
