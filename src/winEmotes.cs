@@ -175,9 +175,7 @@ public class winEmotes : WIN
     }
 	public void PopUpSetChange() //emote
 	{
-		string kawalek = PopupSets.value;
-
-		CurrentSet = kawalek;
+		CurrentSet = PopupSets.value;
 
 		UpdateSets();
 	}

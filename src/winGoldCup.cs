@@ -185,12 +185,11 @@ public class winGoldCup : WIN
 			
 			UISprite Spr = T.Find("PosChange").GetComponent<UISprite>();			
 			UISprite Spr2 = T.Find("Flag").GetComponent<UISprite>();
-			string sfl = flag;
 			// The flag is set only if the atlas holds a sprite of that name; otherwise the
 			// prefab's sprite stays.
-			if(Spr2.atlas.GetSprite(sfl) != null)
+			if(Spr2.atlas.GetSprite(flag) != null)
 			{
-				Spr2.spriteName = sfl;
+				Spr2.spriteName = flag;
 			}
 			Spr.spriteName = "none";
 					

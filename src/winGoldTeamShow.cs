@@ -65,10 +65,9 @@ public class winGoldTeamShow : WIN
 		}
 		
 		UISprite S2 = transform.Find("Flag").GetComponent<UISprite>();
-		string sfl = flag;        
-		if(S2.atlas.GetSprite(sfl) != null)
+		if(S2.atlas.GetSprite(flag) != null)
 		{
-			S2.spriteName = sfl;
+			S2.spriteName = flag;
 		}
 		
 		// maxC rows are always created; slots past the member count become empty "nobody" rows

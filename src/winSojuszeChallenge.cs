@@ -170,19 +170,16 @@ public class winSojuszeChallenge : WIN
 		SEND(1);
 	}
 	public void PageUp() {
-		int PAGE2 = PAGE - 1;
-		SEND(PAGE2);
+		SEND(PAGE - 1);
 	}
 	public void PageMe() {
 		SEND(0);
 	}
 	public void PageDown() {
-		int PAGE2 = PAGE + 1;
-		SEND(PAGE2);
+		SEND(PAGE + 1);
 	}
 	public void PageDownEnd() {
-		int PAGE2 = MAX_PAGE;
-		SEND(PAGE2);
+		SEND(MAX_PAGE);
 	}
 	
 	public void BT_ShowMsg()

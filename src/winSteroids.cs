@@ -67,12 +67,11 @@ public class winSteroids : WIN
             Transform CdHt = Add2Grid(SteroidsGrid, SterydPrefab);
 
             UISprite icon = CdHt.Find("img").GetComponent<UISprite>();
-            string s = Id;
             // The sprite is changed only when the atlas has one named after the id; otherwise the
             // prefab's icon stays.
-            if (icon.atlas.GetSprite(s) != null)
+            if (icon.atlas.GetSprite(Id) != null)
             {
-                icon.spriteName = s;
+                icon.spriteName = Id;
             }
             CdHt.Find("off").gameObject.SetActive(!Enabled);
             Transform b1 = CdHt.Find("bt");
@@ -157,10 +156,9 @@ public class winSteroids : WIN
 
         //icon
         UISprite icon = Info.Find("Img").GetComponent<UISprite>();
-        string s = Nazwa;
-        if (icon.atlas.GetSprite(s) != null)
+        if (icon.atlas.GetSprite(Nazwa) != null)
         {
-            icon.spriteName = s;
+            icon.spriteName = Nazwa;
         }
         // All bonuses write to the same two labels, so when several are positive only the last of
         // them is shown; they are cleared first, so an item without a bonus shows none.

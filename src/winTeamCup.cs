@@ -122,8 +122,7 @@ public class winTeamCup : WIN {
 		// For Elimination, D is the row list itself. For "Tabela", D[0] holds the standings and
 		// D[1] the results.
 		if (TAB == "Elimination") {
-			var DB = (ArrayList)D;
-			ShowElimination(DB,TeamID);
+			ShowElimination(D,TeamID);
 		}
 		
 		if (PTAB == "Tabela") {
@@ -160,11 +159,10 @@ public class winTeamCup : WIN {
 			var RJ = O.Find("PosChange").GetComponent<UISprite>();
 			var SP = O.Find("Flag").GetComponent<UISprite>();
 			
-			var sname = f;
 			// The flag sprite is set only if the atlas has it, so an unknown code keeps the
 			// prefab's sprite.
-			if (SP.atlas.GetSprite(sname) != null) {
-				SP.spriteName = sname;
+			if (SP.atlas.GetSprite(f) != null) {
+				SP.spriteName = f;
 			}
 			RJ.spriteName = "none";
 			O.Find("Pos").GetComponent<UILabel>().color = (lvl == true) ? Color.green : Color.red;
