@@ -35,26 +35,26 @@ public class WIN : MonoBehaviourExt
 		winGO.name = win_name;
 	}
 
-	public void SetSprite (Transform T, string L, string s)
+	public void SetSprite (Transform parent, string childName, string spriteName)
 	{
-		var tmp = (T.Find (L) != null) ? T.Find (L).gameObject : null;
-		if (tmp == null) {
+		var child = (parent.Find (childName) != null) ? parent.Find (childName).gameObject : null;
+		if (child == null) {
 			return;
 		}
-		var spr = tmp.GetComponent<UISprite> ();
+		var spr = child.GetComponent<UISprite> ();
 		if (spr == null) {
 			return;
 		}
-		spr.spriteName = s;
+		spr.spriteName = spriteName;
 	}
 	
-	public void goOnOff (string o, bool s)
+	public void goOnOff (string childName, bool active)
 	{
-		Transform t = winGO.transform.Find (o);
+		Transform t = winGO.transform.Find (childName);
 		if (t == null) {
 			return;
 		}
-		t.gameObject.SetActive (s);
+		t.gameObject.SetActive (active);
 	}
 
 	public void Say (object o) {
@@ -204,8 +204,7 @@ public class WIN : MonoBehaviourExt
 
 	public Transform Add2Grid (UIGrid tGrid, Transform Prefab)
 	{
-		Transform t = Add2Grid(tGrid.transform, Prefab);
-		return t;
+		return Add2Grid(tGrid.transform, Prefab);
 	}
 
 	public T Add2Grid<T> (UIGrid Grid, T Prefab) where T : Component
@@ -234,9 +233,7 @@ public class WIN : MonoBehaviourExt
 	public Transform Add2Grid (Transform Grid, Transform Prefab)
 	{
 		UIGrid uiGrid = Grid.GetComponent<UIGrid> ();
-		Transform newOne = Add2Grid<Transform>(uiGrid, Prefab);
-
-		return newOne;
+		return Add2Grid<Transform>(uiGrid, Prefab);
 	}
 
 	public void SetButtonEnabled (UIButton uib, bool s)
@@ -255,9 +252,9 @@ public class WIN : MonoBehaviourExt
 		if (t == null) {
 			t = transform;
 		}
-		Transform T = t.Find (cName);
-		if (T != null) {			
-			T.gameObject.SetActive (b);
+		Transform child = t.Find (cName);
+		if (child != null) {			
+			child.gameObject.SetActive (b);
 		}
 	}
 
