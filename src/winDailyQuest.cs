@@ -92,7 +92,7 @@ public class winDailyQuest : WIN
             {
                 // Example: thresholds 100, 200, SO 150: SI 1, value 0.125 + 50/100 * 0.125 =
                 // 0.1875.
-                value += (float)((float)SO - (float)last_reward) / ((float)next_reward - (float)last_reward) * 0.125f;
+                value += ((float)SO - (float)last_reward) / ((float)next_reward - (float)last_reward) * 0.125f;
             }
             catch { }
 

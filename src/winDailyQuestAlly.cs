@@ -91,7 +91,7 @@ public class winDailyQuestAlly : WIN
             try
             {
                 // Example: thresholds 10, 30, SO 20: SI 1, value 0.125 + 10/20 * 0.125 = 0.1875.
-                value += (float)((float)SO - (float)last_reward) / ((float)next_reward - (float)last_reward) * 0.125f;
+                value += ((float)SO - (float)last_reward) / ((float)next_reward - (float)last_reward) * 0.125f;
             }
             catch { }
 
