@@ -26,7 +26,7 @@ public class winBags : WIN
 			rowTR.name = "Bag" + i.ToString ();
 			// Every row shares the same condition, so all bags unlock together when Stars reaches
 			// Max_Stars.
-			bool canGet = Stars >= Max_Stars ? true:false;
+			bool canGet = Stars >= Max_Stars;
 			// The button name "btGet"+n carries the bag number that BT_GET reads back.
 			Transform btTR =rowTR.Find ("bt");btTR.name = "btGet" + i.ToString ();
 
@@ -56,10 +56,10 @@ public class winBags : WIN
     public void BT_GET()
 	{
 		string tname = UICamera.hoveredObject.transform.name;
-		string GetOn = Regex.Replace(tname,"btGet",string.Empty);
-		int GetOn_ = System.Convert.ToInt32(GetOn);
-		System.Collections.ArrayList Send = new System.Collections.ArrayList();
-		Send.Add("Bags");Send.Add(GetOn_);
-		base.Send(Send,true);
+		string sBag = Regex.Replace(tname,"btGet",string.Empty);
+		int bag = System.Convert.ToInt32(sBag);
+		System.Collections.ArrayList request = new System.Collections.ArrayList();
+		request.Add("Bags");request.Add(bag);
+		Send(request,true);
 	}
 }

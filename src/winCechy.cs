@@ -54,7 +54,7 @@ public class winCechy : WIN
 
             // Row index becomes the object name, so rows sort in server order when the grid
             // repositions.
-            Transform wiersz = (Transform)Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            Transform wiersz = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             wiersz.name = n.ToString();
             wiersz.transform.parent = Grid;
             wiersz.localScale = new Vector3(1f, 1f, 1f);
@@ -115,7 +115,7 @@ public class winCechy : WIN
 
         // The block overlay appears only when the level total changed since the previous open; the
         // first open (PKTS 0) never blocks.
-        bool IsShow = (PKTS == 0 || PKTS == Pkty) ? false : true;
+        bool IsShow = !(PKTS == 0 || PKTS == Pkty);
         if (Block)
         {
             Block.gameObject.SetActive(IsShow);
@@ -142,7 +142,7 @@ public class winCechy : WIN
            // strDays is computed but not used below.
            string strDays = Time <= 0 ? string.Empty : Time.ToString();
 
-           Transform wiersz = (Transform)Instantiate(BonusStat_RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+           Transform wiersz = Instantiate(BonusStat_RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
            wiersz.name = "BS_"+k.ToString();
            wiersz.transform.parent = BonusStat_Grid;
            wiersz.localScale = new Vector3(1f, 1f, 1f);
@@ -212,11 +212,11 @@ public class winCechy : WIN
     {
         // Relies on the clicked button still being hovered; its name carries the trait key.
         string s = UICamera.hoveredObject.transform.name;
-        string s2 = Regex.Replace(s, "btUpgrade", string.Empty);
+        string traitKey = Regex.Replace(s, "btUpgrade", string.Empty);
 
         ArrayList ar = new ArrayList();
         ar.Add("Cechy");
-        ar.Add(s2);
+        ar.Add(traitKey);
 
         Send(ar, true);
     }  

@@ -92,7 +92,7 @@ public class winDailyQuest : WIN
             {
                 // Example: thresholds 100, 200, SO 150: SI 1, value 0.125 + 50/100 * 0.125 =
                 // 0.1875.
-                value += (float)((float)SO - (float)last_reward) / ((float)next_reward - (float)last_reward) * 0.125f;
+                value += ((float)SO - (float)last_reward) / ((float)next_reward - (float)last_reward) * 0.125f;
             }
             catch { }
 
@@ -111,11 +111,11 @@ public class winDailyQuest : WIN
     public void BT_KAT()
     {
         string s = UICamera.hoveredObject.transform.name;
-        string s2 = Regex.Replace(s, "bt", string.Empty);
+        string kat = Regex.Replace(s, "bt", string.Empty);
 
         ArrayList ar = new ArrayList();
         ar.Add("DailyQuest");
-        ar.Add(s2);
+        ar.Add(kat);
 
         Send(ar, true);
     }

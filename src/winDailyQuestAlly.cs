@@ -91,7 +91,7 @@ public class winDailyQuestAlly : WIN
             try
             {
                 // Example: thresholds 10, 30, SO 20: SI 1, value 0.125 + 10/20 * 0.125 = 0.1875.
-                value += (float)((float)SO - (float)last_reward) / ((float)next_reward - (float)last_reward) * 0.125f;
+                value += ((float)SO - (float)last_reward) / ((float)next_reward - (float)last_reward) * 0.125f;
             }
             catch { }
 
@@ -110,11 +110,11 @@ public class winDailyQuestAlly : WIN
     public void BT_KAT()
     {
         string s = UICamera.hoveredObject.transform.name;
-        string s2 = Regex.Replace(s, "bt", string.Empty);
+        string kat = Regex.Replace(s, "bt", string.Empty);
 
         ArrayList ar = new ArrayList();
         ar.Add("DailyQuestAlly");
-        ar.Add(s2);
+        ar.Add(kat);
 
         Send(ar, true);
     }

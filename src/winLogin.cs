@@ -12,7 +12,7 @@ public class winLogin : WIN
         transform.Find("Nick").GetComponent<UIInput>().value = nick;
         transform.Find("Pass").GetComponent<UIInput>().value = pass;
         UIToggle UI_Remember = transform.Find("CheckboxRemember").GetComponent<UIToggle>();
-        UI_Remember.value = (Remember == "true" ? true : false);
+        UI_Remember.value = (Remember == "true");
     }
     public void BT_LOGIN()
     {
@@ -20,8 +20,8 @@ public class winLogin : WIN
         string nick = transform.Find("Nick").GetComponent<UIInput>().value;
         string pass = transform.Find("Pass").GetComponent<UIInput>().value;
 
-        UltraConnection k = UltraConnection.getInstance();
-        k.ConnectToServer(nick, pass);
+        UltraConnection uc = UltraConnection.getInstance();
+        uc.ConnectToServer(nick, pass);
 
         UIToggle UI_Remember = transform.Find("CheckboxRemember").GetComponent<UIToggle>();
         string Remember = (UI_Remember.value ? "true" : "false");

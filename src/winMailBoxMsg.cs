@@ -54,7 +54,7 @@ public class winMailBoxMsg : WIN
             string sMsg = (string)D[2];
             string sData = (string)D[3];
             
-            Transform TR = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            Transform TR = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             TR.name = pos.ToString();
             TR.transform.parent = gg.transform;
             string sNick = "";
@@ -95,35 +95,35 @@ public class winMailBoxMsg : WIN
         string MSG = transform.Find("NewMsg").GetComponentInChildren<UILabel>().text;
 
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Msg";
+        string action = "Msg";
         ArrayList D = new ArrayList();
         D.Add(fUID);
         D.Add(1);
         D.Add(MSG);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
     }
 
     public void PageUp()
     {
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Msg";
+        string action = "Msg";
 
         ArrayList D = new ArrayList();
         D.Add(fUID);
         D.Add(PAGE - 1);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
     }
     public void PageDown()
     {
         GUIWindowsCtrl WCTRL = GUIWindowsCtrl.getInstance();
-        string WIN = "Msg";
+        string action = "Msg";
 
         ArrayList D = new ArrayList();
         D.Add(fUID);
         D.Add(PAGE + 1);
-        WCTRL.OnClickWinMailBox(WIN, D);
+        WCTRL.OnClickWinMailBox(action, D);
 
     }
 }

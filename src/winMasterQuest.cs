@@ -43,7 +43,7 @@ public class winMasterQuest : WIN
             int need = (int)MQ[3];
             int  next_reward = (int)MQ[4];
 
-            Transform TR = Instantiate(ItemPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            Transform TR = Instantiate(ItemPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             TR.name = (i + 1).ToString();
             TR.transform.parent = Grid;
             TR.localScale = new Vector3(1, 1, 1);
@@ -61,13 +61,13 @@ public class winMasterQuest : WIN
         
             STT(TR, "Lvl", lvl.ToString());
 
-            Transform with = TR.Find("Progress");
-            with.GetComponent<UIProgressBar>().value = (float)actual / (float)need;
+            Transform progress = TR.Find("Progress");
+            progress.GetComponent<UIProgressBar>().value = (float)actual / (float)need;
 
-            with.Find("txt").GetComponent<UILabel>().text = actual.ToString() + "/" + need.ToString();
+            progress.Find("txt").GetComponent<UILabel>().text = actual.ToString() + "/" + need.ToString();
             if (need == 0)
             {
-                with.gameObject.SetActive(false);
+                progress.gameObject.SetActive(false);
 
                 STT(TR, "Kasa", "MAX");
 

@@ -87,14 +87,14 @@ public class winPassiveItems : WIN {
         CleanChildrens(MenuCategory, true);
         foreach (ItemCategory category in Enum.GetValues(typeof(ItemCategory))) {
             // Enum value 0 is left out of the menu.
-            if ((int)category == 0) {
+            if (category == ItemCategory.None) {
                 continue;
             }
 
-            var newCore = this.AddChild(MenuCategory, CategoryPrefab);
-            newCore.Set(category);
-            newCore.isSelected = CAT == category;
-            newCore.onClick += OnClickCategory;
+            var categoryItem = this.AddChild(MenuCategory, CategoryPrefab);
+            categoryItem.Set(category);
+            categoryItem.isSelected = CAT == category;
+            categoryItem.onClick += OnClickCategory;
         }
 
     }

@@ -55,7 +55,7 @@ public class winSojuszShow : WIN
 		
 		// A member count of zero marks a viewer who is being invited, so the accept/decline tab is
 		// shown.
-		bool isJoin = countUsers == 0 ? true : false;
+		bool isJoin = countUsers == 0;
 		
 		
 		//	window tab
@@ -81,7 +81,7 @@ public class winSojuszShow : WIN
 		// plus free slots
 		for (int i = 0; i < SojuszStart; ++i) {
 			int sPos = i + 1;
-            Transform row = UnityEngine.Object.Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            Transform row = UnityEngine.Object.Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             row.name = sPos.ToString();
             row.transform.parent = GRID.transform;
             row.localScale = new Vector3(1, 1, 1);
@@ -141,11 +141,11 @@ public class winSojuszShow : WIN
 			}
 			
 			//	BTN
-			Transform BtResend= row.Find("BT_Edit");
-            BtResend.gameObject.SetActive(canEdit);
+			Transform BtEdit= row.Find("BT_Edit");
+            BtEdit.gameObject.SetActive(canEdit);
 			if (canEdit) { }
-			Transform BtSzafa = row.Find("BT_Del");
-            BtSzafa.gameObject.SetActive(canDel);
+			Transform BtDel = row.Find("BT_Del");
+            BtDel.gameObject.SetActive(canDel);
 			if (canDel) { }
 			Transform BtAdd = row.Find("BT_Add");
 			// The add button stays visible only on an empty slot when the viewer may add members.
@@ -213,11 +213,11 @@ public class winSojuszShow : WIN
 			}
 			
 			//	BTN
-			Transform BtResend= row.Find("BT_Edit");
-            BtResend.gameObject.SetActive(fCanEdit);
+			Transform BtEdit= row.Find("BT_Edit");
+            BtEdit.gameObject.SetActive(fCanEdit);
 			if (fCanEdit) { }
-			Transform BtSzafa = row.Find("BT_Del");
-            BtSzafa.gameObject.SetActive(fCanDel);
+			Transform BtDel = row.Find("BT_Del");
+            BtDel.gameObject.SetActive(fCanDel);
 			if (fCanDel) { }
 			Transform BtAdd = row.Find("BT_Add");
 			if (fIsFreeSlot) { }

@@ -68,7 +68,7 @@ public class winSojuszeChallenge : WIN
 		}
 		
 		// Navigation appears only for two or more pages; a single page needs no buttons.
-		bool v = MAX_PAGE > 1 ? true : false;
+		bool v = MAX_PAGE > 1;
 		NavigationPage.SetActive(v);
 		if (v) {
 			bool vPageUp = true;
@@ -170,19 +170,16 @@ public class winSojuszeChallenge : WIN
 		SEND(1);
 	}
 	public void PageUp() {
-		int PAGE2 = PAGE - 1;
-		SEND(PAGE2);
+		SEND(PAGE - 1);
 	}
 	public void PageMe() {
 		SEND(0);
 	}
 	public void PageDown() {
-		int PAGE2 = PAGE + 1;
-		SEND(PAGE2);
+		SEND(PAGE + 1);
 	}
 	public void PageDownEnd() {
-		int PAGE2 = MAX_PAGE;
-		SEND(PAGE2);
+		SEND(MAX_PAGE);
 	}
 	
 	public void BT_ShowMsg()
@@ -222,10 +219,10 @@ public class winSojuszeChallenge : WIN
 		
 		int SID = Convert.ToInt32(sSID);
 		
-		var Send = new ArrayList();
-		Send.Add("SojuszeChallengePkt");
-		Send.Add(ID);
-		Send.Add(SID);
-		GUIWindowsCtrl.getInstance().Send(Send);
+		var request = new ArrayList();
+		request.Add("SojuszeChallengePkt");
+		request.Add(ID);
+		request.Add(SID);
+		GUIWindowsCtrl.getInstance().Send(request);
 	}
 }

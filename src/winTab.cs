@@ -46,7 +46,7 @@ public class winTab : WIN {
 			TAB == "Elite" ||
 			TAB == "EliteKraj" ||
 			TAB == "EliteKlub" ||
-			TAB == "Exp") ? true : false;
+			TAB == "Exp");
 		
 		Title.text =  TranslateIT("Tab" + TAB );
 		
@@ -69,7 +69,7 @@ public class winTab : WIN {
 		// from the prefab are skipped.
 		for(var i=1;i<=8;++i) {
 			
-			var IS_BTG = (GR.Count >= i) ? true : false;
+			var IS_BTG = (GR.Count >= i);
 			
 			var Trs = transform.Find("BT" + i.ToString());
 			
@@ -145,7 +145,7 @@ public class winTab : WIN {
 				int tp		= (int)  row[6];
 
 				// The row is named by its position so the UIGrid sorts it by name.
-				var O = (Transform)Instantiate(RowPrefabSojusz, new Vector3(0, 0, 0), Quaternion.identity);
+				var O = Instantiate(RowPrefabSojusz, new Vector3(0, 0, 0), Quaternion.identity);
 				O.name = p.ToString();
 				O.transform.parent = G.transform;
 				
@@ -202,7 +202,7 @@ public class winTab : WIN {
 					win 	= ((int)row[7]).ToString();	
 				}
 				
-				var O = (Transform)Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+				var O = Instantiate(RowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 				O.name = p.ToString();
 				O.transform.parent = G.transform;
 				
@@ -262,11 +262,11 @@ public class winTab : WIN {
 	/// </summary>
 	public void BT_TAB() {
 		var BTNAME		= UICamera.hoveredObject.transform.name;
-		var TAB		 	= Regex.Replace(BTNAME,"BT_",string.Empty);
+		var NewTAB		 	= Regex.Replace(BTNAME,"BT_",string.Empty);
 
 		var Data = new ArrayList();
 		Data.Add("Tab");
-		Data.Add(TAB);
+		Data.Add(NewTAB);
 		Data.Add("0");
 		Data.Add(0);
 		Send(Data);

@@ -71,7 +71,7 @@ public class winTeamCup : WIN {
 			row.Find("val").GetComponent<UILabel>().text = el;
 
 			var BTN = row.GetComponent<UIButton>();
-			var IS_BTNENABLED = (el == TAB) ? false : true;
+			var IS_BTNENABLED = (el != TAB);
 			
 			SetButtonEnabled(BTN,IS_BTNENABLED);
 			// aG keeps the index of the button for the current tab.
@@ -80,11 +80,11 @@ public class winTeamCup : WIN {
 			}
 		}
 		
-		bool IS_PTAB  		= (PTAB != "") ? true : false;
+		bool IS_PTAB  		= (PTAB != "");
 		TopMenu.gameObject.SetActive(IS_PTAB);
 		
 		// PAGE NAVIGATION
-		var IS_NAVI = (MAX_PAGE > 1) ? true : false;
+		var IS_NAVI = (MAX_PAGE > 1);
 		NavigationPage.gameObject.SetActive(IS_NAVI);
 		if (IS_NAVI) {
 			bool PAGEDOWN   	= true;
@@ -111,29 +111,28 @@ public class winTeamCup : WIN {
 		CleanGrid(GridTabela);
 		CleanGrid(GridWyniki);
 		
-		var IS_TABELA 		= (TAB != "Elimination") ? true : false;
-		var IS_ELIMINATION 	= (TAB == "Elimination") ? true : false;
+		var IS_TABELA 		= (TAB != "Elimination");
+		var IS_ELIMINATION 	= (TAB == "Elimination");
 		
 		transform.Find("TabHeadTabela").gameObject.SetActive(IS_TABELA);
 		transform.Find("TabHeadElimination").gameObject.SetActive(IS_ELIMINATION);
 		
-		var SojID = Me.TeamID;
+		var TeamID = Me.TeamID;
 		
 		// For Elimination, D is the row list itself. For "Tabela", D[0] holds the standings and
 		// D[1] the results.
 		if (TAB == "Elimination") {
-			var DB = (ArrayList)D;
-			ShowElimination(DB,SojID);
+			ShowElimination(D,TeamID);
 		}
 		
 		if (PTAB == "Tabela") {
-			ShowTabela((ArrayList)D[0],SojID);
-			ShowWyniki((ArrayList)D[1],SojID);
+			ShowTabela((ArrayList)D[0],TeamID);
+			ShowWyniki((ArrayList)D[1],TeamID);
 		}
 		
 		isAfterUpdateData = true;	
 	}
-	private void ShowTabela(ArrayList D,int SojID) {
+	private void ShowTabela(ArrayList D,int TeamID) {
 		var L = D.Count;
 		for(var i=0;i<L;++i) {
 			
@@ -149,7 +148,7 @@ public class winTeamCup : WIN {
 			// green, otherwise red.
 			bool lvl	= (bool)row[6];
 			
-			var O = (Transform)Add2Grid(GridTabela,RowPrefabTabela);
+			var O = Add2Grid(GridTabela,RowPrefabTabela);
 			
 			STT(O,"tid",	tid.ToString());
 			STT(O,"Pos", 	p.ToString() + ".");
@@ -160,23 +159,22 @@ public class winTeamCup : WIN {
 			var RJ = O.Find("PosChange").GetComponent<UISprite>();
 			var SP = O.Find("Flag").GetComponent<UISprite>();
 			
-			var sname = f;
 			// The flag sprite is set only if the atlas has it, so an unknown code keeps the
 			// prefab's sprite.
-			if (SP.atlas.GetSprite(sname) != null) {
-				SP.spriteName = sname;
+			if (SP.atlas.GetSprite(f) != null) {
+				SP.spriteName = f;
 			}
 			RJ.spriteName = "none";
 			O.Find("Pos").GetComponent<UILabel>().color = (lvl == true) ? Color.green : Color.red;
 			
-			if (SojID == tid) {
+			if (TeamID == tid) {
 				O.Find("Tlo").GetComponent<UISprite>().color = Color.green;
 				O.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f;				
 			}
 		}
 	}
 	
-	private void ShowWyniki(ArrayList D,int SojID) {
+	private void ShowWyniki(ArrayList D,int TeamID) {
 		var L = D.Count;
 		for(var i=0;i<L;++i) {
 			
@@ -196,7 +194,7 @@ public class winTeamCup : WIN {
 			var O1 		= w1.ToString();
 			var O2 		= w2.ToString();
 			
-			var O = (Transform)Add2Grid(GridWyniki,RowPrefabWyniki);
+			var O = Add2Grid(GridWyniki,RowPrefabWyniki);
 			
 			STT(O,"kuid",kuid.ToString());
 			STT(O,"Start",dt);
@@ -205,7 +203,7 @@ public class winTeamCup : WIN {
 			STT(O,"Pkt1",  (p==2) ? O1 : "-");
 			STT(O,"Pkt2",  (p==2) ? O2 : "-");
 			
-			if (SojID == tid1 || SojID == tid2) {
+			if (TeamID == tid1 || TeamID == tid2) {
 				O.Find("Tlo").GetComponent<UISprite>().color = Color.green;
 				O.Find("Tlo").GetComponent<UISprite>().alpha = 0.5f;				
 			}
@@ -229,7 +227,7 @@ public class winTeamCup : WIN {
 			int uid		= (int) row[5];
 			int tp	    = (int) row[6];
 			
-			var O = (Transform)Add2Grid(GridElimination,RowPrefabElimination);
+			var O = Add2Grid(GridElimination,RowPrefabElimination);
 			
 			STT(O,"tid",	tid.ToString());
 			STT(O,"uid",	uid.ToString());
@@ -358,13 +356,13 @@ public class winTeamCup : WIN {
 		var O 		= UICamera.hoveredObject.transform;
 		var P 		= O.parent;
 		
-		var UIDS    = P.Find("tid").GetComponent<UILabel>().text;
-		var UID 	= Convert.ToInt32(UIDS);
+		var TIDS    = P.Find("tid").GetComponent<UILabel>().text;
+		var TID 	= Convert.ToInt32(TIDS);
 		
 		var gui     = GUIWindowsCtrl.getInstance();
 		var func    = "Show";
 		var data    = new ArrayList();
-		data.Add(UID);
+		data.Add(TID);
 		gui.OnClickWinTeam(func,data);
 	}
 
