@@ -666,7 +666,7 @@ public class GUIGameController : MonoBehaviour
 		DragBron.transform.Find("Val").GetComponent<UILabel>().text = count.ToString();
 		
 		// The weapon widget is hidden when count is 0 or less.
-		bool a = count > 0 ? true : false;
+		bool a = count > 0;
 		DragBron.SetActive(a);
 	}
 	
@@ -701,7 +701,7 @@ public class GUIGameController : MonoBehaviour
 	{
 		// The OnOff overlay shows when the cost exceeds the current aggression. With a cost of 0,
 		// as passed from Update, it shows only when Agresja is below zero.
-		bool a = ZuzywaAgresji > Agresja ? true : false;
+		bool a = ZuzywaAgresji > Agresja;
 		transform.Find("BottomGUI").transform.Find(id).transform.Find("OnOff").gameObject.SetActive(a);
 	}
 	
@@ -1127,10 +1127,10 @@ public class GUIGameController : MonoBehaviour
 	void Set1v1Status(Transform BT, int Status, int Left)
 	{
 		// The duel button is hidden when Left is 0 or less.
-		bool showBut = Left <= 0 ? false : true;
+		bool showBut = Left > 0;
 		
-		bool nic = Status == 1 || Status == 4 ? true : false;  //1 - brak pojedynkow;  4 - Jestes czarny, wiec nie mozesz brac w nim udzialu
-		bool wait = Status == 2 ? true : false;            //Czekaj - twoj pojedynek juz zaraz sie zacznie 
+		bool nic = Status == 1 || Status == 4;  //1 - brak pojedynkow;  4 - Jestes czarny, wiec nie mozesz brac w nim udzialu
+		bool wait = Status == 2;            //Czekaj - twoj pojedynek juz zaraz sie zacznie 
 
 		BT.gameObject.SetActive(showBut);
 		

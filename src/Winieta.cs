@@ -42,7 +42,7 @@ public class Winieta : MonoBehaviour
 
 	void UpdateMe ()
 	{
-		var go = (!MainGuiShow && qualityLevel >= 3) ? true : false;
-		gameObject.SetActive(go);
+		var show = !MainGuiShow && qualityLevel >= 3;
+		gameObject.SetActive(show);
 	}
 }
