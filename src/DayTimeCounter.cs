@@ -50,14 +50,14 @@ public class DayTimeCounter : MonoBehaviour
 	
 		// Example: 90061 seconds gives 1 day, 1 hour, 1 minute, 1 second, shown as "1 Day,
 		// 01:01:01".
-		int Days=(int)(TimeLeft/86400);
-		int left_h=(int)(TimeLeft-Days*86400);
-		int Hours=(int)(left_h/3600);
+		int days=TimeLeft/86400;
+		int left_h=TimeLeft-days*86400;
+		int Hours=left_h/3600;
 		int left_m=left_h-Hours*3600;
-		int Minutes=(int)(left_m/60);
+		int Minutes=left_m/60;
 		int left_s=left_m-Minutes*60;
 		int Seconds=left_s;
-		string add= Days>0 ? Days.ToString()+" "+(Days==1?Day:this.Days)+", " : string.Empty;
+		string add= days>0 ? days.ToString()+" "+(days==1?Day:Days)+", " : string.Empty;
 		// Below one minute, seconds are forced on and stay on afterwards.
 		if (TimeLeft<60)
 		{

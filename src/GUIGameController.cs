@@ -272,7 +272,7 @@ public class GUIGameController : MonoBehaviour
 			else
 			{
 				WinSay.SetActive(false);
-				UC.NCW.Send((PID)(Int16)PID.Chat,new ArrayList{(Int16)100,UII.value.Trim()});
+				UC.NCW.Send(PID.Chat,new ArrayList{(Int16)100,UII.value.Trim()});
 			}
 		}
 		
@@ -420,7 +420,7 @@ public class GUIGameController : MonoBehaviour
 		// DestroyImmediate keeps "MiniMap" unique, so later Find calls return the new instance.
 		if(x != null){DestroyImmediate(x.gameObject);}
 		
-		x = (Transform)Instantiate(MiniMapPrefab, MiniMapPrefab.position, Quaternion.identity);
+		x = Instantiate(MiniMapPrefab, MiniMapPrefab.position, Quaternion.identity);
        	x.parent = transform;
 		x.localScale = new Vector3(1f, 1f, 1f);
 		x.name = "MiniMap";
@@ -803,7 +803,7 @@ public class GUIGameController : MonoBehaviour
 			Destroy(child.gameObject);
 		}
 		
-		Transform BO = (Transform)Instantiate(PP, new Vector3(0f,0f,0f), Quaternion.identity);
+		Transform BO = Instantiate(PP, new Vector3(0f,0f,0f), Quaternion.identity);
 		BO.SetActive(true);
 		// QIID is both the object name and the sort key, and it is bumped after every add.
 		BO.name = QIID.ToString();
@@ -863,7 +863,7 @@ public class GUIGameController : MonoBehaviour
 			string com = (string)A[2];
 			ArrayList comData = (ArrayList)A[3]; //(w/w/d)
 			
-			Transform BO = (Transform)Instantiate(PP, new Vector3(0f,0f,0f), Quaternion.identity);
+			Transform BO = Instantiate(PP, new Vector3(0f,0f,0f), Quaternion.identity);
 			BO.SetActive(true);
 			BO.name = i.ToString();
 			BO.name = "Promo_"+promo_id;

@@ -31,7 +31,7 @@ public class MiniMapCtrl : MonoBehaviour {
         MapList.TryGetValue(WID, out mi);
 
         if (mi == null) {
-            Transform t = Instantiate(MapPrefab, Vector3.zero, transform.rotation) as Transform;
+            Transform t = Instantiate(MapPrefab, Vector3.zero, transform.rotation);
 
             // DestroyType 1 markers lose their Destroy component, so they never expire by that
             // timer.

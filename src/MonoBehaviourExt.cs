@@ -70,7 +70,7 @@ public class MonoBehaviourExt : MonoBehaviour
     public T AddChild<T>(Transform parent, T prefab) where T : Component  {
         // Name is the child index before insertion, and the layer is copied so the parent's camera
         // renders the new child.
-        T item = Instantiate(prefab, new Vector3(0,0,0), Quaternion.identity) as T;
+        T item = Instantiate(prefab, new Vector3(0,0,0), Quaternion.identity);
 
         item.name = parent.childCount.ToString();
         item.transform.SetParent(parent);
