@@ -40,13 +40,12 @@ public class ChatCtrl : MonoBehaviour
 
         //wysylanie
         NetworkConnection nc = UltraConnection.getInstance().NC;
-        int pid = 2013;
         ArrayList data = new ArrayList();
         data.Add(currentPanel);
         data.Add(i.value.Trim());
         // The packet carries the panel index and the trimmed text; the input is cleared after
         // sending.
-        nc.Send((PID)(short)pid, data);
+        nc.Send(PID.Chat, data);
         i.value = string.Empty;
     }
 

@@ -310,7 +310,7 @@ public class GUIGameController : MonoBehaviour
 		}
 		// Returning to the main scene closes the world windows, clears spawned objects and then
 		// asks the server for GUI data.
-		if(level == 1)
+		if(level == UnityConstants.Scenes.empty)
 		{
 			InitMainGui();
 			IsWorld = false;
@@ -333,7 +333,7 @@ public class GUIGameController : MonoBehaviour
 	
 	public  void InitCzyszczenie()
 	{
-		Application.LoadLevel(1);
+		Application.LoadLevel(UnityConstants.Scenes.empty);
 	}
 	
 	public void InitMainGui()
