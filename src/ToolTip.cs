@@ -11,7 +11,7 @@ public class ToolTip : MonoBehaviourExt
 
     void OnTooltip (bool show)
     {
-        if(show==true && onMouseOver) ShowTooltip ();
+        if(show && onMouseOver) ShowTooltip ();
         else UITooltip.Hide ();
     }
     public void ShowTooltip() {

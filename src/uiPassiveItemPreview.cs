@@ -81,7 +81,7 @@ public class uiPassiveItemPreview : uiPassiveItem
 
 	void OnButtonClick ()
 	{
-		if(onUpgrade is Action<int>)
+		if(onUpgrade != null)
 			onUpgrade(ItemID);
 	}
 }
