@@ -252,16 +252,16 @@ public class GUIGameController : MonoBehaviour
 		
 		// Game keys are disabled while any window is open, while the chat is active or while the
 		// say box is shown.
-		bool wo = GUIWindowsCtrl.getInstance().isAnyWindowOpened;
+		bool anyWindowOpen = GUIWindowsCtrl.getInstance().isAnyWindowOpened;
 		
-		KeybordEnabled = !wo;
+		KeybordEnabled = !anyWindowOpen;
 		
 		if(Chat.isActive()){KeybordEnabled = false;}
 		if(KeybordEnabled && WinSay.activeSelf){KeybordEnabled = false;}
 		
 		// The first Return press opens and focuses an empty say box. The second closes it and
 		// sends the trimmed text with the value 100.
-		if(Input.GetKeyDown(KeyCode.Return) && IsWorld && !Chat.isActive() && !wo)
+		if(Input.GetKeyDown(KeyCode.Return) && IsWorld && !Chat.isActive() && !anyWindowOpen)
 		{
 			if(!WinSay.activeSelf)
 			{
@@ -425,18 +425,18 @@ public class GUIGameController : MonoBehaviour
 		x.localScale = new Vector3(1f, 1f, 1f);
 		x.name = "MiniMap";
 		
-	    NJGMap nGMap = x.GetComponent<NJGMap>();
-		if(nGMap == null)
+	    NJGMap map = x.GetComponent<NJGMap>();
+		if(map == null)
 		{
-			nGMap = x.GetComponentInChildren<NJGMap>();
+			map = x.GetComponentInChildren<NJGMap>();
 		}
 		
-	    if (nGMap)
+	    if (map)
 	    {
-	        nGMap.setBoundsManually = true;
-	        nGMap.customBounds = new Vector3(width, 30, height);
+	        map.setBoundsManually = true;
+	        map.customBounds = new Vector3(width, 30, height);
 	        // Integer division, so a width of 101 gives a centre x of 50.
-	        nGMap.customBoundsCenter = new Vector3(width/2, 0, height/2);
+	        map.customBoundsCenter = new Vector3(width/2, 0, height/2);
 	    }
 	}
 	
@@ -1156,15 +1156,15 @@ public class GUIGameController : MonoBehaviour
 	{
 	    // Breadth-first search, so the shallowest child with the name wins. Returns null when
 	    // there is none.
-	    var result = new Queue<Transform>();
-	    result.Enqueue(aParent);
-	    while(result.Count > 0)
+	    var queue = new Queue<Transform>();
+	    queue.Enqueue(aParent);
+	    while(queue.Count > 0)
 	    {
-	        var t = result.Dequeue();
+	        var t = queue.Dequeue();
 	        if(t.name == aName)
 	            return t;
 	        foreach(Transform child in t)
-	            result.Enqueue(child);
+	            queue.Enqueue(child);
 	    }
 	    
 		return null;

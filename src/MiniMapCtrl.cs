@@ -61,11 +61,11 @@ public class MiniMapCtrl : MonoBehaviour {
     internal static void UpdateItem(UIMapIcon mi, bool isMiniMap)
     {
         NJGMapItem item = mi.item;
-        bool MAP = false;
+        bool showAvatar = false;
         // Type 7 markers show a 40x40 avatar instead of the sprite; the URL is only built when
         // DestroyType is 1.
         if(item.type == 7) {
-            MAP = true;
+            showAvatar = true;
             string url = string.Empty;
             string emo = "m";
             if(item.DestroyType == 1) {
@@ -75,10 +75,10 @@ public class MiniMapCtrl : MonoBehaviour {
             mi.ai.Tex.width = 40;
             mi.ai.Tex.height = 40; 
         }
-        mi.sprite.enabled = !MAP;
+        mi.sprite.enabled = !showAvatar;
         if(mi.ai!=null) {
-            mi.ai.enabled = MAP;
-            if(mi.ai.Tex!=null) mi.ai.Tex.enabled = MAP;
+            mi.ai.enabled = showAvatar;
+            if(mi.ai.Tex!=null) mi.ai.Tex.enabled = showAvatar;
         }
     }
 

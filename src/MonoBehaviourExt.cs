@@ -21,8 +21,8 @@ public class MonoBehaviourExt : MonoBehaviour
     /// "ok" plus "!"; unknown keys fall back to the bare key.
     /// </summary>
     public string Translate(string s) {
-        Regex Regex = new Regex(@"{lng_([a-zA-Z0-9_]*)}");
-        MatchCollection mtch = Regex.Matches(s);
+        Regex regex = new Regex(@"{lng_([a-zA-Z0-9_]*)}");
+        MatchCollection mtch = regex.Matches(s);
         foreach (Match m in mtch) {
             string lngKey = m.Value;
             string lngTxt = m.Groups[1].Value;
