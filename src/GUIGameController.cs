@@ -252,16 +252,16 @@ public class GUIGameController : MonoBehaviour
 		
 		// Game keys are disabled while any window is open, while the chat is active or while the
 		// say box is shown.
-		bool wo = GUIWindowsCtrl.getInstance().isAnyWindowOpened;
+		bool anyWindowOpen = GUIWindowsCtrl.getInstance().isAnyWindowOpened;
 		
-		KeybordEnabled = !wo;
+		KeybordEnabled = !anyWindowOpen;
 		
 		if(Chat.isActive()){KeybordEnabled = false;}
 		if(KeybordEnabled && WinSay.activeSelf){KeybordEnabled = false;}
 		
 		// The first Return press opens and focuses an empty say box. The second closes it and
 		// sends the trimmed text with the value 100.
-		if(Input.GetKeyDown(KeyCode.Return) && IsWorld && !Chat.isActive() && !wo)
+		if(Input.GetKeyDown(KeyCode.Return) && IsWorld && !Chat.isActive() && !anyWindowOpen)
 		{
 			if(!WinSay.activeSelf)
 			{
@@ -272,7 +272,7 @@ public class GUIGameController : MonoBehaviour
 			else
 			{
 				WinSay.SetActive(false);
-				UC.NCW.Send((PID)(Int16)PID.Chat,new ArrayList{(Int16)100,UII.value.Trim()});
+				UC.NCW.Send(PID.Chat,new ArrayList{(Int16)100,UII.value.Trim()});
 			}
 		}
 		
@@ -310,7 +310,7 @@ public class GUIGameController : MonoBehaviour
 		}
 		// Returning to the main scene closes the world windows, clears spawned objects and then
 		// asks the server for GUI data.
-		if(level == 1)
+		if(level == UnityConstants.Scenes.empty)
 		{
 			InitMainGui();
 			IsWorld = false;
@@ -333,7 +333,7 @@ public class GUIGameController : MonoBehaviour
 	
 	public  void InitCzyszczenie()
 	{
-		Application.LoadLevel(1);
+		Application.LoadLevel(UnityConstants.Scenes.empty);
 	}
 	
 	public void InitMainGui()
@@ -420,23 +420,23 @@ public class GUIGameController : MonoBehaviour
 		// DestroyImmediate keeps "MiniMap" unique, so later Find calls return the new instance.
 		if(x != null){DestroyImmediate(x.gameObject);}
 		
-		x = (Transform)Instantiate(MiniMapPrefab, MiniMapPrefab.position, Quaternion.identity);
+		x = Instantiate(MiniMapPrefab, MiniMapPrefab.position, Quaternion.identity);
        	x.parent = transform;
 		x.localScale = new Vector3(1f, 1f, 1f);
 		x.name = "MiniMap";
 		
-	    NJGMap nGMap = x.GetComponent<NJGMap>();
-		if(nGMap == null)
+	    NJGMap map = x.GetComponent<NJGMap>();
+		if(map == null)
 		{
-			nGMap = x.GetComponentInChildren<NJGMap>();
+			map = x.GetComponentInChildren<NJGMap>();
 		}
 		
-	    if (nGMap)
+	    if (map)
 	    {
-	        nGMap.setBoundsManually = true;
-	        nGMap.customBounds = new Vector3(width, 30, height);
+	        map.setBoundsManually = true;
+	        map.customBounds = new Vector3(width, 30, height);
 	        // Integer division, so a width of 101 gives a centre x of 50.
-	        nGMap.customBoundsCenter = new Vector3(width/2, 0, height/2);
+	        map.customBoundsCenter = new Vector3(width/2, 0, height/2);
 	    }
 	}
 	
@@ -666,7 +666,7 @@ public class GUIGameController : MonoBehaviour
 		DragBron.transform.Find("Val").GetComponent<UILabel>().text = count.ToString();
 		
 		// The weapon widget is hidden when count is 0 or less.
-		bool a = count > 0 ? true : false;
+		bool a = count > 0;
 		DragBron.SetActive(a);
 	}
 	
@@ -701,7 +701,7 @@ public class GUIGameController : MonoBehaviour
 	{
 		// The OnOff overlay shows when the cost exceeds the current aggression. With a cost of 0,
 		// as passed from Update, it shows only when Agresja is below zero.
-		bool a = ZuzywaAgresji > Agresja ? true : false;
+		bool a = ZuzywaAgresji > Agresja;
 		transform.Find("BottomGUI").transform.Find(id).transform.Find("OnOff").gameObject.SetActive(a);
 	}
 	
@@ -803,7 +803,7 @@ public class GUIGameController : MonoBehaviour
 			Destroy(child.gameObject);
 		}
 		
-		Transform BO = (Transform)Instantiate(PP, new Vector3(0f,0f,0f), Quaternion.identity);
+		Transform BO = Instantiate(PP, new Vector3(0f,0f,0f), Quaternion.identity);
 		BO.SetActive(true);
 		// QIID is both the object name and the sort key, and it is bumped after every add.
 		BO.name = QIID.ToString();
@@ -863,7 +863,7 @@ public class GUIGameController : MonoBehaviour
 			string com = (string)A[2];
 			ArrayList comData = (ArrayList)A[3]; //(w/w/d)
 			
-			Transform BO = (Transform)Instantiate(PP, new Vector3(0f,0f,0f), Quaternion.identity);
+			Transform BO = Instantiate(PP, new Vector3(0f,0f,0f), Quaternion.identity);
 			BO.SetActive(true);
 			BO.name = i.ToString();
 			BO.name = "Promo_"+promo_id;
@@ -1127,10 +1127,10 @@ public class GUIGameController : MonoBehaviour
 	void Set1v1Status(Transform BT, int Status, int Left)
 	{
 		// The duel button is hidden when Left is 0 or less.
-		bool showBut = Left <= 0 ? false : true;
+		bool showBut = Left > 0;
 		
-		bool nic = Status == 1 || Status == 4 ? true : false;  //1 - brak pojedynkow;  4 - Jestes czarny, wiec nie mozesz brac w nim udzialu
-		bool wait = Status == 2 ? true : false;            //Czekaj - twoj pojedynek juz zaraz sie zacznie 
+		bool nic = Status == 1 || Status == 4;  //1 - brak pojedynkow;  4 - Jestes czarny, wiec nie mozesz brac w nim udzialu
+		bool wait = Status == 2;            //Czekaj - twoj pojedynek juz zaraz sie zacznie 
 
 		BT.gameObject.SetActive(showBut);
 		
@@ -1156,15 +1156,15 @@ public class GUIGameController : MonoBehaviour
 	{
 	    // Breadth-first search, so the shallowest child with the name wins. Returns null when
 	    // there is none.
-	    var result = new Queue<Transform>();
-	    result.Enqueue(aParent);
-	    while(result.Count > 0)
+	    var queue = new Queue<Transform>();
+	    queue.Enqueue(aParent);
+	    while(queue.Count > 0)
 	    {
-	        var t = result.Dequeue();
+	        var t = queue.Dequeue();
 	        if(t.name == aName)
 	            return t;
 	        foreach(Transform child in t)
-	            result.Enqueue(child);
+	            queue.Enqueue(child);
 	    }
 	    
 		return null;

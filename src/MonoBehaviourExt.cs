@@ -21,8 +21,8 @@ public class MonoBehaviourExt : MonoBehaviour
     /// "ok" plus "!"; unknown keys fall back to the bare key.
     /// </summary>
     public string Translate(string s) {
-        Regex Regex = new Regex(@"{lng_([a-zA-Z0-9_]*)}");
-        MatchCollection mtch = Regex.Matches(s);
+        Regex regex = new Regex(@"{lng_([a-zA-Z0-9_]*)}");
+        MatchCollection mtch = regex.Matches(s);
         foreach (Match m in mtch) {
             string lngKey = m.Value;
             string lngTxt = m.Groups[1].Value;
@@ -70,7 +70,7 @@ public class MonoBehaviourExt : MonoBehaviour
     public T AddChild<T>(Transform parent, T prefab) where T : Component  {
         // Name is the child index before insertion, and the layer is copied so the parent's camera
         // renders the new child.
-        T item = Instantiate(prefab, new Vector3(0,0,0), Quaternion.identity) as T;
+        T item = Instantiate(prefab, new Vector3(0,0,0), Quaternion.identity);
 
         item.name = parent.childCount.ToString();
         item.transform.SetParent(parent);
