@@ -44,7 +44,7 @@ public class Me
         if(woi.SojID>0 && woi.SojID == SojID) isF = true;
         if(woi.KlubID>0 && woi.KlubID == KlubID) isF = true;
         // A positive side id decides alone and overrides alliance and club matches.
-        if (woi.SideID > 0) isF =  woi.SideID == SideID? true : false;
+        if (woi.SideID > 0) isF =  woi.SideID == SideID;
 
         return isF;  
     }
@@ -59,7 +59,7 @@ public class Me
 
     public static bool exist() {
         // WID 0 means no local player has been set.
-        return WID == 0 ? false : true;
+        return WID != 0;
     }
 
     public static Vector3 getPos() {

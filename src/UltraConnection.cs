@@ -133,9 +133,9 @@ public class UltraConnection : MonoBehaviour
 			OnError ("ERROR: Config\n" + www.error);
 			yield break;
 		}
-		SERV = lines [0].ToString ().Trim ();
-		ASSET_URL = lines [2].ToString ().Trim ();
-		LNG_URL = lines [3].ToString ().Trim ();
+		SERV = lines [0].Trim ();
+		ASSET_URL = lines [2].Trim ();
+		LNG_URL = lines [3].Trim ();
 		// English is always loaded first so keys missing from the local language fall back to the
 		// English text; the local file then overwrites matching keys in LNG.
 		yield return StartCoroutine (GetLang ("en"));

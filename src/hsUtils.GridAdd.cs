@@ -5,7 +5,7 @@ public static partial class hsUtils {
 	/// Creates a child of the grid with an identity local transform and the grid's layer.
 	/// </summary>
 	public static Transform Add (this UIGrid parent, Transform prefab) {
-		Transform child = (Transform) Object.Instantiate(prefab);
+		Transform child = Object.Instantiate(prefab);
 		child.parent = parent.transform;
 
 		// After reparenting, the child keeps its world placement, so local values are reset here.

@@ -48,7 +48,7 @@ public class SGE : Base
                 case 0:
                 case 1:
                     // Tags 0 and 1 carry no payload; the tag itself is the value.
-                    bool B = T == 1 ? true : false;
+                    bool B = T == 1;
                     DATA.Add(B);
                     break;
 
@@ -61,7 +61,7 @@ public class SGE : Base
                     // After the swap the payload byte sits at index 0; reading it as sbyte gives
                     // -128..127, so 0xFF becomes -1.
                     sbyte sb = (sbyte)_Temp[0];
-                    int x = (int)sb;
+                    int x = sb;
                     DATA.Add(x);
                     break;
 
@@ -226,7 +226,7 @@ public class SGE : Base
     {
         float f = 0;
 
-        f = f = (float)s / 100f;
+        f = (float)s / 100f;
 
         return f;
     }
