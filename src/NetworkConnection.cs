@@ -27,7 +27,7 @@ public class NetworkConnection : MonoBehaviour
 
 	private Thread ThreadSendCGE;
 
-	private Thread mainThread;
+	private Thread ThreadPing;
 
 	public bool sendPing;
 
@@ -71,8 +71,8 @@ public class NetworkConnection : MonoBehaviour
 		ThreadReadFromSocket.Start();
 		ThreadSendCGE = new Thread(SendCGE);
 		ThreadSendCGE.Start();
-		mainThread = new Thread(MainThread);
-		mainThread.Start();
+		ThreadPing = new Thread(PingLoop);
+		ThreadPing.Start();
 	}
 
 	private void OnDestroy()
@@ -80,7 +80,7 @@ public class NetworkConnection : MonoBehaviour
 		_isRunning = false;
 	}
 
-	private void MainThread()
+	private void PingLoop()
 	{
 		while (_isRunning)
 		{
@@ -88,11 +88,10 @@ public class NetworkConnection : MonoBehaviour
 			{
 				// Sends PID 1000 once a second with the local time and the current average ping;
 				// the server sends the time back to sgePing.
-				int pid_NetworkPing = 1000;
 				ArrayList arrayList = new ArrayList();
 				arrayList.Add(getTime());
 				arrayList.Add(avgPing.average);
-				Send((PID)pid_NetworkPing, arrayList);
+				Send(PID.Ping, arrayList);
 			}
 			Thread.Sleep(1000);
 		}
@@ -115,8 +114,8 @@ public class NetworkConnection : MonoBehaviour
 		int startTime = (int)D[0];
 		// The round trip is the local time now minus the time that was sent, e.g. 5300 - 5120 =
 		// 180 ms.
-		int num = getTime() - startTime;
-		avgPing.Add(num);
+		int roundTrip = getTime() - startTime;
+		avgPing.Add(roundTrip);
 		// LAG is the ten-sample average in seconds.
 		NetworkInterpolatedTransform.LAG = (float)avgPing.average / 1000f;
 	}
@@ -210,15 +209,15 @@ public class NetworkConnection : MonoBehaviour
 					{
 						if (stream.CanRead)
 						{
-							byte[] array = new byte[tcpClient.ReceiveBufferSize];
+							byte[] buffer = new byte[tcpClient.ReceiveBufferSize];
 							try
 							{
-								int num = stream.Read(array, 0, array.Length);
+								int count = stream.Read(buffer, 0, buffer.Length);
 								try
 								{
-									byte[] array2 = new byte[num];
-									Array.Copy(array, 0, array2, 0, num);
-									DelegateBB(array2);
+									byte[] chunk = new byte[count];
+									Array.Copy(buffer, 0, chunk, 0, count);
+									DelegateBB(chunk);
 								}
                                 catch (Exception ex)
 								{
@@ -302,47 +301,47 @@ public class NetworkConnection : MonoBehaviour
 	{
 		try
 		{
-			byte[] array = new byte[TempByte.Length + bytes.Length];
+			byte[] data = new byte[TempByte.Length + bytes.Length];
 			if (TempByte.Length > 0)
 			{
-				Array.Copy(TempByte, 0, array, 0, TempByte.Length);
+				Array.Copy(TempByte, 0, data, 0, TempByte.Length);
 			}
-			Array.Copy(bytes, 0, array, TempByte.Length, bytes.Length);
+			Array.Copy(bytes, 0, data, TempByte.Length, bytes.Length);
 			TempByte = new byte[0];
 			// Fewer than 6 bytes cannot hold a header, so they wait for the next chunk.
-			if (array.Length < 6)
+			if (data.Length < 6)
 			{
-				TempByte = array;
+				TempByte = data;
 				return;
 			}
-			byte[] array2 = new byte[2];
-			Array.Copy(array, 0, array2, 0, 2);
-			byte[] array3 = new byte[4];
-			Array.Copy(array, 2, array3, 0, 4);
+			byte[] pidBytes = new byte[2];
+			Array.Copy(data, 0, pidBytes, 0, 2);
+			byte[] lengthBytes = new byte[4];
+			Array.Copy(data, 2, lengthBytes, 0, 4);
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array3 = ReverseBytes(array3);
+				pidBytes = ReverseBytes(pidBytes);
+				lengthBytes = ReverseBytes(lengthBytes);
 			}
-			PID pID = (PID)BitConverter.ToInt16(array2, 0);
-			int num = BitConverter.ToInt32(array3, 0);
+			PID pid = (PID)BitConverter.ToInt16(pidBytes, 0);
+			int bodyLength = BitConverter.ToInt32(lengthBytes, 0);
 			// A body that is only partly here is kept whole, header included, so the header is
 			// read again next time.
-			if (array.Length < 6 + num)
+			if (data.Length < 6 + bodyLength)
 			{
-				TempByte = array;
+				TempByte = data;
 				return;
 			}
-			byte[] array4 = new byte[num];
-			Array.Copy(array, 6, array4, 0, num);
-			delegateSGE(new SGE(this, pID, array4));
+			byte[] body = new byte[bodyLength];
+			Array.Copy(data, 6, body, 0, bodyLength);
+			delegateSGE(new SGE(this, pid, body));
 			// Bytes past this packet start the next one and are handled by recursion, one level
 			// per packet in the chunk.
-			if (array.Length > 6 + num)
+			if (data.Length > 6 + bodyLength)
 			{
-				byte[] array5 = new byte[array.Length - 6 - num];
-				Array.Copy(array, 6 + num, array5, 0, array.Length - 6 - num);
-				DelegateBB(array5);
+				byte[] rest = new byte[data.Length - 6 - bodyLength];
+				Array.Copy(data, 6 + bodyLength, rest, 0, data.Length - 6 - bodyLength);
+				DelegateBB(rest);
 			}
 		}
         catch (Exception ex)
