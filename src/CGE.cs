@@ -21,24 +21,24 @@ public class CGE : Base
 
 	public byte[] getBB()
 	{
-		byte[] bBfromObj = _getBB(AL);
-		int num = bBfromObj.Length;
+		byte[] body = _getBB(AL);
+		int bodyLength = body.Length;
 		// The PID is cut to 16 bits; the length stays a full 32-bit int.
-		byte[] array = BitConverter.GetBytes((short)PID);
-		byte[] array2 = BitConverter.GetBytes(num);
+		byte[] pidBytes = BitConverter.GetBytes((short)PID);
+		byte[] lengthBytes = BitConverter.GetBytes(bodyLength);
 		// The header is always sent big-endian, whatever the byte order of the machine.
 		if (BitConverter.IsLittleEndian)
 		{
-			array = ReverseBytes(array);
-			array2 = ReverseBytes(array2);
+			pidBytes = ReverseBytes(pidBytes);
+			lengthBytes = ReverseBytes(lengthBytes);
 		}
 		// The header is 6 bytes, so a 10-byte body gives a 16-byte packet.
-		int num2 = 6;
-		byte[] array3 = new byte[num2 + num];
-		Array.Copy(array, 0, array3, 0, 2);
-		Array.Copy(array2, 0, array3, 2, 4);
-		Array.Copy(bBfromObj, 0, array3, num2, num);
-		return array3;
+		int headerLength = 6;
+		byte[] packet = new byte[headerLength + bodyLength];
+		Array.Copy(pidBytes, 0, packet, 0, 2);
+		Array.Copy(lengthBytes, 0, packet, 2, 4);
+		Array.Copy(body, 0, packet, headerLength, bodyLength);
+		return packet;
 	}
 
 	/// <summary>
@@ -47,22 +47,22 @@ public class CGE : Base
 	/// </summary>
 	private byte[] _getBB(ArrayList al)
 	{
-		ArrayList arrayList = new ArrayList();
-		int num = 0;
+		ArrayList parts = new ArrayList();
+		int length = 0;
 		foreach (object item in al)
 		{
-			byte[] bBfromObj = getBBfromObj(item);
-			num += bBfromObj.Length;
-			arrayList.Add(bBfromObj);
+			byte[] part = getBBfromObj(item);
+			length += part.Length;
+			parts.Add(part);
 		}
-		byte[] array = new byte[num];
-		int num2 = 0;
-		foreach (byte[] item2 in arrayList)
+		byte[] body = new byte[length];
+		int offset = 0;
+		foreach (byte[] part in parts)
 		{
-			Array.Copy(item2, 0, array, num2, item2.Length);
-			num2 += item2.Length;
+			Array.Copy(part, 0, body, offset, part.Length);
+			offset += part.Length;
 		}
-		return array;
+		return body;
 	}
 
 	/// <summary>
@@ -72,27 +72,27 @@ public class CGE : Base
 	protected byte[] getBBfromObj(object ob)
 	{
 		TypeCode typeCode = Type.GetTypeCode(ob.GetType());
-		byte[] array = new byte[0];
-		byte[] array2 = new byte[0];
-		byte[] array3 = new byte[0];
-		byte[] array4 = new byte[0];
+		byte[] valueBytes = new byte[0];
+		byte[] codeBytes = new byte[0];
+		byte[] contentBytes = new byte[0];
+		byte[] shortBytes = new byte[0];
 		switch (typeCode)
 		{
 		case TypeCode.Boolean:
 		{
-			array4 = BitConverter.GetBytes((short)1);
-			array2 = new byte[1];
+			shortBytes = BitConverter.GetBytes((short)1);
+			codeBytes = new byte[1];
 			// The low byte of the little-endian short is taken as the code, which is right only on
 			// little-endian machines.
-			array2[0] = array4[0];
+			codeBytes[0] = shortBytes[0];
 			byte b = (((bool)ob) ? ((byte)1) : ((byte)0));
-			array4 = BitConverter.GetBytes((short)b);
-			array = new byte[1];
-			array[0] = array4[0];
+			shortBytes = BitConverter.GetBytes((short)b);
+			valueBytes = new byte[1];
+			valueBytes[0] = shortBytes[0];
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array = ReverseBytes(array);
+				codeBytes = ReverseBytes(codeBytes);
+				valueBytes = ReverseBytes(valueBytes);
 			}
 			break;
 		}
@@ -100,85 +100,85 @@ public class CGE : Base
 		// SByte also goes here, but the (byte) unbox throws InvalidCastException for a boxed
 		// sbyte.
 		case TypeCode.Byte:
-			array4 = BitConverter.GetBytes((short)2);
-			array2 = new byte[1];
-			array2[0] = array4[0];
-			array4 = BitConverter.GetBytes((short)(byte)ob);
-			array = new byte[1];
-			array[0] = array4[0];
+			shortBytes = BitConverter.GetBytes((short)2);
+			codeBytes = new byte[1];
+			codeBytes[0] = shortBytes[0];
+			shortBytes = BitConverter.GetBytes((short)(byte)ob);
+			valueBytes = new byte[1];
+			valueBytes[0] = shortBytes[0];
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array = ReverseBytes(array);
+				codeBytes = ReverseBytes(codeBytes);
+				valueBytes = ReverseBytes(valueBytes);
 			}
 			break;
 		case TypeCode.Int16:
-			array4 = BitConverter.GetBytes((short)3);
-			array2 = new byte[1];
-			array2[0] = array4[0];
-			array = BitConverter.GetBytes((short)ob);
+			shortBytes = BitConverter.GetBytes((short)3);
+			codeBytes = new byte[1];
+			codeBytes[0] = shortBytes[0];
+			valueBytes = BitConverter.GetBytes((short)ob);
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array = ReverseBytes(array);
+				codeBytes = ReverseBytes(codeBytes);
+				valueBytes = ReverseBytes(valueBytes);
 			}
 			break;
 		case TypeCode.Int32:
-			array4 = BitConverter.GetBytes((short)4);
-			array2 = new byte[1];
-			array2[0] = array4[0];
-			array = BitConverter.GetBytes((int)ob);
+			shortBytes = BitConverter.GetBytes((short)4);
+			codeBytes = new byte[1];
+			codeBytes[0] = shortBytes[0];
+			valueBytes = BitConverter.GetBytes((int)ob);
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array = ReverseBytes(array);
+				codeBytes = ReverseBytes(codeBytes);
+				valueBytes = ReverseBytes(valueBytes);
 			}
 			break;
 		case TypeCode.Single:
-			array4 = BitConverter.GetBytes((short)5);
-			array2 = new byte[1];
-			array2[0] = array4[0];
-			array = BitConverter.GetBytes((float)ob);
+			shortBytes = BitConverter.GetBytes((short)5);
+			codeBytes = new byte[1];
+			codeBytes[0] = shortBytes[0];
+			valueBytes = BitConverter.GetBytes((float)ob);
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array = ReverseBytes(array);
+				codeBytes = ReverseBytes(codeBytes);
+				valueBytes = ReverseBytes(valueBytes);
 			}
 			break;
 		case TypeCode.Int64:
-			array4 = BitConverter.GetBytes((short)6);
-			array2 = new byte[1];
-			array2[0] = array4[0];
-			array = BitConverter.GetBytes((long)ob);
+			shortBytes = BitConverter.GetBytes((short)6);
+			codeBytes = new byte[1];
+			codeBytes[0] = shortBytes[0];
+			valueBytes = BitConverter.GetBytes((long)ob);
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array = ReverseBytes(array);
+				codeBytes = ReverseBytes(codeBytes);
+				valueBytes = ReverseBytes(valueBytes);
 			}
 			break;
 		case TypeCode.Double:
-			array4 = BitConverter.GetBytes((short)7);
-			array2 = new byte[1];
-			array2[0] = array4[0];
-			array = BitConverter.GetBytes((double)ob);
+			shortBytes = BitConverter.GetBytes((short)7);
+			codeBytes = new byte[1];
+			codeBytes[0] = shortBytes[0];
+			valueBytes = BitConverter.GetBytes((double)ob);
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array = ReverseBytes(array);
+				codeBytes = ReverseBytes(codeBytes);
+				valueBytes = ReverseBytes(valueBytes);
 			}
 			break;
 		case TypeCode.String:
-			array4 = BitConverter.GetBytes((short)11);
-			array2 = new byte[1];
-			array2[0] = array4[0];
-			array3 = Encoding.UTF8.GetBytes((string)ob);
+			shortBytes = BitConverter.GetBytes((short)11);
+			codeBytes = new byte[1];
+			codeBytes[0] = shortBytes[0];
+			contentBytes = Encoding.UTF8.GetBytes((string)ob);
 			// A string is its code, a 2-byte UTF-8 byte length, then the bytes; lengths over 32767
 			// do not fit.
-			array = BitConverter.GetBytes((short)array3.Length);
+			valueBytes = BitConverter.GetBytes((short)contentBytes.Length);
 			if (BitConverter.IsLittleEndian)
 			{
-				array2 = ReverseBytes(array2);
-				array = ReverseBytes(array);
+				codeBytes = ReverseBytes(codeBytes);
+				valueBytes = ReverseBytes(valueBytes);
 			}
 			break;
 		default:
@@ -189,33 +189,33 @@ public class CGE : Base
 			Type type2 = typeof(Hashtable);
 			if (type.IsInstanceOfType(ob))
 			{
-				array4 = BitConverter.GetBytes((short)12);
-				array2 = new byte[1];
-				array2[0] = array4[0];
-				array3 = _getBB((ArrayList)ob);
-				array = BitConverter.GetBytes(array3.Length);
+				shortBytes = BitConverter.GetBytes((short)12);
+				codeBytes = new byte[1];
+				codeBytes[0] = shortBytes[0];
+				contentBytes = _getBB((ArrayList)ob);
+				valueBytes = BitConverter.GetBytes(contentBytes.Length);
 				if (BitConverter.IsLittleEndian)
 				{
-					array2 = ReverseBytes(array2);
-					array = ReverseBytes(array);
+					codeBytes = ReverseBytes(codeBytes);
+					valueBytes = ReverseBytes(valueBytes);
 				}
 			}
 			break;
 		}
 		}
-		byte[] array5 = new byte[array2.Length + array.Length + array3.Length];
-		if (array2.Length > 0)
+		byte[] result = new byte[codeBytes.Length + valueBytes.Length + contentBytes.Length];
+		if (codeBytes.Length > 0)
 		{
-			Array.Copy(array2, 0, array5, 0, array2.Length);
+			Array.Copy(codeBytes, 0, result, 0, codeBytes.Length);
 		}
-		if (array.Length > 0)
+		if (valueBytes.Length > 0)
 		{
-			Array.Copy(array, 0, array5, array2.Length, array.Length);
+			Array.Copy(valueBytes, 0, result, codeBytes.Length, valueBytes.Length);
 		}
-		if (array3.Length > 0)
+		if (contentBytes.Length > 0)
 		{
-			Array.Copy(array3, 0, array5, array2.Length + array.Length, array3.Length);
+			Array.Copy(contentBytes, 0, result, codeBytes.Length + valueBytes.Length, contentBytes.Length);
 		}
-		return array5;
+		return result;
 	}
 }
