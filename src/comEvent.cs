@@ -38,13 +38,13 @@ public class comEvent : COM
 			GGC.UpdateWorldQuest(QuestKey, postep, maxPostep);
 		}
 		else if (EventType == "WorldEnter"){
-			string WorldType = (string)D[1];
-			string MapKey = (string)D[2];
-			int Time2Enter = (int)D[3];
-			UnityEngine.Debug.Log("WorldEnter :" + WorldType + ", " + MapKey + ":" + Time2Enter);
-			// All windows are closed before connecting to the new map after Time2Enter.
+			string WorldID = (string)D[1];
+			string Host = (string)D[2];
+			int Port = (int)D[3];
+			UnityEngine.Debug.Log("WorldEnter :" + WorldID + ", " + Host + ":" + Port);
+			// All windows are closed before connecting to the new world's server.
 			GWC.CloseAllWindows();
-			UC.ConnectW(MapKey, Time2Enter, WorldType);
+			UC.ConnectW(Host, Port, WorldID);
 		}
 		else if (EventType == "OpenWin"){
 			string WinName = (string)D[1];

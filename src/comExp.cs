@@ -8,21 +8,21 @@ public class comExp : COM
 	}
 	
 	/// <summary>
-	/// Experience, level and three thresholds are passed on unchanged, but only when the GUI
-	/// exists.
+	/// Level, experience, the experience the level needs, the rank and its change are passed on
+	/// unchanged, but only when the GUI exists.
 	/// </summary>
 	public override void  Execute(NetworkConnection nc, ArrayList D)
 	{
 		
-		int iExp = (int)D[0];
-		int iUrOb = (int)D[1];
-		int fMinExpPrev = (int)D[2];
-		int fMaxExpPrev = (int)D[3];
-		int fMaxExpNext = (int)D[4];
+		int level = (int)D[0];
+		int exp = (int)D[1];
+		int expMax = (int)D[2];
+		int rank = (int)D[3];
+		int rankChange = (int)D[4];
 		
 		if (GUIGameController.getInstance() != null)
 		{
-			GUIGameController.getInstance().SetEXP(iExp, iUrOb, fMinExpPrev, fMaxExpPrev, fMaxExpNext);
+			GUIGameController.getInstance().SetEXP(level, exp, expMax, rank, rankChange);
 		}
 	}
 	

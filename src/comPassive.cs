@@ -8,7 +8,7 @@ public class comPassive : COM
 	}
 	
 	/// <summary>
-	/// D[0] is the object. Each later entry has five IDs passed to the passive display.
+	/// D[0] is the object. Each later entry has a slot and four times passed to the passive display.
 	/// </summary>
 	public override void  Execute(NetworkConnection nc, ArrayList D)
 	{
@@ -19,13 +19,13 @@ public class comPassive : COM
 		for (int i = 1; i < size; i++)
 		{
 			ArrayList iD = (ArrayList)D[i];
-			int MapoMinaID = (int)iD[0];
-			int PlayerID = (int)iD[1];
-			int sojID = (int)iD[2];
-			int klubID = (int)iD[3];
-			int KlubTeamID = (int)iD[4];
+			int slot = (int)iD[0];
+			int passiveTime = (int)iD[1];
+			int passiveTimeMax = (int)iD[2];
+			int respawnTime = (int)iD[3];
+			int respawnTimeMax = (int)iD[4];
 			
-			GGC.SetPassive(WOID, MapoMinaID, PlayerID, sojID, klubID, KlubTeamID);
+			GGC.SetPassive(WOID, slot, passiveTime, passiveTimeMax, respawnTime, respawnTimeMax);
 		}
 	}
 }

@@ -13,12 +13,12 @@ public class comPremium : COM
 	public override void  Execute(NetworkConnection nc, ArrayList D)
 	{
 
-		int porzmium = (int)D[0];
-		int iKasa = (int)D[1];
-		int ukrEXP = (int)D[2];
+		int premiumKasa = (int)D[0];
+		int premiumPD = (int)D[1];
+		int premiumTR = (int)D[2];
 		if (GUIGameController.getInstance() != null)
 		{
-			GUIGameController.getInstance().SetPremium(porzmium, iKasa, ukrEXP);
+			GUIGameController.getInstance().SetPremium(premiumKasa, premiumPD, premiumTR);
 		}
 	}
 }

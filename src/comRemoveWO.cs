@@ -15,9 +15,9 @@ public class comRemoveWO : COM
 		string WorldID = (string)D[0];
 
 		int WODIE = (int)D[1];
-		int timeINTosec = 0;
+		int removeReason = 0;
 		if (D.Count >= 3) {
-			timeINTosec = (int)D[2];
+			removeReason = (int)D[2];
 		}
 
 		if (SPAWNER == null) {
@@ -38,7 +38,7 @@ public class comRemoveWO : COM
 		if (WO.LC != null) {
 			WO.LC.OnDrag();
 		} else if (WO.removeCtrl != null) {
-			WO.removeCtrl.Remove(timeINTosec);
+			WO.removeCtrl.Remove(removeReason);
 		}
 		else {
 			SPAWNER.TimeToDie(WODIE);
