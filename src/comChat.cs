@@ -15,12 +15,12 @@ public class comChat : COM
 		ChatCtrl chat = GUIGameController.getInstance().getChat();
 		for (int i = 0; i < size; i++) {
 			ArrayList sD = (ArrayList)D[i];
-			int s3 = (int)sD[0];
-			int s2 = (int)sD[1];
-			string s1 = (string)sD[2];
-			string s0 = (string)sD[3];
-			string s4 = (string)sD[4];
-			chat.Add(s3, s2, s1, s0, s4);
+			int type = (int)sD[0];
+			int uid = (int)sD[1];
+			string time = (string)sD[2];
+			string nick = (string)sD[3];
+			string msg = (string)sD[4];
+			chat.Add(type, uid, time, nick, msg);
 		}
 	}
 }

@@ -6,17 +6,17 @@ public class comWaluta : COM
 	{
 		// Convert.ToInt64 accepts an int or a long in the first slot, unlike the plain casts
 		// below.
-		long waluta = System.Convert.ToInt64(D[0]);
-		int waluta2 = (int)D[1];
-		int waluta3 = 0;
+		long kasa = System.Convert.ToInt64(D[0]);
+		int tokeny = (int)D[1];
+		int gold = 0;
 		// The third value is optional and stays 0 when the message has only two.
 		if (D.Count >= 3)
 		{
-			waluta3 = (int)D[2];
+			gold = (int)D[2];
 		}
 		if (null != GUIGameController.getInstance())
 		{
-			GUIGameController.getInstance().SetWaluta(waluta, waluta2, waluta3);
+			GUIGameController.getInstance().SetWaluta(kasa, tokeny, gold);
 		}
 	}
 }
