@@ -24,7 +24,7 @@ public class comMiniMap : COM
 		MiniMapCtrl MiniMap = MiniMapCtrl.getInstance();
 		int size = D.Count;
 
-		int RemminiMap = Me.WID;
+		int myWID = Me.WID;
 		int MySoj = Me.SojID;
 		for (int i = 0; i < size; i++)
 		{
@@ -33,7 +33,7 @@ public class comMiniMap : COM
 			int WOType = (int)iD[1];
 			int WOsSoj = (int)iD[2];
 
-			if (RemminiMap == WOID) {
+			if (myWID == WOID) {
 				continue;
 			}
 			if (WOType == 2) {

@@ -24,7 +24,7 @@ public class comMiniMapStatic : COM
         MiniMapCtrl MiniMap = MiniMapCtrl.getInstance();
         int size = D.Count;
 
-        int RemminiMap = Me.WID;
+        int myWID = Me.WID;
         int MySoj = Me.SojID;
 
         UnityEngine.Debug.Log("MiniMapStatic Items: " + size);

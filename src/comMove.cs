@@ -99,7 +99,7 @@ public class comMove : COM
                 // A full state needs position, rotation and speed type. Shorter entries do not
                 // move the object.
                 if (iD.Count >= 4) {
-                    Vector3 pos0 = (Vector3)iD[1];
+                    Vector3 pos = (Vector3)iD[1];
 
                     Vector3 rot = Vector3.zero;
                     // Rotation is either a full Euler vector or a single float taken as yaw around
@@ -111,10 +111,10 @@ public class comMove : COM
                         rot = new Vector3(0, (float)iD[2], 0);
                     }
                     int TypPredkosci = (int)iD[3];
-                    Quaternion rot3 = Quaternion.Euler(rot);
+                    Quaternion rotation = Quaternion.Euler(rot);
 
                     if (W.NIT != null && W.NIT.enabled) {
-                        W.NIT.Set(pos0, rot3, TypPredkosci);
+                        W.NIT.Set(pos, rotation, TypPredkosci);
                     }
 
                 }

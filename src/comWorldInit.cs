@@ -12,7 +12,7 @@ public class comWorldInit : COM
 		int height = (int)D[2];
 		bool friendlyFire = (bool)D[3];
 		// The world name and minimap are set only when this flag is true.
-		bool flag = (bool)D[4];
+		bool showNameAndMap = (bool)D[4];
 		string ambientSoundName = (string)D[5];
 		bool activatePolice = (bool)D[6];
 		Debug.Log("wlazles na " + name + " (" + width + ":" + height + ")");
@@ -20,7 +20,7 @@ public class comWorldInit : COM
 		if (null != instance)
 		{
 			Me.FriendlyFire = friendlyFire;
-			if (flag)
+			if (showNameAndMap)
 			{
 				instance.SetWorldName(name);
 				instance.initMiniMap(width, height);
@@ -32,9 +32,9 @@ public class comWorldInit : COM
 		{
 			EnvSounds.getInstance().Play(ambientSoundName);
 		}
-		Spawner instance2 = Spawner.getInstance();
+		Spawner spawner = Spawner.getInstance();
 		// Turns the level on last, and the spawn handlers wait for this before acting.
-		instance2.LevelActive(true);
+		spawner.LevelActive(true);
 		Debug.Log("SPAWNER.LevelActive(true)");
 	}
 }

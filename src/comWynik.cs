@@ -4,9 +4,9 @@ public class comWynik : COM
 {
 	public override void Execute(NetworkConnection nc, ArrayList D)
 	{
-		int num = (int)D[0];
+		int mode = (int)D[0];
 		// Only mode 3 is applied, and its side scores come as a list in D[1].
-		if (num != 3)
+		if (mode != 3)
 		{
 			return;
 		}

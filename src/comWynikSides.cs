@@ -5,8 +5,8 @@ public class comWynikSides : COM
 	public override void Execute(NetworkConnection nc, ArrayList D)
 	{
 		// Only mode 3 is applied, and its side scores come as a list in D[1].
-		int num = (int)D[0];
-		if (num != 3)
+		int mode = (int)D[0];
+		if (mode != 3)
 		{
 			return;
 		}
