@@ -56,21 +56,21 @@ public class comAtack : COM
 		// Entries from index 1 on are hits of the form object ID, strength (the damage shown), life
 		// left. Object IDs the spawner does not know are skipped.
 		for (int i = 1; i < D.Count; i++) {
-			ArrayList GoB = (ArrayList)D[i];
-			int hitID = (int)GoB[0];
-			int Sila = (int)GoB[1];
-			int lifeleft = (int)GoB[2];
+			ArrayList hit = (ArrayList)D[i];
+			int hitID = (int)hit[0];
+			int Sila = (int)hit[1];
+			int lifeleft = (int)hit[2];
 			float lifeLeft = float.Parse("" + lifeleft);
 			if (!Spawner.existWO(hitID)) {
 				continue;
 			}
-			woInfo Hiter = Spawner.getWO(hitID); 
+			woInfo Target = Spawner.getWO(hitID); 
 			// Types 1 and 2 take the character path and type 3 the destructible object path. Any
 			// other type gets no reaction.
-			if (Hiter.Type == 1 || Hiter.Type == 2) {
-				setHit(Puncher, Hiter, lifeLeft, AtackID, ReactType, Sila);
-			} else if (Hiter.Type == 3) {
-				setHitDestroyObject(Puncher, Hiter, lifeLeft, AtackID, Sila);
+			if (Target.Type == 1 || Target.Type == 2) {
+				setHit(Puncher, Target, lifeLeft, AtackID, ReactType, Sila);
+			} else if (Target.Type == 3) {
+				setHitDestroyObject(Puncher, Target, lifeLeft, AtackID, Sila);
 			}
 		}
 
@@ -80,20 +80,20 @@ public class comAtack : COM
 	/// Shows the damage text, plays the hit or death reaction with its sound, then updates the
 	/// health bar after the same delay.
 	/// </summary>
-	private void  setHit(woInfo Puncher, woInfo Hiter, float lifeLeft, int AtackType, int ReactType, int Sila)
+	private void  setHit(woInfo Puncher, woInfo Target, float lifeLeft, int AtackType, int ReactType, int Sila)
 	{
 		int My_WID = Me.WID;
 		bool isMyAtack = Puncher != null && My_WID == Puncher.WID;
-		bool isMe = My_WID == Hiter.WID;
+		bool isMe = My_WID == Target.WID;
 		if (isMyAtack) {
 			// A positive value shows as "-N" in red to the attacker. Zero shows "Block" in white.
 			string DOT = Sila > 0 ? "-" + Sila : "Block";
 			UnityEngine.Color color = Sila > 0 ? UnityEngine.Color.red : UnityEngine.Color.white;
-			Hiter.BTS.DisplayText(DOT, color);
+			Target.BTS.DisplayText(DOT, color);
 		}
 		if (isMe) {
 			if (Sila == 0) {
-				Hiter.BTS.DisplayText("Block", UnityEngine.Color.green);
+				Target.BTS.DisplayText("Block", UnityEngine.Color.green);
 			}
 		}
 
@@ -113,63 +113,63 @@ public class comAtack : COM
 		// Above zero the target only reacts. At zero or below it is set dead and its overhead UI
 		// is hidden.
 		if (lifeLeft > 0) {
-			float type = (float)System.Math.Round(Hiter.SA.animator.GetFloat("SM"), 0);
+			float type = (float)System.Math.Round(Target.SA.animator.GetFloat("SM"), 0);
 			bool pain = type < 12;
             
-			string name_ani__ = "oberwanie";
+			string animationName = "oberwanie";
 			if (ReactType == 1) {
-				name_ani__ = "HitObaleniePlecy";
+				animationName = "HitObaleniePlecy";
 				if (AtackType == 5) {
 					changeColor = true;
 				}
 
 				if (Puncher != null) {
-					Hiter.LookAt(Puncher);
+					Target.LookAt(Puncher);
 				}
 				
 				saveTime = 0;
-				Hiter.SA.playAnimation(name_ani__, saveTime);
+				Target.SA.playAnimation(animationName, saveTime);
 			}
-			Hiter.SA.Hit(saveTime, 0, changeColor);
+			Target.SA.Hit(saveTime, 0, changeColor);
 
-			SndMng.Play("Hand_Body", Hiter, saveTime);
+			SndMng.Play("Hand_Body", Target, saveTime);
 		} else {
-			Hiter.SA.setDead();
+			Target.SA.setDead();
 			// The collider is laid along the Z axis and recentred to fit the lying body.
-			Hiter.CCol.direction = 2;
-			Hiter.CCol.center = new UnityEngine.Vector3(0f, 0f, 0f);
-			Hiter.UI.ShowIt(false);
-			string name_ani_ = "dead";
+			Target.CCol.direction = 2;
+			Target.CCol.center = new UnityEngine.Vector3(0f, 0f, 0f);
+			Target.UI.ShowIt(false);
+			string animationName = "dead";
 			bool isLeg = false;
 			// Attack 10 uses the slower "HitLezy" fall at 0.3 speed and one fall sound instead of
 			// the hit and death pair.
 			if (AtackType == 10) {
-				name_ani_ = "HitLezy";
+				animationName = "HitLezy";
 				speedANIM = 0.3f;
 				isLeg = true;
 			} else {
 				if (Puncher != null) {
-					Hiter.LookAt(Puncher);
+					Target.LookAt(Puncher);
 				}
 			}
 			if (ReactType == 1) {
 				saveTime = 0;
-				name_ani_ = "HitObaleniePlecy";
+				animationName = "HitObaleniePlecy";
 			}
-			Hiter.SA.playAnimation(name_ani_, saveTime);
-			Hiter.SA.Hit(saveTime, 0, changeColor);
+			Target.SA.playAnimation(animationName, saveTime);
+			Target.SA.Hit(saveTime, 0, changeColor);
 
 			if (!isLeg) {
-				SndMng.Play("Hand_Body", Hiter, saveTime);
-				SndMng.Play("Die_Body", Hiter, saveTime);
+				SndMng.Play("Hand_Body", Target, saveTime);
+				SndMng.Play("Die_Body", Target, saveTime);
 			} else {
-				SndMng.Play("Leg_BodyFall", Hiter, saveTime);
+				SndMng.Play("Leg_BodyFall", Target, saveTime);
 			}
 			if (AtackType == 5){
 				changeColor = true;
 			}
 		}
-		Hiter.UI.UpdateZdrowie((int)lifeLeft, saveTime); 
+		Target.UI.UpdateZdrowie((int)lifeLeft, saveTime); 
   
 	}
 
@@ -177,7 +177,7 @@ public class comAtack : COM
 	/// For a destructible object, the attacker gets a short recoil and the object's health is set.
 	/// A sound built from its SoundType plays only when one is given.
 	/// </summary>
-	private void  setHitDestroyObject(woInfo Puncher, woInfo Hiter, float lifeLeft, int AtackType, int Sila)
+	private void  setHitDestroyObject(woInfo Puncher, woInfo Target, float lifeLeft, int AtackType, int Sila)
 	{
 		if (Puncher != null && Puncher.SA != null) {
 			Puncher.SA.Hit(0.1f, 1, false);
@@ -185,28 +185,28 @@ public class comAtack : COM
         
         
 		bool isMyAtack = Puncher != null && Me.WID == Puncher.WID;
-		bool isMe = Me.WID == Hiter.WID;
+		bool isMe = Me.WID == Target.WID;
 		if (isMyAtack) {
-			Hiter.BTS.DisplayText("-" + Sila, UnityEngine.Color.red);
+			Target.BTS.DisplayText("-" + Sila, UnityEngine.Color.red);
 		}
 		float saveTime = 0.1f;
         
-		string SoundType = Hiter.UI.SoundType;
+		string SoundType = Target.UI.SoundType;
         
-		Hiter.DOC.SetZdrowie((int)lifeLeft, true);
+		Target.DOC.SetZdrowie((int)lifeLeft, true);
 		if (lifeLeft > 0) {
 			if (SoundType != string.Empty) {
-				SndMng.Play("Hand_" + SoundType, Hiter, saveTime);
+				SndMng.Play("Hand_" + SoundType, Target, saveTime);
 			}
 		} else {
 
-			Hiter.setLay(0);
+			Target.setLay(0);
             
-			Hiter.UI.ShowIt(false);
+			Target.UI.ShowIt(false);
             
 			if (SoundType != string.Empty) {
-				SndMng.Play("Hand_" + SoundType, Hiter, saveTime);
-				SndMng.Play("Die_" + SoundType, Hiter, saveTime);
+				SndMng.Play("Hand_" + SoundType, Target, saveTime);
+				SndMng.Play("Die_" + SoundType, Target, saveTime);
 			}
 		}
         
@@ -217,6 +217,6 @@ public class comAtack : COM
 		}
         
         
-		Hiter.UI.UpdateZdrowie((int)lifeLeft);
+		Target.UI.UpdateZdrowie((int)lifeLeft);
 	}
 }
