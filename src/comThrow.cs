@@ -24,17 +24,17 @@ public class comThrow : COM
 		{
 			return;
 		}
-		woInfo wO = Spawner.getWO(WID);
-		if (wO == null)
+		woInfo thrower = Spawner.getWO(WID);
+		if (thrower == null)
 		{
 			return;
 		}
-		if ((bool)wO.SA)
+		if ((bool)thrower.SA)
 		{
-			wO.SA.SetAttack(AttackID);
+			thrower.SA.SetAttack(AttackID);
 		}
-		instance.transform.rotation = wO.transform.rotation;
-		instance.transform.position = wO.transform.position;
+		instance.transform.rotation = thrower.transform.rotation;
+		instance.transform.position = thrower.transform.position;
 		// animTime arrives in milliseconds, so 250 becomes a fireTime of 0.25 seconds.
 		float fireTime = (float)animTime / 1000f;
 		float height = 1.5f;
@@ -49,7 +49,7 @@ public class comThrow : COM
 		}
 		// The throw starts 0.4 units ahead of the thrower and height units up, e.g. 3 units for
 		// AttackID 17 and 1.5 for anything else.
-		Vector3 start = wO.transform.position + wO.transform.forward * 0.4f + new Vector3(0f, height, 0f);
+		Vector3 start = thrower.transform.position + thrower.transform.forward * 0.4f + new Vector3(0f, height, 0f);
 		// An empty ItemName still plays the attack animation but spawns no object.
 		if (ItemName != string.Empty)
 		{
