@@ -249,8 +249,8 @@ public class UltraConnection : MonoBehaviour
 			Process p = Process.Start (start);			
 			// Waits at most 3 seconds. If the updater has not exited by then, Exit stays 0 and the
 			// game continues as if no update were needed.
-			bool disposed = p.WaitForExit (3000);	
-			if (disposed) {
+			bool exited = p.WaitForExit (3000);	
+			if (exited) {
 				Exit = p.ExitCode;
 			}
 			p.Dispose ();
@@ -451,13 +451,13 @@ public class UltraConnection : MonoBehaviour
 		Regex r = new Regex ("{lng_([a-zA-Z0-9_]*)}");
 		MatchCollection c = r.Matches (s);
 		foreach (Match m in c) {
-			string go = m.Value;
-			string v = m.Groups [1].Value;
-			string co = TranslateIT (v);
+			string placeholder = m.Value;
+			string key = m.Groups [1].Value;
+			string text = TranslateIT (key);
 			// The matched text is used as a regular expression pattern; the braces and word
 			// characters it contains are matched literally here, and every occurrence is replaced
 			// in one call.
-			s = Regex.Replace (s, go, co);
+			s = Regex.Replace (s, placeholder, text);
 		}
 		return s;
 	}
