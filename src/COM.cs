@@ -12,7 +12,6 @@ public class COM : Base
 	/// </summary>
 	public float intT2floatT(int ti)
 	{
-		float num = ti;
-		return num / 1000f;
+		return ti / 1000f;
 	}
 }
