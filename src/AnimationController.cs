@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Cycles through avatar prefabs and their animations from the keyboard; each avatar's name must be
 /// a number that StateList knows.
 /// </summary>
-public class animationController : MonoBehaviour {
+public class AnimationController : MonoBehaviour {
 
 	GameObject aktualAvatar; // aktualny model z animacjami
 
