@@ -134,7 +134,7 @@ public class Spawner : MonoBehaviour
                 {
                     // The clone is placed at (-1000,-1000,-1000), off in the distance, until the
                     // caller moves it to woi.Pos.
-                    cpt = (Transform)Instantiate(CLEAN_PREFABS[g][n][0], new Vector3(-1000, -1000, -1000), Quaternion.identity);
+                    cpt = Instantiate(CLEAN_PREFABS[g][n][0], new Vector3(-1000, -1000, -1000), Quaternion.identity);
                 }
                 if (cpt != null)
                 {
@@ -178,8 +178,7 @@ public class Spawner : MonoBehaviour
     /// </summary>
     private woInfo prepareWO(Transform t)
     {
-        Animation a = t.GetComponent<Animation>();
-        Transform pclone = (Transform)Instantiate(FighterPrefab, new Vector3(-1000, -1000, -1000), Quaternion.identity);
+        Transform pclone = Instantiate(FighterPrefab, new Vector3(-1000, -1000, -1000), Quaternion.identity);
         woInfo woi = pclone.GetComponent<woInfo>();
         t.name = "Avatar";
         t.parent = pclone;
@@ -266,7 +265,7 @@ public class Spawner : MonoBehaviour
     public IEnumerator SpawnOld(Transform T, Vector3 pos, float delay)
     {
         yield return new WaitForSeconds(delay);
-        Transform Tclone = (Transform)Instantiate(T, pos, Quaternion.identity);
+        Transform Tclone = Instantiate(T, pos, Quaternion.identity);
 
         GUIGameController GUIGC = GUIGameController.getInstance();
         if (GUIGC.isSfxSoundEnabled() == false)
@@ -363,7 +362,7 @@ public class Spawner : MonoBehaviour
 
             woi.removeCtrl = (RemoveCtrl)woi.gameObject.AddComponent(typeof(RemoveCtrl));
 
-            woi.CCol = (CapsuleCollider)woi.Avatar.GetComponent<CapsuleCollider>();
+            woi.CCol = woi.Avatar.GetComponent<CapsuleCollider>();
             // The collider's direction and center are cached here once and restored on every
             // spawn, so changes made to them during a previous life are undone.
             woi.CCol_Direction = woi.CCol.direction;
@@ -525,7 +524,7 @@ public class Spawner : MonoBehaviour
         // "Halloween".
         if (isMe == true && my_level_name.EndsWith("Halloween"))
         {
-            Transform clone12 = (Transform)Instantiate(SpawnMePoint_Bats, woi.Pos, woi.Rot);
+            Instantiate(SpawnMePoint_Bats, woi.Pos, woi.Rot);
         }
 
         // A fighter that arrives already dead is moved to layer 0, plays "dead" and hides its
@@ -552,7 +551,7 @@ public class Spawner : MonoBehaviour
         {
             string need_ffxName = (string)FreedExtraWOee[af];
             Transform fx = (Transform)FighterFXbyName[need_ffxName];
-            Transform tFFX = (Transform)Instantiate(fx);
+            Transform tFFX = Instantiate(fx);
             woi.tFFX.Add(tFFX);
             // The template's world position is reused as the local offset under the fighter.
             Vector3 fx_pos = fx.position;
@@ -693,7 +692,7 @@ public class Spawner : MonoBehaviour
 
         woi.NIT.enabled = useNIT;
         // D[3] carries both usePath and, through D[2], useNIT for this object.
-        woi.NIT.usePath = (bool)D[3];
+        woi.NIT.usePath = usePath;
         woi.WD.enabled = true;
         woi.WD.WID = woi.WID;
         woi.WD.Reset();
@@ -738,8 +737,8 @@ public class Spawner : MonoBehaviour
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
             woi.Glow = (Glow)woi.Avatar.gameObject.AddComponent(typeof(Glow));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.BTS = woi.GetComponentInChildren<BattleTextSource>();
 
             woi.Avatar.gameObject.AddComponent(typeof(SoundCtrl));
@@ -751,7 +750,7 @@ public class Spawner : MonoBehaviour
         woi.Avatar.gameObject.layer = 0;
 
         woi.NIT.enabled = useNIT;
-        woi.NIT.usePath = (bool)D[3];
+        woi.NIT.usePath = usePath;
         woi.WD.enabled = true;
         woi.WD.WID = woi.WID;
         woi.WD.Reset();
@@ -789,14 +788,14 @@ public class Spawner : MonoBehaviour
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
             woi.Glow = (Glow)woi.Avatar.gameObject.AddComponent(typeof(Glow));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.Spray = (Spray)woi.Avatar.gameObject.AddComponent(typeof(Spray));
 
-            Renderer rr = (Renderer)(woi.Avatar.transform).GetComponent<Renderer>();
+            Renderer rr = woi.Avatar.transform.GetComponent<Renderer>();
             if (rr == null)
             {
-                rr = (Renderer)woi.Avatar.GetComponentInChildren<Renderer>();
+                rr = woi.Avatar.GetComponentInChildren<Renderer>();
             }
             if (rr != null)
             {
@@ -851,14 +850,14 @@ public class Spawner : MonoBehaviour
         if (woi.isFromPool == false)
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.Spray = (Spray)woi.Avatar.gameObject.AddComponent(typeof(Spray));
 
-            Renderer rr = (Renderer)(woi.Avatar.transform).GetComponent<Renderer>();
+            Renderer rr = woi.Avatar.transform.GetComponent<Renderer>();
             if (rr == null)
             {
-                rr = (Renderer)woi.Avatar.GetComponentInChildren<Renderer>();
+                rr = woi.Avatar.GetComponentInChildren<Renderer>();
             }
             if (rr != null)
             {
@@ -923,8 +922,8 @@ public class Spawner : MonoBehaviour
         if (woi.isFromPool == false)
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.BTS = woi.GetComponentInChildren<BattleTextSource>();
 
             AudioSource[] ACL = woi.Avatar.GetComponentsInChildren<AudioSource>();
@@ -1117,8 +1116,8 @@ public class Spawner : MonoBehaviour
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
             woi.Glow = (Glow)woi.Avatar.gameObject.AddComponent(typeof(Glow));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.CrateCtrl = (CrateController)woi.gameObject.AddComponent(typeof(CrateController));
         }
 
@@ -1153,7 +1152,7 @@ public class Spawner : MonoBehaviour
         Transform parent = null;
         Transform child = null;
 
-        parent = (Transform)Instantiate(FighterPrefab, iwo.Pos, Quaternion.identity);
+        parent = Instantiate(FighterPrefab, iwo.Pos, Quaternion.identity);
         woInfo boni = parent.GetComponent<woInfo>();
         boni.setFromCOM(D);
         addWO(boni);
@@ -1205,7 +1204,7 @@ public class Spawner : MonoBehaviour
         Transform parent = null;
         Transform child = null;
 
-        parent = (Transform)Instantiate(FighterPrefab, position, Quaternion.identity);
+        parent = Instantiate(FighterPrefab, position, Quaternion.identity);
         woInfo boni = parent.GetComponent<woInfo>();
         boni.setFromCOM(D);
         addWO(boni);
@@ -1312,7 +1311,7 @@ public class Spawner : MonoBehaviour
 
     public void SpawnWorldEnter(ArrayList D, int wid, Vector3 Pos, string WorldID)
     {
-        Transform we_clone = (Transform)Instantiate(WorldEnterPrefab, Pos, Quaternion.identity);
+        Transform we_clone = Instantiate(WorldEnterPrefab, Pos, Quaternion.identity);
         woInfo ww_i = (woInfo)we_clone.GetComponent(typeof(woInfo));
 
         if (ww_i == null)
@@ -1456,7 +1455,7 @@ public class Spawner : MonoBehaviour
             {
                 // The first scene object found with a given name becomes entry 0, the template.
                 // Later ones become spares handed out by genWO.
-                String name_obj = (String)go2.transform.name;
+                String name_obj = go2.transform.name;
                 String poolGroup = tftd;
                 if (LNoPoolable.Contains(name_obj) == true)
                 {
