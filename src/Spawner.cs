@@ -61,8 +61,7 @@ public class Spawner : MonoBehaviour
         for (int a = 0; a < FighterFX.Length; a++)
         {
             Transform FFX = FighterFX[a];
-            string FFXname = FFX.name;
-            FighterFXbyName[FFXname] = FFX;
+            FighterFXbyName[FFX.name] = FFX;
         }
     }
 
@@ -197,9 +196,8 @@ public class Spawner : MonoBehaviour
         SoundsByName = new Hashtable();
         for (int a = 0; a < Sounds.Length; a++)
         {
-            Transform FFX = Sounds[a];
-            string FFXname = FFX.name;
-            SoundsByName[FFXname] = FFX;
+            Transform sound = Sounds[a];
+            SoundsByName[sound.name] = sound;
         }
     }
 
@@ -288,15 +286,15 @@ public class Spawner : MonoBehaviour
         ArrayList Dpools = (ArrayList)D[1];
 
         string pool = (string)Dpools[0];
-        int tfPrefab = (int)Dpools[1];
+        int animCtrlId = (int)Dpools[1];
 
         string InHand = (string)D[2];
 
-        ArrayList AODsound = (ArrayList)D[3];
-        string soundname = (string)AODsound[0];
-        string soundurl = (string)AODsound[1];
-        float soundvolume = (float)AODsound[2];
-        float soundlength = (float)AODsound[3];
+        ArrayList soundData = (ArrayList)D[3];
+        string soundname = (string)soundData[0];
+        string soundurl = (string)soundData[1];
+        float soundvolume = (float)soundData[2];
+        float soundlength = (float)soundData[3];
 
         ArrayList FFX = (ArrayList)D[4];
 
@@ -314,7 +312,7 @@ public class Spawner : MonoBehaviour
         {
             // The animator controller is reassigned on every spawn, because a pooled body may come
             // back with another fighter's controller.
-            woi.Anim.runtimeAnimatorController = getAnimCtrl((AnimCtrlID)tfPrefab);
+            woi.Anim.runtimeAnimatorController = getAnimCtrl((AnimCtrlID)animCtrlId);
         }
 
         bool isMe = Me.UID == woi.UID;
@@ -413,26 +411,26 @@ public class Spawner : MonoBehaviour
             // are attached.
             woi.AV.CleanAllProps();
 
-            ArrayList pAO = (ArrayList)Dpools[9];
-            ArrayList pAO1 = (ArrayList)Dpools[10];
-            ArrayList pAO2 = (ArrayList)Dpools[11];
-            ArrayList pAO3 = (ArrayList)Dpools[12];
+            ArrayList rootProps = (ArrayList)Dpools[9];
+            ArrayList headProps = (ArrayList)Dpools[10];
+            ArrayList rightHandProps = (ArrayList)Dpools[11];
+            ArrayList leftHandProps = (ArrayList)Dpools[12];
 
-            foreach (string dPAO in pAO)
+            foreach (string prop in rootProps)
             {
-                woi.AV.AddProps("Root", dPAO);
+                woi.AV.AddProps("Root", prop);
             }
-            foreach (string dPAO in pAO1)
+            foreach (string prop in headProps)
             {
-                woi.AV.AddProps("Head", dPAO);
+                woi.AV.AddProps("Head", prop);
             }
-            foreach (string dPAO in pAO2)
+            foreach (string prop in rightHandProps)
             {
-                woi.AV.AddProps("Hand_R", dPAO);
+                woi.AV.AddProps("Hand_R", prop);
             }
-            foreach (string dPAO in pAO3)
+            foreach (string prop in leftHandProps)
             {
-                woi.AV.AddProps("Hand_L", dPAO);
+                woi.AV.AddProps("Hand_L", prop);
             }
 
             woi.AV.setInHand(InHand);
@@ -536,7 +534,7 @@ public class Spawner : MonoBehaviour
             woi.UI.ShowIt(false);
         }
 
-        ArrayList FreedExtraWOee = (ArrayList)Dpools[8];
+        ArrayList fxNames = (ArrayList)Dpools[8];
 
         // tu sprzątanie starych FFX
         foreach (Transform oldFFX in woi.tFFX)
@@ -547,10 +545,10 @@ public class Spawner : MonoBehaviour
             }
         }
         woi.tFFX.Clear();
-        for (int af = 0; af < FreedExtraWOee.Count; af++)
+        for (int af = 0; af < fxNames.Count; af++)
         {
-            string need_ffxName = (string)FreedExtraWOee[af];
-            Transform fx = (Transform)FighterFXbyName[need_ffxName];
+            string fxName = (string)fxNames[af];
+            Transform fx = (Transform)FighterFXbyName[fxName];
             Transform tFFX = Instantiate(fx);
             woi.tFFX.Add(tFFX);
             // The template's world position is reused as the local offset under the fighter.
@@ -568,8 +566,8 @@ public class Spawner : MonoBehaviour
 
     public void SpawnDestroyObject(woInfo iwo, ArrayList D)
     {
-        ArrayList AODdata1 = (ArrayList)D[1];
-        string AODdata4 = (string)AODdata1[1];
+        ArrayList Dprops = (ArrayList)D[1];
+        string soundType = (string)Dprops[1];
 
         woInfo woi = genWO("DestroyObjects", iwo.PoolName);
         if (woi == null)
@@ -647,7 +645,7 @@ public class Spawner : MonoBehaviour
         // DOC exists only when the prefab got DestroyObjectCtrl on first creation.
         woi.DOC.SetZdrowie(woi.ZdrowieP, false);
 
-        woi.UI.SoundType = AODdata4;
+        woi.UI.SoundType = soundType;
         
         if (woi.Glow)
         {
@@ -769,8 +767,8 @@ public class Spawner : MonoBehaviour
     public void SpawnSpray(woInfo iwo, ArrayList D)
     {
         // Pobranie nazwy sprayu po ktorej lki wiadomo jak go zmienić
-        ArrayList AODdata1 = (ArrayList)D[1];
-        string AODdata4 = (string)AODdata1[1];
+        ArrayList Dprops = (ArrayList)D[1];
+        string sprayName = (string)Dprops[1];
 
         woInfo woi = genWO("GameObjects", iwo.PoolName);
         if (woi == null)
@@ -816,7 +814,7 @@ public class Spawner : MonoBehaviour
         woi.WD.WID = woi.WID;
         woi.WD.Reset();
 
-        woi.Spray.SetUrl(AODdata4);
+        woi.Spray.SetUrl(sprayName);
 
         if (woi.Glow)
         {
@@ -832,8 +830,8 @@ public class Spawner : MonoBehaviour
     public void SpawnBarSpray(woInfo iwo, ArrayList D)
     {
         // Pobranie nazwy sprayu po ktorej lki wiadomo jak go zmienić
-        ArrayList AODdata1 = (ArrayList)D[1];
-        string AODdata4 = (string)AODdata1[1];
+        ArrayList Dprops = (ArrayList)D[1];
+        string sprayName = (string)Dprops[1];
 
         woInfo woi = genWO("GameObjects", iwo.PoolName);
         if (woi == null)
@@ -875,7 +873,7 @@ public class Spawner : MonoBehaviour
         woi.WD.WID = woi.WID;
         woi.WD.Reset();
 
-        woi.Spray.SetUrl(AODdata4);
+        woi.Spray.SetUrl(sprayName);
 
         woi.gameObject.SetActive(true);
     }
@@ -952,13 +950,13 @@ public class Spawner : MonoBehaviour
             // exists. Otherwise it stays on the parent root with its spawn position.
             woi.transform.parent = tf_parent;
 
-            Component[] bStest = tf_parent.GetComponentsInChildren(typeof(Transform));
+            Component[] children = tf_parent.GetComponentsInChildren(typeof(Transform));
 
-            foreach (Transform btest in bStest)
+            foreach (Transform child in children)
             {
-                if (btest.name == "Bone_" + woi.PoolName)
+                if (child.name == "Bone_" + woi.PoolName)
                 {
-                    woi.transform.parent = btest;
+                    woi.transform.parent = child;
                     woi.transform.localPosition = Vector3.zero;
                     break;
                 }
@@ -1069,10 +1067,10 @@ public class Spawner : MonoBehaviour
             return null;
         }
 
-        Transform woNOde = getWO(WIDF).transform;
+        Transform woNode = getWO(WIDF).transform;
         Transform HR = null;
 
-        Avatar av = woNOde.Find("Avatar").GetComponent<Avatar>();
+        Avatar av = woNode.Find("Avatar").GetComponent<Avatar>();
         if (av != null && av.Hand_R != null)
         {
             HR = av.Hand_R;
@@ -1081,10 +1079,10 @@ public class Spawner : MonoBehaviour
 
         if (HR != null)
         {
-            Transform TT = HR.Find(type);
-            if (TT != null)
+            Transform item = HR.Find(type);
+            if (item != null)
             {
-                return TT;
+                return item;
             }
         }
         return null;
@@ -1153,9 +1151,9 @@ public class Spawner : MonoBehaviour
         Transform child = null;
 
         parent = Instantiate(FighterPrefab, iwo.Pos, Quaternion.identity);
-        woInfo boni = parent.GetComponent<woInfo>();
-        boni.setFromCOM(D);
-        addWO(boni);
+        woInfo woi = parent.GetComponent<woInfo>();
+        woi.setFromCOM(D);
+        addWO(woi);
 
         GameObject newWO = AssetsCtrl.Spawn(klasa);
         child = newWO.transform;
@@ -1171,10 +1169,10 @@ public class Spawner : MonoBehaviour
         child.parent = parent;
 
         parent.rotation = iwo.Rot;
-        boni.Glow = (Glow)child.gameObject.AddComponent(typeof(Glow));
-        if (boni.Glow)
+        woi.Glow = (Glow)child.gameObject.AddComponent(typeof(Glow));
+        if (woi.Glow)
         {
-            boni.Glow.Init();
+            woi.Glow.Init();
         }
 
 
@@ -1193,10 +1191,10 @@ public class Spawner : MonoBehaviour
         WatchDog foundWD = parent.GetComponent<WatchDog>();
         foundWD.enabled = true;
 
-        boni.BTS = parent.GetComponentInChildren<BattleTextSource>();
+        woi.BTS = parent.GetComponentInChildren<BattleTextSource>();
 
-        boni.WD = foundWD;
-        boni.NIT = foundNIT;
+        woi.WD = foundWD;
+        woi.NIT = foundNIT;
     }
 
     public void SpawnLootObject(ArrayList D, int wid, string klasa, Vector3 position, Quaternion rotation)
@@ -1205,9 +1203,9 @@ public class Spawner : MonoBehaviour
         Transform child = null;
 
         parent = Instantiate(FighterPrefab, position, Quaternion.identity);
-        woInfo boni = parent.GetComponent<woInfo>();
-        boni.setFromCOM(D);
-        addWO(boni);
+        woInfo woi = parent.GetComponent<woInfo>();
+        woi.setFromCOM(D);
+        addWO(woi);
 
         GameObject newWO = AssetsCtrl.Spawn(klasa);
         child = newWO.transform;
@@ -1221,10 +1219,10 @@ public class Spawner : MonoBehaviour
         child.parent = parent;
 
         parent.rotation = rotation;
-        boni.Glow = (Glow)child.gameObject.AddComponent(typeof(Glow));
-        if (boni.Glow)
+        woi.Glow = (Glow)child.gameObject.AddComponent(typeof(Glow));
+        if (woi.Glow)
         {
-            boni.Glow.Init();
+            woi.Glow.Init();
         }
 
 
@@ -1243,12 +1241,12 @@ public class Spawner : MonoBehaviour
         WatchDog foundWD = parent.GetComponent<WatchDog>();
         foundWD.enabled = false;
 
-        boni.BTS = parent.GetComponentInChildren<BattleTextSource>();
+        woi.BTS = parent.GetComponentInChildren<BattleTextSource>();
 
-        boni.WD = foundWD;
-        boni.NIT = foundNIT;
+        woi.WD = foundWD;
+        woi.NIT = foundNIT;
 
-        boni.LC = child.GetComponent<LootCtrl>();
+        woi.LC = child.GetComponent<LootCtrl>();
     }
 
     public IEnumerator SpawnThrowObject(ArrayList D, int wid, int widUser, int widTarget, Vector3 pos, string klasa, float speed, Vector3 toPos, float stayStage)
@@ -1257,14 +1255,14 @@ public class Spawner : MonoBehaviour
         // hand, or from pos if it cannot be found there.
         yield return new WaitForSeconds(0.3f);
 
-        Transform th = getInHand(widUser, klasa);
+        Transform inHand = getInHand(widUser, klasa);
 
         Quaternion rot = Quaternion.identity;
 
-        if (th != null)
+        if (inHand != null)
         {
-            pos = th.position;
-            rot = th.rotation;
+            pos = inHand.position;
+            rot = inHand.rotation;
         }
 
         GameObject go = AssetsCtrl.Spawn(klasa);
@@ -1288,14 +1286,14 @@ public class Spawner : MonoBehaviour
 
         Debug.Log(">>>>> THROW: " + wid);
 
-        ThrowObj TO = (ThrowObj)pclone.GetComponent(typeof(ThrowObj));
+        ThrowObj throwObj = (ThrowObj)pclone.GetComponent(typeof(ThrowObj));
 
         go.SetActive(true);
 
-        TO.userWID = widUser + "";
-        TO.TargetWID = widTarget;
-        TO.klasa = klasa;
-        TO.throwMe(speed, toPos, stayStage);
+        throwObj.userWID = widUser + "";
+        throwObj.TargetWID = widTarget;
+        throwObj.klasa = klasa;
+        throwObj.throwMe(speed, toPos, stayStage);
 
         GUIGameController GUIGC = GUIGameController.getInstance();
         if (GUIGC.isSfxSoundEnabled() == false)
@@ -1312,20 +1310,20 @@ public class Spawner : MonoBehaviour
     public void SpawnWorldEnter(ArrayList D, int wid, Vector3 Pos, string WorldID)
     {
         Transform we_clone = Instantiate(WorldEnterPrefab, Pos, Quaternion.identity);
-        woInfo ww_i = (woInfo)we_clone.GetComponent(typeof(woInfo));
+        woInfo woi = (woInfo)we_clone.GetComponent(typeof(woInfo));
 
-        if (ww_i == null)
+        if (woi == null)
         {
-            ww_i = (woInfo)we_clone.gameObject.AddComponent(typeof(woInfo));
+            woi = (woInfo)we_clone.gameObject.AddComponent(typeof(woInfo));
         }
 
-        ww_i.setFromCOM(D);
-        addWO(ww_i);
+        woi.setFromCOM(D);
+        addWO(woi);
 
         we_clone.name = wid + "";
         we_clone.tag = "WorldEnter";
 
-        ww_i.WD = we_clone.GetComponent<WatchDog>();
+        woi.WD = we_clone.GetComponent<WatchDog>();
     }
 
     public void SpawnFlag(int wid, Vector3 Pos, string IDK)
@@ -1409,10 +1407,10 @@ public class Spawner : MonoBehaviour
         // FindGameObjectsWithLayer returns null rather than an empty array when nothing matches.
         if (RemoveLayers != null && RemoveLayers != 0)
         {
-            GameObject[] gos4 = FindGameObjectsWithLayer(RemoveLayers);
-            if (gos4 != null && gos4.Length > 0)
+            GameObject[] gos = FindGameObjectsWithLayer(RemoveLayers);
+            if (gos != null && gos.Length > 0)
             {
-                foreach (GameObject go in gos4)
+                foreach (GameObject go in gos)
                 {
                     if (go != null)
                     {
@@ -1423,14 +1421,14 @@ public class Spawner : MonoBehaviour
         }
 
 
-        List<String> LtagasForDelete = new List<string>();
-        LtagasForDelete.Add("CordPoints");
-        LtagasForDelete.Add("FlagObjects");
-        foreach(string tftd in LtagasForDelete) {
-            GameObject[] gos2 = GameObject.FindGameObjectsWithTag(tftd);
-            foreach (GameObject go2 in gos2)
+        List<String> tagsToDelete = new List<string>();
+        tagsToDelete.Add("CordPoints");
+        tagsToDelete.Add("FlagObjects");
+        foreach(string tagName in tagsToDelete) {
+            GameObject[] tagged = GameObject.FindGameObjectsWithTag(tagName);
+            foreach (GameObject go in tagged)
             {
-                Destroy(go2);
+                Destroy(go);
             }
         }
 
@@ -1442,21 +1440,21 @@ public class Spawner : MonoBehaviour
         LNoPoolable.Add("OOSF_bar");
         LNoPoolable.Add("TNT_bar");
         LNoPoolable.Add("OSFP7_bar");
-        List<String> LtagasForCLEAN_PREFABS = new List<string>();
-        LtagasForCLEAN_PREFABS.Add("GameObjects");
-        LtagasForCLEAN_PREFABS.Add("DestroyObjects");
-        LtagasForCLEAN_PREFABS.Add("DragObjects");
-        LtagasForCLEAN_PREFABS.Add("SkrzynkaObjects");
+        List<String> cleanPrefabTags = new List<string>();
+        cleanPrefabTags.Add("GameObjects");
+        cleanPrefabTags.Add("DestroyObjects");
+        cleanPrefabTags.Add("DragObjects");
+        cleanPrefabTags.Add("SkrzynkaObjects");
         
-        foreach (string tftd in LtagasForCLEAN_PREFABS)
+        foreach (string tagName in cleanPrefabTags)
         {
-            GameObject[] gos2 = GameObject.FindGameObjectsWithTag(tftd);
-            foreach (GameObject go2 in gos2)
+            GameObject[] tagged = GameObject.FindGameObjectsWithTag(tagName);
+            foreach (GameObject go in tagged)
             {
                 // The first scene object found with a given name becomes entry 0, the template.
                 // Later ones become spares handed out by genWO.
-                String name_obj = go2.transform.name;
-                String poolGroup = tftd;
+                String name_obj = go.transform.name;
+                String poolGroup = tagName;
                 if (LNoPoolable.Contains(name_obj) == true)
                 {
                     poolGroup = "GameObjects";
@@ -1464,9 +1462,9 @@ public class Spawner : MonoBehaviour
 
                 TouchCleanPrefabs(poolGroup, name_obj);
 
-                CLEAN_PREFABS[poolGroup][name_obj].Add(go2.transform);
+                CLEAN_PREFABS[poolGroup][name_obj].Add(go.transform);
                 // Scene objects are hidden until a spawn claims them.
-                go2.SetActive(false);
+                go.SetActive(false);
             }
         }
     }
