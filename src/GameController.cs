@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using Holoville.HOTween;
+using UnityConstants;
 public class GameController : MonoBehaviour {
     private UltraConnection UC;
     private NetworkConnection NC;
@@ -32,7 +33,7 @@ public class GameController : MonoBehaviour {
             {
                 Debug.Log("light: " + x.name);
                 // Directional lights light every layer except layer 9.
-                x.cullingMask = ~(1<<9);
+                x.cullingMask = ~Layers.ShopPlayerMask;
             }
             
         }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityConstants;
 
 public class Spawner : MonoBehaviour
 {
@@ -324,13 +325,13 @@ public class Spawner : MonoBehaviour
             // handling off the own avatar.
             woi.tag = "Player";
             woi.Avatar.tag = "Player";
-            woi.Avatar.gameObject.layer = 0;
+            woi.Avatar.gameObject.layer = Layers.Default;
         }
         else
         {
             woi.tag = "Fighter";
             woi.Avatar.tag = "Fighter";
-            woi.Avatar.gameObject.layer = 8;
+            woi.Avatar.gameObject.layer = Layers.MouseHitTest;
         }
 
         // One-time setup for a freshly built instance. Components added here stay on the object
@@ -529,7 +530,7 @@ public class Spawner : MonoBehaviour
         // info, overriding the settings made above.
         if (iwo.ZdrowieP <= 0)
         {
-            woi.Avatar.gameObject.layer = 0;
+            woi.Avatar.gameObject.layer = Layers.Default;
             woi.SA.playAnimation("dead");
             woi.UI.ShowIt(false);
         }
@@ -586,11 +587,11 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "DestroyObjects";
         woi.Avatar.tag = "DestroyObjects";
-        woi.Avatar.gameObject.layer = 8;
+        woi.Avatar.gameObject.layer = Layers.MouseHitTest;
 
         if (woi.ZdrowieP <= 0)
         {
-            woi.Avatar.gameObject.layer = 0;
+            woi.Avatar.gameObject.layer = Layers.Default;
         }
         if (woi.isFromPool == false)
         {
@@ -686,7 +687,7 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "DragObjects";
         woi.Avatar.tag = "DragObjects";
-        woi.Avatar.gameObject.layer = 8;
+        woi.Avatar.gameObject.layer = Layers.MouseHitTest;
 
         woi.NIT.enabled = useNIT;
         // D[3] carries both usePath and, through D[2], useNIT for this object.
@@ -745,7 +746,7 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "GameObjects";
         woi.Avatar.tag = "GameObjects";
-        woi.Avatar.gameObject.layer = 0;
+        woi.Avatar.gameObject.layer = Layers.Default;
 
         woi.NIT.enabled = useNIT;
         woi.NIT.usePath = usePath;
@@ -807,7 +808,7 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "Spray";
         woi.Avatar.tag = "Spray";
-        woi.Avatar.gameObject.layer = 8;
+        woi.Avatar.gameObject.layer = Layers.MouseHitTest;
 
         woi.NIT.enabled = false;
         woi.WD.enabled = true;
@@ -866,7 +867,7 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "GameObjects";
         woi.Avatar.tag = "GameObjects";
-        woi.Avatar.gameObject.layer = 0;
+        woi.Avatar.gameObject.layer = Layers.Default;
 
         woi.NIT.enabled = false;
         woi.WD.enabled = false;
@@ -934,7 +935,7 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "GameObjects";
         woi.Avatar.tag = "GameObjects";
-        woi.Avatar.gameObject.layer = 0;
+        woi.Avatar.gameObject.layer = Layers.Default;
 
         woi.NIT.enabled = true;
         // The transform interpolator runs, but without driving position; the turret follows its
@@ -1122,7 +1123,7 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "SkrzynkaObjects";
         woi.Avatar.tag = "SkrzynkaObjects";
-        woi.Avatar.gameObject.layer = 8;
+        woi.Avatar.gameObject.layer = Layers.MouseHitTest;
 
         woi.UI.ShowIt(false);
         woi.NIT.enabled = false;
@@ -1177,7 +1178,7 @@ public class Spawner : MonoBehaviour
 
 
         parent.name = (iwo.WID + "");
-        child.gameObject.layer = 8;
+        child.gameObject.layer = Layers.MouseHitTest;
 
         parent.tag = "PhysicsObjects";
         child.tag = "PhysicsObjects";
@@ -1227,7 +1228,7 @@ public class Spawner : MonoBehaviour
 
 
         parent.name = (wid + "");
-        child.gameObject.layer = 8;
+        child.gameObject.layer = Layers.MouseHitTest;
 
         parent.tag = "Loot";
         child.tag = "Loot";

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
+using UnityConstants;
 
 public class UltrasController : MonoBehaviour
 {
@@ -128,7 +129,7 @@ public class UltrasController : MonoBehaviour
             Ray ray = myCamera.ScreenPointToRay(Input.mousePosition);
             RaycastHit hitt;
 
-            LayerMask layer = 1 << 8;
+            LayerMask layer = Layers.MouseHitTestMask;
             
             if (Physics.Raycast(ray, out hitt,rayCastDistance,layer))
             {

@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.IO;
+using UnityConstants;
 
 /// <summary>
 /// Offline map exporter. Start writes the tagged scene data to text files, then Update scans the
@@ -69,19 +70,19 @@ public class Walker : MonoBehaviour
 			{
 				// Each variant destroys the objects on the layers it does not use before anything
 				// is exported, so they never reach the files or the scan.
-				RemoveLayers = 1 << 11 | 1 << 12 | 1 << 13;
+				RemoveLayers = Layers.WinterMask | Layers.X_masMask | Layers.HalloweenMask;
 			} break;
 			case VariantID.Winter:
 			{
-				RemoveLayers = 1 << 12 | 1 << 13 | 1 << 14;
+				RemoveLayers = Layers.X_masMask | Layers.HalloweenMask | Layers.BaseMask;
 			} break;
 			case VariantID.Xmas:
 			{
-				RemoveLayers = 1 << 13 | 1 << 14;
+				RemoveLayers = Layers.HalloweenMask | Layers.BaseMask;
 			} break;
 			case VariantID.Halloween:
 			{
-				RemoveLayers = 1 << 11 | 1 << 12;
+				RemoveLayers = Layers.WinterMask | Layers.X_masMask;
 			} break;
 			default:
 			{
@@ -381,7 +382,7 @@ public class Walker : MonoBehaviour
 
 			Vector3 startPoint = new Vector3(POS.x, maxY, POS.z);
 			RaycastHit hitInfo;
-			LayerMask TerrainMask = 1 << 8;
+			LayerMask TerrainMask = Layers.MouseHitTestMask;
 			Ray SkanRay;
 			SkanRay = new Ray(startPoint, Vector3.down * 50);
 			
