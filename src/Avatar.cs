@@ -36,43 +36,42 @@ public class Avatar : MonoBehaviour
 		{
 			this.GUIGC = GUIGameController.getInstance();
 		}
-		System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("Head|head");
+		System.Text.RegularExpressions.Regex headRegex = new System.Text.RegularExpressions.Regex("Head|head");
 
 		// The patterns cover several rig naming styles. "." is an unescaped regex wildcard, so
 		// "Hand.R" also matches names such as "Hand_R".
-		System.Text.RegularExpressions.Regex regex2 = new System.Text.RegularExpressions.Regex("RightHand|R Hand|RHand|Hand.R");
-		System.Text.RegularExpressions.Regex regex3 = new System.Text.RegularExpressions.Regex("LeftHand|L Hand|LHand|Hand.L");
+		System.Text.RegularExpressions.Regex rightHandRegex = new System.Text.RegularExpressions.Regex("RightHand|R Hand|RHand|Hand.R");
+		System.Text.RegularExpressions.Regex leftHandRegex = new System.Text.RegularExpressions.Regex("LeftHand|L Hand|LHand|Hand.L");
 
-		System.Text.RegularExpressions.Regex regex4 = new System.Text.RegularExpressions.Regex("RightFoot|R Foot|RLegFoot|Foot.R");
-		System.Text.RegularExpressions.Regex regex5 = new System.Text.RegularExpressions.Regex("LeftFoot|L Foot|LLegFoot|Foot.L");
+		System.Text.RegularExpressions.Regex rightFootRegex = new System.Text.RegularExpressions.Regex("RightFoot|R Foot|RLegFoot|Foot.R");
+		System.Text.RegularExpressions.Regex leftFootRegex = new System.Text.RegularExpressions.Regex("LeftFoot|L Foot|LLegFoot|Foot.L");
 
 		Component[] componentsInChildren = base.GetComponentsInChildren(typeof(Transform));
-		Component[] array = componentsInChildren;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			Transform transform = (Transform)array[i];
+			Transform child = (Transform)componentsInChildren[i];
 			// Bones already assigned in the inspector are kept; otherwise the first match in
 			// hierarchy order wins. Each transform takes one slot at most, checked in the order
 			// right hand, left hand, head, right foot, left foot.
-			if (regex2.IsMatch(transform.name) && this.Hand_R == null)
+			if (rightHandRegex.IsMatch(child.name) && this.Hand_R == null)
 			{
-				this.Hand_R = transform;
+				this.Hand_R = child;
 			}
-			else if (regex3.IsMatch(transform.name) && this.Hand_L == null)
+			else if (leftHandRegex.IsMatch(child.name) && this.Hand_L == null)
 			{
-				this.Hand_L = transform;
+				this.Hand_L = child;
 			}
-			else if (regex.IsMatch(transform.name) && this.Head == null)
+			else if (headRegex.IsMatch(child.name) && this.Head == null)
 			{
-				this.Head = transform;
+				this.Head = child;
             }
-            else if (regex4.IsMatch(transform.name) && this.RightFoot == null)
+            else if (rightFootRegex.IsMatch(child.name) && this.RightFoot == null)
             {
-                this.RightFoot = transform;
+                this.RightFoot = child;
             }
-            else if (regex5.IsMatch(transform.name) && this.LeftFoot == null)
+            else if (leftFootRegex.IsMatch(child.name) && this.LeftFoot == null)
             {
-                this.LeftFoot = transform;
+                this.LeftFoot = child;
             }
         }
 		// The table is rebuilt on every Init, so props can only attach to Root, Head, Hand_R or
@@ -111,16 +110,16 @@ public class Avatar : MonoBehaviour
 		{
 			return false;
 		}
-		Transform t2 = g.transform;
+		Transform item = g.transform;
 
-		t2.name = type;
+		item.name = type;
 
 		// The item is parented before the hand anchor is checked; without an anchor it goes back
 		// to its pool and nothing is held.
-		t2.parent = this.Hand_R;
+		item.parent = this.Hand_R;
 
-		Transform transform2 = this.Hand_R.Find("InHand");
-		if (transform2 == null)
+		Transform handAnchor = this.Hand_R.Find("InHand");
+		if (handAnchor == null)
 		{
 			AssetsCtrl.Return(g);
 			return false;
@@ -128,23 +127,23 @@ public class Avatar : MonoBehaviour
 
 		// When the item has its own "InHand" marker, it is offset by that marker so the marker,
 		// not the item's pivot, lines up with the hand anchor.
-		Transform transform3 = t2.Find("InHand");
-		t2.localPosition = transform2.localPosition;
-		t2.localRotation = transform2.localRotation;
-		if (transform3 != null)
+		Transform itemAnchor = item.Find("InHand");
+		item.localPosition = handAnchor.localPosition;
+		item.localRotation = handAnchor.localRotation;
+		if (itemAnchor != null)
 		{
 			Debug.Log("Drag weszlo");
-			t2.localRotation = transform3.localRotation;
-			t2.localPosition -= transform3.localPosition;
+			item.localRotation = itemAnchor.localRotation;
+			item.localPosition -= itemAnchor.localPosition;
 		}
-		AudioSource component = t2.GetComponent<AudioSource>();
-		if (component != null && this.GUIGC != null)
+		AudioSource audioSource = item.GetComponent<AudioSource>();
+		if (audioSource != null && this.GUIGC != null)
 		{
             // GUIGC is only set when Init ran with isEditor false; in the editor the item keeps its
             // own mute.
-            component.mute = !this.GUIGC.isSfxSoundEnabled();
+            audioSource.mute = !this.GUIGC.isSfxSoundEnabled();
 		}
-		this.inHand_R = t2;
+		this.inHand_R = item;
 		if (this.inHand_R)
 		{
 			this.inHand_R.gameObject.SetActive(true);
@@ -156,7 +155,7 @@ public class Avatar : MonoBehaviour
 
 	public void unsetInHand()
 	{
-		if ((bool)this.inHand_R)
+		if (this.inHand_R)
 		{
 			AssetsCtrl.Return(this.inHand_R.gameObject);
 
@@ -170,13 +169,13 @@ public class Avatar : MonoBehaviour
     public void InitFootStep()
     {
         Debug.Log("Init foot step");
-        if ((bool)this.RightFoot)
+        if (this.RightFoot)
         {
-            FootStepCtrl fsc2 = this.RightFoot.gameObject.AddComponent<FootStepCtrl>();
+            this.RightFoot.gameObject.AddComponent<FootStepCtrl>();
         }
-        if ((bool)this.LeftFoot)
+        if (this.LeftFoot)
         {
-            FootStepCtrl fsc2 = this.LeftFoot.gameObject.AddComponent<FootStepCtrl>();
+            this.LeftFoot.gameObject.AddComponent<FootStepCtrl>();
         }
     }
 
@@ -214,21 +213,21 @@ public class Avatar : MonoBehaviour
             {
                 return;
             }
-            Transform t2 = g.transform;
+            Transform spawned = g.transform;
 
-            PosRot p1 = new PosRot(t2);
+            PosRot pose = new PosRot(spawned);
             if (AssetsCtrl.StartingPosition.ContainsKey(p))
             {
-                AssetsCtrl.StartingPosition.TryGetValue(p, out p1);
+                AssetsCtrl.StartingPosition.TryGetValue(p, out pose);
             }
 
             // Places a copy of the spawned object under the bone, named as the prop so the next call
             // finds it; the spawned object itself goes back to its pool.
-            tBoneProp = UnityEngine.Object.Instantiate<Transform>(t2, Vector3.zero, Quaternion.identity);
+            tBoneProp = UnityEngine.Object.Instantiate<Transform>(spawned, Vector3.zero, Quaternion.identity);
             tBoneProp.name = p;
-            tBoneProp.parent = tBone as Transform;
-            tBoneProp.localPosition = p1.Position;
-            tBoneProp.localRotation = p1.Rotation;
+            tBoneProp.parent = tBone;
+            tBoneProp.localPosition = pose.Position;
+            tBoneProp.localRotation = pose.Rotation;
             AssetsCtrl.Return(g);
         }
 
