@@ -70,31 +70,31 @@ public class woInfo : MonoBehaviour
 	{
 		this.D = d;
 
-		ArrayList arrayList1 = (ArrayList)this.D[0];
-		this.Type = (int)arrayList1[0];
-		this.WID = (int)arrayList1[1];
-		this.UID = (int)arrayList1[2];
-		this.SideID = (int)arrayList1[3];
-		this.SojID = (int)arrayList1[4];
-		this.KlubID = (int)arrayList1[5];
-		this.KlubTeamID = (int)arrayList1[6];
-		this.KrajID = (int)arrayList1[7];
-		this.TeamID = (int)arrayList1[8];
-		this.GoldTeamID = (int)arrayList1[9];
-		this.ParentWID = (int)arrayList1[10];
+		ArrayList ids = (ArrayList)this.D[0];
+		this.Type = (int)ids[0];
+		this.WID = (int)ids[1];
+		this.UID = (int)ids[2];
+		this.SideID = (int)ids[3];
+		this.SojID = (int)ids[4];
+		this.KlubID = (int)ids[5];
+		this.KlubTeamID = (int)ids[6];
+		this.KrajID = (int)ids[7];
+		this.TeamID = (int)ids[8];
+		this.GoldTeamID = (int)ids[9];
+		this.ParentWID = (int)ids[10];
 
-		ArrayList arrayList2 = (ArrayList)arrayList1[11];
+		ArrayList placement = (ArrayList)ids[11];
 		// Slot 12 is read before the nested list in slot 11 is unpacked; the order does not matter
-		// because both come from arrayList1.
-		this.ZdrowieP = (int)arrayList1[12];
+		// because both come from ids.
+		this.ZdrowieP = (int)ids[12];
 
-		this.Pos = (Vector3)arrayList2[0];
+		this.Pos = (Vector3)placement[0];
 		// The server sends rotation as Euler angles in degrees, so it is converted here; for
 		// example (0, 90, 0) faces along +X.
-		this.Rot = Quaternion.Euler((Vector3)arrayList2[1]);
+		this.Rot = Quaternion.Euler((Vector3)placement[1]);
 
-		ArrayList arrayList3 = (ArrayList)this.D[1];
-		this.Klasa = (string)arrayList3[0];
+		ArrayList props = (ArrayList)this.D[1];
+		this.Klasa = (string)props[0];
 
 		// The class name doubles as the pool key, so objects of one class share a pool.
 		this.PoolName = this.Klasa;
