@@ -127,17 +127,17 @@ public class UltrasController : MonoBehaviour
         {
             // Generate a ray from the cursor position
             Ray ray = myCamera.ScreenPointToRay(Input.mousePosition);
-            RaycastHit hitt;
+            RaycastHit hit;
 
             LayerMask layer = Layers.MouseHitTestMask;
             
-            if (Physics.Raycast(ray, out hitt,rayCastDistance,layer))
+            if (Physics.Raycast(ray, out hit,rayCastDistance,layer))
             {
-                if (hitt.transform.tag == "Terrain")
+                if (hit.transform.tag == "Terrain")
                 {
                     if(Input.GetMouseButton(1) || Input.GetMouseButton(0))
                     {
-                        currentMoveToPos = hitt.point;
+                        currentMoveToPos = hit.point;
 
                         buttonDown = true;
                         // A fresh click spawns the marker and clears the throttle, so the first
@@ -157,15 +157,15 @@ public class UltrasController : MonoBehaviour
                 }
                 // The hit transform must carry woInfo, or WI.WID throws; friends get no attack and
                 // no glow.
-                if (hitt.transform.tag == "Fighter" || hitt.transform.tag == "DestroyObjects")
+                if (hit.transform.tag == "Fighter" || hit.transform.tag == "DestroyObjects")
                 {
-                    Transform HitTarget = hitt.transform;
+                    Transform HitTarget = hit.transform;
 
                     woInfo WI = HitTarget.GetComponent<woInfo>();
                     int WID = WI.WID;
-					bool isF = Me.isFriend(WID);
+					bool isFriend = Me.isFriend(WID);
 
-					if (!isF)
+					if (!isFriend)
 					{
 						short Atak = 0;
 
@@ -244,17 +244,17 @@ public class UltrasController : MonoBehaviour
 						}
 
 
-						Glow G = HitTarget.GetComponentInChildren<Glow>();
-						if (G != null)
+						Glow glow = HitTarget.GetComponentInChildren<Glow>();
+						if (glow != null)
 						{
-							G.GlowColor(Color.red);
+							glow.GlowColor(Color.red);
 						}
 					}
                 }
 
-                if (hitt.transform.tag == "DragObjects" || hitt.transform.tag == "SkrzynkaObjects" || hitt.transform.tag == "Spray" || hitt.transform.tag == "PhysicsObjects")
+                if (hit.transform.tag == "DragObjects" || hit.transform.tag == "SkrzynkaObjects" || hit.transform.tag == "Spray" || hit.transform.tag == "PhysicsObjects")
                 {
-                    Transform HitTarget = hitt.transform;
+                    Transform HitTarget = hit.transform;
 
                     // Object names must parse as Int16, or Parse throws and ends this frame's
                     // Update.
@@ -269,10 +269,10 @@ public class UltrasController : MonoBehaviour
                         UC.Drag(OID, 1);
                     }
 
-                    Glow G = HitTarget.GetComponentInChildren<Glow>();
-                    if (G != null)
+                    Glow glow = HitTarget.GetComponentInChildren<Glow>();
+                    if (glow != null)
                     {
-                        G.Blue();
+                        glow.Blue();
                     }
                 }
             }
@@ -339,15 +339,15 @@ public class UltrasController : MonoBehaviour
 		Transform cam = Camera.main.transform;
         
 		Collider[] hitColliders = Physics.OverlapSphere(pos,0.8f);
-		bool find = false;
-		bool find1 = false;
-		bool find2 = false;
-		bool find3 = false;
+		bool foundAny = false;
+		bool foundFlag = false;
+		bool foundBase = false;
+		bool foundWorldEnter = false;
 
 		for(int i = 0; i < hitColliders.Length; i++)
 		{
 			Collider c = hitColliders[i];
-			// find becomes true only when a collider with one of these tags is nearby.
+			// foundAny becomes true only when a collider with one of these tags is nearby.
 			if(c != null 
 			   && (c.transform.tag == "SkrzynkaObjects" 
 			   || c.transform.tag == "Flag" 
@@ -356,7 +356,7 @@ public class UltrasController : MonoBehaviour
 			   || c.transform.tag == "Loot" 
 			   || c.transform.tag == "WorldEnter"))
 			{
-				find = true;
+				foundAny = true;
 				// Crates and loot send a pick-up on every scan while in range, and they take the
 				// OID from the parent's name, not from the collider's own name.
 				if(c.transform.tag == "SkrzynkaObjects" 
@@ -368,7 +368,7 @@ public class UltrasController : MonoBehaviour
 				else
 				if(c.transform.tag == "WorldEnter")
 				{
-					find3 = true;
+					foundWorldEnter = true;
 					// Each trigger flag sends one Drag per stay; it is cleared when a scan no
 					// longer finds that tag, so leaving and coming back sends again.
 					if(WorldEnterTrigger == false)
@@ -380,7 +380,7 @@ public class UltrasController : MonoBehaviour
 				else
 				if(c.transform.tag == "Flag")
 				{
-					find1 = true;
+					foundFlag = true;
 					if(flagTrigger == false)
 					{
 						Debug.Log("SEND DRAG FLAG "+ c.transform.name );
@@ -391,7 +391,7 @@ public class UltrasController : MonoBehaviour
 				else
 				if(c.transform.tag == "Base")
 				{
-					find2 = true;
+					foundBase = true;
 					if(baseTrigger == false)
 					{
 						Debug.Log("SEND DRAG BASE "+ c.transform.name );
@@ -402,22 +402,22 @@ public class UltrasController : MonoBehaviour
 			}
 		}
 		
-		if(find3 == false) 
+		if(foundWorldEnter == false) 
 			WorldEnterTrigger = false;
 
 		// The trigger stays set only while its object is still found; this is the same as
-		// flagTrigger = find1 && flagTrigger.
-		if(find1 && flagTrigger)
+		// flagTrigger = foundFlag && flagTrigger.
+		if(foundFlag && flagTrigger)
 			flagTrigger = true;
 		else
 			flagTrigger = false;
 		
-		if(find2 && baseTrigger)
+		if(foundBase && baseTrigger)
 			baseTrigger = true;
 		else
 			baseTrigger = false;
 		
-		if(find == false)
+		if(foundAny == false)
 		{
 			hitTarget = null;
 			aktualEnemyWID = string.Empty;
