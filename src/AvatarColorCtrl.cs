@@ -272,8 +272,7 @@ public class AvatarColorCtrl : MonoBehaviour
 	}
 	internal static string ColorToHex(Color32 color)
 	{
-		string text = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-		return text;
+		return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 	}
 	/// <summary>
 	/// Reads the first six hex characters as RGB with alpha fixed at 255; for example "ff8000"

@@ -167,11 +167,11 @@ public class ColorizeClothes : MonoBehaviour {
 			// check for valid character
 			if (hexArray[i] >= '0' && hexArray[i] <= '9')
 			{
-				charValue = (int)(hexArray[i] - '0');
+				charValue = hexArray[i] - '0';
 			}
 			else if (hexArray[i] >= 'A' && hexArray[i] <= 'F')
 			{
-				charValue = (int)(hexArray[i] - 'A') + 10;
+				charValue = hexArray[i] - 'A' + 10;
 			}
 			else 
 			{

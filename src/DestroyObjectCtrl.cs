@@ -136,7 +136,7 @@ public class DestroyObjectCtrl : MonoBehaviour
 
     private void Spawn(Transform prefab)
     {
-        Transform _Object = Instantiate(prefab, transform.position, transform.rotation) as Transform;
+        Transform _Object = Instantiate(prefab, transform.position, transform.rotation);
         _Spawned.Add(_Object);
     }
 

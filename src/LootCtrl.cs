@@ -46,9 +46,9 @@ public class LootCtrl : MonoBehaviour {
 		if (parent == null) parent = transform;
 
 		foreach (Transform tr in onDestroyObjects) {
-			Transform obj = (Transform) Instantiate(tr,parent.position,parent.rotation);
-			obj.gameObject.SetActive(true);
-			DestroyObject(obj.gameObject,2);
+			Transform clone = Instantiate(tr,parent.position,parent.rotation);
+			clone.gameObject.SetActive(true);
+			DestroyObject(clone.gameObject,2);
 		}
 
 		Spawner sp = Spawner.getInstance();

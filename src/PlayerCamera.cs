@@ -208,9 +208,7 @@ public class PlayerCamera : MonoBehaviour {
 		// and removed.
 		Dictionary<int,bool> currentHidden = new Dictionary<int, bool>();
 		
-		int oTotal = HiddenObjects.Count;
-		
-		HiddenObjectC = oTotal;
+		HiddenObjectC = HiddenObjects.Count;
 		
 		
 		

@@ -310,12 +310,12 @@ public class SimpleAnimation : MonoBehaviour {
         }
         if (FXhit)
         {
-            Transform t = UnityEngine.Object.Instantiate(FXhit, HeadPos, Quaternion.identity) as Transform;
+            UnityEngine.Object.Instantiate(FXhit, HeadPos, Quaternion.identity);
           
             if (MoreBlood)
             {
                 Transform mbt = Spawner.getInstance().FXhitMoreBlood;
-                Transform t2 = UnityEngine.Object.Instantiate(mbt, HeadPos, Quaternion.identity) as Transform;
+                UnityEngine.Object.Instantiate(mbt, HeadPos, Quaternion.identity);
             }
         }
     }

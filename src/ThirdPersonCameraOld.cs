@@ -82,7 +82,7 @@ public class ThirdPersonCameraOld : MonoBehaviour
 			}
 		}
 		
-		camUp = distanceUp > 10 ? true : false;
+		camUp = distanceUp > 10;
 		
 		calculateFrameRate();
 

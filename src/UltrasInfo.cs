@@ -67,7 +67,7 @@ public class UltrasInfo : MonoBehaviour
         // moves it onto the avatar's "InfoBox" child.
         if (InfoBox == null)
         {
-            InfoBox = Instantiate(IBC.InfoBoxPrefab, new Vector3(0, -1000, 0), Quaternion.identity) as GameObject;
+            InfoBox = Instantiate(IBC.InfoBoxPrefab, new Vector3(0, -1000, 0), Quaternion.identity);
             InfoBox.GetComponent<UIFollowTarget>().target = transform.Find("InfoBox");
 
 			T_NICK = InfoBox.transform.Find ("LabelName");

@@ -587,8 +587,7 @@ public class Walker : MonoBehaviour
 			}
 		}
 		
-		GameObject[] U = goArray.ToArray(); 
-		return U;
+		return goArray.ToArray();
 	}
 
 }
