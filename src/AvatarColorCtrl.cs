@@ -130,19 +130,19 @@ public class AvatarColorCtrl : MonoBehaviour
             foundTexture = false;
         }
         this.Ciuch1 = foundTexture ? ciuch1 : "Default";
-        string text = this.PrefixTextureName1 + this.Ciuch1;
+        string textureKey1 = this.PrefixTextureName1 + this.Ciuch1;
 		if (this.MaterialNrColor1 >= 0)
 		{
 			// Renderer.materials gives per-renderer material copies, so tinting one avatar does
 			// not change others that share the asset.
 			Material material = this.SMR.materials[this.MaterialNrColor1];
-			if (this.TEX1[text] != null)
+			if (this.TEX1[textureKey1] != null)
 			{
-				material.mainTexture = (Texture)this.TEX1[text];
+				material.mainTexture = (Texture)this.TEX1[textureKey1];
 			}
-			if (this.RGB1[text + "_RGB"] != null)
+			if (this.RGB1[textureKey1 + "_RGB"] != null)
 			{
-				material.SetTexture("_MaskTex", (Texture)this.RGB1[text + "_RGB"]);
+				material.SetTexture("_MaskTex", (Texture)this.RGB1[textureKey1 + "_RGB"]);
 			}
 		}
 
@@ -161,17 +161,17 @@ public class AvatarColorCtrl : MonoBehaviour
         }
 
         this.Ciuch2 = foundTexture ? ciuch2 : "Default"; 
-        string text2 = this.PrefixTextureName2 + this.Ciuch2;
+        string textureKey2 = this.PrefixTextureName2 + this.Ciuch2;
         if (this.MaterialNrColor2 >= 0)
         {
             Material material = this.SMR.materials[this.MaterialNrColor2];
-            if (this.TEX2[text2] != null)
+            if (this.TEX2[textureKey2] != null)
             {
-                material.mainTexture = (Texture)this.TEX2[text2];
+                material.mainTexture = (Texture)this.TEX2[textureKey2];
             }
-            if (this.RGB2[text2 + "_RGB"] != null)
+            if (this.RGB2[textureKey2 + "_RGB"] != null)
             {
-                material.SetTexture("_MaskTex", (Texture)this.RGB2[text2 + "_RGB"]);
+                material.SetTexture("_MaskTex", (Texture)this.RGB2[textureKey2 + "_RGB"]);
             }
         }
         

@@ -118,10 +118,10 @@ public class Walker : MonoBehaviour
 		// A default LayerMask is zero, so an unknown variant skips the removal.
 		if (RemoveLayers != new LayerMask())
 		{
-			GameObject[] Layer12 = FindGameObjectsWithLayer(RemoveLayers);
-			if (Layer12 != null && Layer12.Length > 0)
+			GameObject[] toRemove = FindGameObjectsWithLayer(RemoveLayers);
+			if (toRemove != null && toRemove.Length > 0)
 			{
-				foreach(GameObject g in Layer12)
+				foreach(GameObject g in toRemove)
 				{
 					if (g != null)
 					{
