@@ -280,7 +280,7 @@ public class Spawner : MonoBehaviour
     /// <summary>
     /// D[1] holds the pool data. Index 0 is the pool name, 1 the animator id, 2 to 7 the colours
     /// and clothing, 8 the FX names, and 9 to 12 the props for Root, Head, Hand_R and Hand_L. D[3]
-    /// holds the sound as name, url, volume and length.
+    /// holds the nick, then the sound's url, volume and length; D[4] is the club.
     /// </summary>
     public void SpawnFighter(woInfo iwo, ArrayList D)
     {
@@ -292,12 +292,12 @@ public class Spawner : MonoBehaviour
         string InHand = (string)D[2];
 
         ArrayList soundData = (ArrayList)D[3];
-        string soundname = (string)soundData[0];
+        string nick = (string)soundData[0];
         string soundurl = (string)soundData[1];
         float soundvolume = (float)soundData[2];
         float soundlength = (float)soundData[3];
 
-        ArrayList FFX = (ArrayList)D[4];
+        ArrayList klub = (ArrayList)D[4];
 
         woInfo woi = genWO("Fighters", iwo.PoolName);
         if (woi == null)
@@ -391,7 +391,7 @@ public class Spawner : MonoBehaviour
         // The health display is reset first, then configured, shown only for others, and set to
         // the current health.
         woi.UI.FromPool();
-        woi.UI.Config(soundname, woi.SideID, FFX);
+        woi.UI.Config(nick, woi.SideID, klub);
         woi.UI.ShowIt(!isMe);
         woi.UI.UpdateZdrowie(woi.ZdrowieP);
 
