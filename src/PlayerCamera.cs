@@ -305,16 +305,16 @@ public class PlayerCamera : MonoBehaviour {
 		Vector3 thirdPersonPosition = target.position;
 		thirdPersonPosition.y += 2;
 		
-		Vector3 _npc = myCamera.transform.position - thirdPersonPosition;
+		Vector3 toCamera = myCamera.transform.position - thirdPersonPosition;
 		
-		float _Vdistance = Vector3.Distance(myCamera.transform.position, thirdPersonPosition);
+		float cameraDistance = Vector3.Distance(myCamera.transform.position, thirdPersonPosition);
 		
-		Ray ray =  new Ray ( thirdPersonPosition, _npc);
+		Ray ray =  new Ray ( thirdPersonPosition, toCamera);
 			
-		Debug.DrawRay(thirdPersonPosition,_npc, Color.green);
+		Debug.DrawRay(thirdPersonPosition,toCamera, Color.green);
 		
 		RaycastHit hit;
-		if(Physics.Raycast(ray, out hit,_Vdistance))
+		if(Physics.Raycast(ray, out hit,cameraDistance))
 		{
 			if(hit.transform.tag=="Buildings" || hit.transform.tag=="DestroyObjects")
 			{
@@ -343,14 +343,14 @@ public class PlayerCamera : MonoBehaviour {
 		Vector3 thirdPersonPosition = target.position;
 		thirdPersonPosition.y += dh;
 		
-		Vector3 _npc = myCamera.transform.position - thirdPersonPosition;
+		Vector3 toCamera = myCamera.transform.position - thirdPersonPosition;
 		
-		Debug.DrawRay(thirdPersonPosition, _npc, Color.red);
+		Debug.DrawRay(thirdPersonPosition, toCamera, Color.red);
 		
-		float _Vdistance = Vector3.Distance(myCamera.transform.position, thirdPersonPosition);
-		Ray ray =  new Ray ( thirdPersonPosition, _npc);
+		float cameraDistance = Vector3.Distance(myCamera.transform.position, thirdPersonPosition);
+		Ray ray =  new Ray ( thirdPersonPosition, toCamera);
 		RaycastHit hit;
-		if(Physics.Raycast(ray, out hit, _Vdistance))
+		if(Physics.Raycast(ray, out hit, cameraDistance))
 		{
 			if(hit.transform.tag==TagToHide)
 			{
