@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityConstants;
 
 public class Spawner : MonoBehaviour
 {
@@ -61,8 +62,7 @@ public class Spawner : MonoBehaviour
         for (int a = 0; a < FighterFX.Length; a++)
         {
             Transform FFX = FighterFX[a];
-            string FFXname = FFX.name;
-            FighterFXbyName[FFXname] = FFX;
+            FighterFXbyName[FFX.name] = FFX;
         }
     }
 
@@ -134,7 +134,7 @@ public class Spawner : MonoBehaviour
                 {
                     // The clone is placed at (-1000,-1000,-1000), off in the distance, until the
                     // caller moves it to woi.Pos.
-                    cpt = (Transform)Instantiate(CLEAN_PREFABS[g][n][0], new Vector3(-1000, -1000, -1000), Quaternion.identity);
+                    cpt = Instantiate(CLEAN_PREFABS[g][n][0], new Vector3(-1000, -1000, -1000), Quaternion.identity);
                 }
                 if (cpt != null)
                 {
@@ -178,8 +178,7 @@ public class Spawner : MonoBehaviour
     /// </summary>
     private woInfo prepareWO(Transform t)
     {
-        Animation a = t.GetComponent<Animation>();
-        Transform pclone = (Transform)Instantiate(FighterPrefab, new Vector3(-1000, -1000, -1000), Quaternion.identity);
+        Transform pclone = Instantiate(FighterPrefab, new Vector3(-1000, -1000, -1000), Quaternion.identity);
         woInfo woi = pclone.GetComponent<woInfo>();
         t.name = "Avatar";
         t.parent = pclone;
@@ -198,9 +197,8 @@ public class Spawner : MonoBehaviour
         SoundsByName = new Hashtable();
         for (int a = 0; a < Sounds.Length; a++)
         {
-            Transform FFX = Sounds[a];
-            string FFXname = FFX.name;
-            SoundsByName[FFXname] = FFX;
+            Transform sound = Sounds[a];
+            SoundsByName[sound.name] = sound;
         }
     }
 
@@ -266,7 +264,7 @@ public class Spawner : MonoBehaviour
     public IEnumerator SpawnOld(Transform T, Vector3 pos, float delay)
     {
         yield return new WaitForSeconds(delay);
-        Transform Tclone = (Transform)Instantiate(T, pos, Quaternion.identity);
+        Transform Tclone = Instantiate(T, pos, Quaternion.identity);
 
         GUIGameController GUIGC = GUIGameController.getInstance();
         if (GUIGC.isSfxSoundEnabled() == false)
@@ -282,24 +280,24 @@ public class Spawner : MonoBehaviour
     /// <summary>
     /// D[1] holds the pool data. Index 0 is the pool name, 1 the animator id, 2 to 7 the colours
     /// and clothing, 8 the FX names, and 9 to 12 the props for Root, Head, Hand_R and Hand_L. D[3]
-    /// holds the sound as name, url, volume and length.
+    /// holds the nick, then the sound's url, volume and length; D[4] is the club.
     /// </summary>
     public void SpawnFighter(woInfo iwo, ArrayList D)
     {
         ArrayList Dpools = (ArrayList)D[1];
 
         string pool = (string)Dpools[0];
-        int tfPrefab = (int)Dpools[1];
+        int animCtrlId = (int)Dpools[1];
 
         string InHand = (string)D[2];
 
-        ArrayList AODsound = (ArrayList)D[3];
-        string soundname = (string)AODsound[0];
-        string soundurl = (string)AODsound[1];
-        float soundvolume = (float)AODsound[2];
-        float soundlength = (float)AODsound[3];
+        ArrayList soundData = (ArrayList)D[3];
+        string nick = (string)soundData[0];
+        string soundurl = (string)soundData[1];
+        float soundvolume = (float)soundData[2];
+        float soundlength = (float)soundData[3];
 
-        ArrayList FFX = (ArrayList)D[4];
+        ArrayList klub = (ArrayList)D[4];
 
         woInfo woi = genWO("Fighters", iwo.PoolName);
         if (woi == null)
@@ -315,7 +313,7 @@ public class Spawner : MonoBehaviour
         {
             // The animator controller is reassigned on every spawn, because a pooled body may come
             // back with another fighter's controller.
-            woi.Anim.runtimeAnimatorController = getAnimCtrl((AnimCtrlID)tfPrefab);
+            woi.Anim.runtimeAnimatorController = getAnimCtrl((AnimCtrlID)animCtrlId);
         }
 
         bool isMe = Me.UID == woi.UID;
@@ -327,13 +325,13 @@ public class Spawner : MonoBehaviour
             // handling off the own avatar.
             woi.tag = "Player";
             woi.Avatar.tag = "Player";
-            woi.Avatar.gameObject.layer = 0;
+            woi.Avatar.gameObject.layer = Layers.Default;
         }
         else
         {
             woi.tag = "Fighter";
             woi.Avatar.tag = "Fighter";
-            woi.Avatar.gameObject.layer = 8;
+            woi.Avatar.gameObject.layer = Layers.MouseHitTest;
         }
 
         // One-time setup for a freshly built instance. Components added here stay on the object
@@ -363,7 +361,7 @@ public class Spawner : MonoBehaviour
 
             woi.removeCtrl = (RemoveCtrl)woi.gameObject.AddComponent(typeof(RemoveCtrl));
 
-            woi.CCol = (CapsuleCollider)woi.Avatar.GetComponent<CapsuleCollider>();
+            woi.CCol = woi.Avatar.GetComponent<CapsuleCollider>();
             // The collider's direction and center are cached here once and restored on every
             // spawn, so changes made to them during a previous life are undone.
             woi.CCol_Direction = woi.CCol.direction;
@@ -393,7 +391,7 @@ public class Spawner : MonoBehaviour
         // The health display is reset first, then configured, shown only for others, and set to
         // the current health.
         woi.UI.FromPool();
-        woi.UI.Config(soundname, woi.SideID, FFX);
+        woi.UI.Config(nick, woi.SideID, klub);
         woi.UI.ShowIt(!isMe);
         woi.UI.UpdateZdrowie(woi.ZdrowieP);
 
@@ -414,26 +412,26 @@ public class Spawner : MonoBehaviour
             // are attached.
             woi.AV.CleanAllProps();
 
-            ArrayList pAO = (ArrayList)Dpools[9];
-            ArrayList pAO1 = (ArrayList)Dpools[10];
-            ArrayList pAO2 = (ArrayList)Dpools[11];
-            ArrayList pAO3 = (ArrayList)Dpools[12];
+            ArrayList rootProps = (ArrayList)Dpools[9];
+            ArrayList headProps = (ArrayList)Dpools[10];
+            ArrayList rightHandProps = (ArrayList)Dpools[11];
+            ArrayList leftHandProps = (ArrayList)Dpools[12];
 
-            foreach (string dPAO in pAO)
+            foreach (string prop in rootProps)
             {
-                woi.AV.AddProps("Root", dPAO);
+                woi.AV.AddProps("Root", prop);
             }
-            foreach (string dPAO in pAO1)
+            foreach (string prop in headProps)
             {
-                woi.AV.AddProps("Head", dPAO);
+                woi.AV.AddProps("Head", prop);
             }
-            foreach (string dPAO in pAO2)
+            foreach (string prop in rightHandProps)
             {
-                woi.AV.AddProps("Hand_R", dPAO);
+                woi.AV.AddProps("Hand_R", prop);
             }
-            foreach (string dPAO in pAO3)
+            foreach (string prop in leftHandProps)
             {
-                woi.AV.AddProps("Hand_L", dPAO);
+                woi.AV.AddProps("Hand_L", prop);
             }
 
             woi.AV.setInHand(InHand);
@@ -525,19 +523,19 @@ public class Spawner : MonoBehaviour
         // "Halloween".
         if (isMe == true && my_level_name.EndsWith("Halloween"))
         {
-            Transform clone12 = (Transform)Instantiate(SpawnMePoint_Bats, woi.Pos, woi.Rot);
+            Instantiate(SpawnMePoint_Bats, woi.Pos, woi.Rot);
         }
 
         // A fighter that arrives already dead is moved to layer 0, plays "dead" and hides its
         // info, overriding the settings made above.
         if (iwo.ZdrowieP <= 0)
         {
-            woi.Avatar.gameObject.layer = 0;
+            woi.Avatar.gameObject.layer = Layers.Default;
             woi.SA.playAnimation("dead");
             woi.UI.ShowIt(false);
         }
 
-        ArrayList FreedExtraWOee = (ArrayList)Dpools[8];
+        ArrayList fxNames = (ArrayList)Dpools[8];
 
         // tu sprzątanie starych FFX
         foreach (Transform oldFFX in woi.tFFX)
@@ -548,11 +546,11 @@ public class Spawner : MonoBehaviour
             }
         }
         woi.tFFX.Clear();
-        for (int af = 0; af < FreedExtraWOee.Count; af++)
+        for (int af = 0; af < fxNames.Count; af++)
         {
-            string need_ffxName = (string)FreedExtraWOee[af];
-            Transform fx = (Transform)FighterFXbyName[need_ffxName];
-            Transform tFFX = (Transform)Instantiate(fx);
+            string fxName = (string)fxNames[af];
+            Transform fx = (Transform)FighterFXbyName[fxName];
+            Transform tFFX = Instantiate(fx);
             woi.tFFX.Add(tFFX);
             // The template's world position is reused as the local offset under the fighter.
             Vector3 fx_pos = fx.position;
@@ -569,8 +567,8 @@ public class Spawner : MonoBehaviour
 
     public void SpawnDestroyObject(woInfo iwo, ArrayList D)
     {
-        ArrayList AODdata1 = (ArrayList)D[1];
-        string AODdata4 = (string)AODdata1[1];
+        ArrayList Dprops = (ArrayList)D[1];
+        string soundType = (string)Dprops[1];
 
         woInfo woi = genWO("DestroyObjects", iwo.PoolName);
         if (woi == null)
@@ -589,11 +587,11 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "DestroyObjects";
         woi.Avatar.tag = "DestroyObjects";
-        woi.Avatar.gameObject.layer = 8;
+        woi.Avatar.gameObject.layer = Layers.MouseHitTest;
 
         if (woi.ZdrowieP <= 0)
         {
-            woi.Avatar.gameObject.layer = 0;
+            woi.Avatar.gameObject.layer = Layers.Default;
         }
         if (woi.isFromPool == false)
         {
@@ -648,7 +646,7 @@ public class Spawner : MonoBehaviour
         // DOC exists only when the prefab got DestroyObjectCtrl on first creation.
         woi.DOC.SetZdrowie(woi.ZdrowieP, false);
 
-        woi.UI.SoundType = AODdata4;
+        woi.UI.SoundType = soundType;
         
         if (woi.Glow)
         {
@@ -689,11 +687,11 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "DragObjects";
         woi.Avatar.tag = "DragObjects";
-        woi.Avatar.gameObject.layer = 8;
+        woi.Avatar.gameObject.layer = Layers.MouseHitTest;
 
         woi.NIT.enabled = useNIT;
         // D[3] carries both usePath and, through D[2], useNIT for this object.
-        woi.NIT.usePath = (bool)D[3];
+        woi.NIT.usePath = usePath;
         woi.WD.enabled = true;
         woi.WD.WID = woi.WID;
         woi.WD.Reset();
@@ -738,8 +736,8 @@ public class Spawner : MonoBehaviour
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
             woi.Glow = (Glow)woi.Avatar.gameObject.AddComponent(typeof(Glow));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.BTS = woi.GetComponentInChildren<BattleTextSource>();
 
             woi.Avatar.gameObject.AddComponent(typeof(SoundCtrl));
@@ -748,10 +746,10 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "GameObjects";
         woi.Avatar.tag = "GameObjects";
-        woi.Avatar.gameObject.layer = 0;
+        woi.Avatar.gameObject.layer = Layers.Default;
 
         woi.NIT.enabled = useNIT;
-        woi.NIT.usePath = (bool)D[3];
+        woi.NIT.usePath = usePath;
         woi.WD.enabled = true;
         woi.WD.WID = woi.WID;
         woi.WD.Reset();
@@ -770,8 +768,8 @@ public class Spawner : MonoBehaviour
     public void SpawnSpray(woInfo iwo, ArrayList D)
     {
         // Pobranie nazwy sprayu po ktorej lki wiadomo jak go zmienić
-        ArrayList AODdata1 = (ArrayList)D[1];
-        string AODdata4 = (string)AODdata1[1];
+        ArrayList Dprops = (ArrayList)D[1];
+        string sprayName = (string)Dprops[1];
 
         woInfo woi = genWO("GameObjects", iwo.PoolName);
         if (woi == null)
@@ -789,14 +787,14 @@ public class Spawner : MonoBehaviour
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
             woi.Glow = (Glow)woi.Avatar.gameObject.AddComponent(typeof(Glow));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.Spray = (Spray)woi.Avatar.gameObject.AddComponent(typeof(Spray));
 
-            Renderer rr = (Renderer)(woi.Avatar.transform).GetComponent<Renderer>();
+            Renderer rr = woi.Avatar.transform.GetComponent<Renderer>();
             if (rr == null)
             {
-                rr = (Renderer)woi.Avatar.GetComponentInChildren<Renderer>();
+                rr = woi.Avatar.GetComponentInChildren<Renderer>();
             }
             if (rr != null)
             {
@@ -810,14 +808,14 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "Spray";
         woi.Avatar.tag = "Spray";
-        woi.Avatar.gameObject.layer = 8;
+        woi.Avatar.gameObject.layer = Layers.MouseHitTest;
 
         woi.NIT.enabled = false;
         woi.WD.enabled = true;
         woi.WD.WID = woi.WID;
         woi.WD.Reset();
 
-        woi.Spray.SetUrl(AODdata4);
+        woi.Spray.SetUrl(sprayName);
 
         if (woi.Glow)
         {
@@ -833,8 +831,8 @@ public class Spawner : MonoBehaviour
     public void SpawnBarSpray(woInfo iwo, ArrayList D)
     {
         // Pobranie nazwy sprayu po ktorej lki wiadomo jak go zmienić
-        ArrayList AODdata1 = (ArrayList)D[1];
-        string AODdata4 = (string)AODdata1[1];
+        ArrayList Dprops = (ArrayList)D[1];
+        string sprayName = (string)Dprops[1];
 
         woInfo woi = genWO("GameObjects", iwo.PoolName);
         if (woi == null)
@@ -851,14 +849,14 @@ public class Spawner : MonoBehaviour
         if (woi.isFromPool == false)
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.Spray = (Spray)woi.Avatar.gameObject.AddComponent(typeof(Spray));
 
-            Renderer rr = (Renderer)(woi.Avatar.transform).GetComponent<Renderer>();
+            Renderer rr = woi.Avatar.transform.GetComponent<Renderer>();
             if (rr == null)
             {
-                rr = (Renderer)woi.Avatar.GetComponentInChildren<Renderer>();
+                rr = woi.Avatar.GetComponentInChildren<Renderer>();
             }
             if (rr != null)
             {
@@ -869,14 +867,14 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "GameObjects";
         woi.Avatar.tag = "GameObjects";
-        woi.Avatar.gameObject.layer = 0;
+        woi.Avatar.gameObject.layer = Layers.Default;
 
         woi.NIT.enabled = false;
         woi.WD.enabled = false;
         woi.WD.WID = woi.WID;
         woi.WD.Reset();
 
-        woi.Spray.SetUrl(AODdata4);
+        woi.Spray.SetUrl(sprayName);
 
         woi.gameObject.SetActive(true);
     }
@@ -923,8 +921,8 @@ public class Spawner : MonoBehaviour
         if (woi.isFromPool == false)
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.BTS = woi.GetComponentInChildren<BattleTextSource>();
 
             AudioSource[] ACL = woi.Avatar.GetComponentsInChildren<AudioSource>();
@@ -937,7 +935,7 @@ public class Spawner : MonoBehaviour
         woi.name = woi.WID + "";
         woi.tag = "GameObjects";
         woi.Avatar.tag = "GameObjects";
-        woi.Avatar.gameObject.layer = 0;
+        woi.Avatar.gameObject.layer = Layers.Default;
 
         woi.NIT.enabled = true;
         // The transform interpolator runs, but without driving position; the turret follows its
@@ -953,13 +951,13 @@ public class Spawner : MonoBehaviour
             // exists. Otherwise it stays on the parent root with its spawn position.
             woi.transform.parent = tf_parent;
 
-            Component[] bStest = tf_parent.GetComponentsInChildren(typeof(Transform));
+            Component[] children = tf_parent.GetComponentsInChildren(typeof(Transform));
 
-            foreach (Transform btest in bStest)
+            foreach (Transform child in children)
             {
-                if (btest.name == "Bone_" + woi.PoolName)
+                if (child.name == "Bone_" + woi.PoolName)
                 {
-                    woi.transform.parent = btest;
+                    woi.transform.parent = child;
                     woi.transform.localPosition = Vector3.zero;
                     break;
                 }
@@ -1070,10 +1068,10 @@ public class Spawner : MonoBehaviour
             return null;
         }
 
-        Transform woNOde = getWO(WIDF).transform;
+        Transform woNode = getWO(WIDF).transform;
         Transform HR = null;
 
-        Avatar av = woNOde.Find("Avatar").GetComponent<Avatar>();
+        Avatar av = woNode.Find("Avatar").GetComponent<Avatar>();
         if (av != null && av.Hand_R != null)
         {
             HR = av.Hand_R;
@@ -1082,10 +1080,10 @@ public class Spawner : MonoBehaviour
 
         if (HR != null)
         {
-            Transform TT = HR.Find(type);
-            if (TT != null)
+            Transform item = HR.Find(type);
+            if (item != null)
             {
-                return TT;
+                return item;
             }
         }
         return null;
@@ -1117,15 +1115,15 @@ public class Spawner : MonoBehaviour
         {
             woi.UI = (UltrasInfo)woi.GetComponent(typeof(UltrasInfo));
             woi.Glow = (Glow)woi.Avatar.gameObject.AddComponent(typeof(Glow));
-            woi.NIT = (NetworkInterpolatedTransform)woi.transform.GetComponent<NetworkInterpolatedTransform>();
-            woi.WD = (WatchDog)woi.GetComponent<WatchDog>();
+            woi.NIT = woi.transform.GetComponent<NetworkInterpolatedTransform>();
+            woi.WD = woi.GetComponent<WatchDog>();
             woi.CrateCtrl = (CrateController)woi.gameObject.AddComponent(typeof(CrateController));
         }
 
         woi.name = woi.WID + "";
         woi.tag = "SkrzynkaObjects";
         woi.Avatar.tag = "SkrzynkaObjects";
-        woi.Avatar.gameObject.layer = 8;
+        woi.Avatar.gameObject.layer = Layers.MouseHitTest;
 
         woi.UI.ShowIt(false);
         woi.NIT.enabled = false;
@@ -1153,10 +1151,10 @@ public class Spawner : MonoBehaviour
         Transform parent = null;
         Transform child = null;
 
-        parent = (Transform)Instantiate(FighterPrefab, iwo.Pos, Quaternion.identity);
-        woInfo boni = parent.GetComponent<woInfo>();
-        boni.setFromCOM(D);
-        addWO(boni);
+        parent = Instantiate(FighterPrefab, iwo.Pos, Quaternion.identity);
+        woInfo woi = parent.GetComponent<woInfo>();
+        woi.setFromCOM(D);
+        addWO(woi);
 
         GameObject newWO = AssetsCtrl.Spawn(klasa);
         child = newWO.transform;
@@ -1172,15 +1170,15 @@ public class Spawner : MonoBehaviour
         child.parent = parent;
 
         parent.rotation = iwo.Rot;
-        boni.Glow = (Glow)child.gameObject.AddComponent(typeof(Glow));
-        if (boni.Glow)
+        woi.Glow = (Glow)child.gameObject.AddComponent(typeof(Glow));
+        if (woi.Glow)
         {
-            boni.Glow.Init();
+            woi.Glow.Init();
         }
 
 
         parent.name = (iwo.WID + "");
-        child.gameObject.layer = 8;
+        child.gameObject.layer = Layers.MouseHitTest;
 
         parent.tag = "PhysicsObjects";
         child.tag = "PhysicsObjects";
@@ -1194,10 +1192,10 @@ public class Spawner : MonoBehaviour
         WatchDog foundWD = parent.GetComponent<WatchDog>();
         foundWD.enabled = true;
 
-        boni.BTS = parent.GetComponentInChildren<BattleTextSource>();
+        woi.BTS = parent.GetComponentInChildren<BattleTextSource>();
 
-        boni.WD = foundWD;
-        boni.NIT = foundNIT;
+        woi.WD = foundWD;
+        woi.NIT = foundNIT;
     }
 
     public void SpawnLootObject(ArrayList D, int wid, string klasa, Vector3 position, Quaternion rotation)
@@ -1205,10 +1203,10 @@ public class Spawner : MonoBehaviour
         Transform parent = null;
         Transform child = null;
 
-        parent = (Transform)Instantiate(FighterPrefab, position, Quaternion.identity);
-        woInfo boni = parent.GetComponent<woInfo>();
-        boni.setFromCOM(D);
-        addWO(boni);
+        parent = Instantiate(FighterPrefab, position, Quaternion.identity);
+        woInfo woi = parent.GetComponent<woInfo>();
+        woi.setFromCOM(D);
+        addWO(woi);
 
         GameObject newWO = AssetsCtrl.Spawn(klasa);
         child = newWO.transform;
@@ -1222,15 +1220,15 @@ public class Spawner : MonoBehaviour
         child.parent = parent;
 
         parent.rotation = rotation;
-        boni.Glow = (Glow)child.gameObject.AddComponent(typeof(Glow));
-        if (boni.Glow)
+        woi.Glow = (Glow)child.gameObject.AddComponent(typeof(Glow));
+        if (woi.Glow)
         {
-            boni.Glow.Init();
+            woi.Glow.Init();
         }
 
 
         parent.name = (wid + "");
-        child.gameObject.layer = 8;
+        child.gameObject.layer = Layers.MouseHitTest;
 
         parent.tag = "Loot";
         child.tag = "Loot";
@@ -1244,12 +1242,12 @@ public class Spawner : MonoBehaviour
         WatchDog foundWD = parent.GetComponent<WatchDog>();
         foundWD.enabled = false;
 
-        boni.BTS = parent.GetComponentInChildren<BattleTextSource>();
+        woi.BTS = parent.GetComponentInChildren<BattleTextSource>();
 
-        boni.WD = foundWD;
-        boni.NIT = foundNIT;
+        woi.WD = foundWD;
+        woi.NIT = foundNIT;
 
-        boni.LC = child.GetComponent<LootCtrl>();
+        woi.LC = child.GetComponent<LootCtrl>();
     }
 
     public IEnumerator SpawnThrowObject(ArrayList D, int wid, int widUser, int widTarget, Vector3 pos, string klasa, float speed, Vector3 toPos, float stayStage)
@@ -1258,14 +1256,14 @@ public class Spawner : MonoBehaviour
         // hand, or from pos if it cannot be found there.
         yield return new WaitForSeconds(0.3f);
 
-        Transform th = getInHand(widUser, klasa);
+        Transform inHand = getInHand(widUser, klasa);
 
         Quaternion rot = Quaternion.identity;
 
-        if (th != null)
+        if (inHand != null)
         {
-            pos = th.position;
-            rot = th.rotation;
+            pos = inHand.position;
+            rot = inHand.rotation;
         }
 
         GameObject go = AssetsCtrl.Spawn(klasa);
@@ -1289,14 +1287,14 @@ public class Spawner : MonoBehaviour
 
         Debug.Log(">>>>> THROW: " + wid);
 
-        ThrowObj TO = (ThrowObj)pclone.GetComponent(typeof(ThrowObj));
+        ThrowObj throwObj = (ThrowObj)pclone.GetComponent(typeof(ThrowObj));
 
         go.SetActive(true);
 
-        TO.userWID = widUser + "";
-        TO.TargetWID = widTarget;
-        TO.klasa = klasa;
-        TO.throwMe(speed, toPos, stayStage);
+        throwObj.userWID = widUser + "";
+        throwObj.TargetWID = widTarget;
+        throwObj.klasa = klasa;
+        throwObj.throwMe(speed, toPos, stayStage);
 
         GUIGameController GUIGC = GUIGameController.getInstance();
         if (GUIGC.isSfxSoundEnabled() == false)
@@ -1312,21 +1310,21 @@ public class Spawner : MonoBehaviour
 
     public void SpawnWorldEnter(ArrayList D, int wid, Vector3 Pos, string WorldID)
     {
-        Transform we_clone = (Transform)Instantiate(WorldEnterPrefab, Pos, Quaternion.identity);
-        woInfo ww_i = (woInfo)we_clone.GetComponent(typeof(woInfo));
+        Transform we_clone = Instantiate(WorldEnterPrefab, Pos, Quaternion.identity);
+        woInfo woi = (woInfo)we_clone.GetComponent(typeof(woInfo));
 
-        if (ww_i == null)
+        if (woi == null)
         {
-            ww_i = (woInfo)we_clone.gameObject.AddComponent(typeof(woInfo));
+            woi = (woInfo)we_clone.gameObject.AddComponent(typeof(woInfo));
         }
 
-        ww_i.setFromCOM(D);
-        addWO(ww_i);
+        woi.setFromCOM(D);
+        addWO(woi);
 
         we_clone.name = wid + "";
         we_clone.tag = "WorldEnter";
 
-        ww_i.WD = we_clone.GetComponent<WatchDog>();
+        woi.WD = we_clone.GetComponent<WatchDog>();
     }
 
     public void SpawnFlag(int wid, Vector3 Pos, string IDK)
@@ -1410,10 +1408,10 @@ public class Spawner : MonoBehaviour
         // FindGameObjectsWithLayer returns null rather than an empty array when nothing matches.
         if (RemoveLayers != null && RemoveLayers != 0)
         {
-            GameObject[] gos4 = FindGameObjectsWithLayer(RemoveLayers);
-            if (gos4 != null && gos4.Length > 0)
+            GameObject[] gos = FindGameObjectsWithLayer(RemoveLayers);
+            if (gos != null && gos.Length > 0)
             {
-                foreach (GameObject go in gos4)
+                foreach (GameObject go in gos)
                 {
                     if (go != null)
                     {
@@ -1424,14 +1422,14 @@ public class Spawner : MonoBehaviour
         }
 
 
-        List<String> LtagasForDelete = new List<string>();
-        LtagasForDelete.Add("CordPoints");
-        LtagasForDelete.Add("FlagObjects");
-        foreach(string tftd in LtagasForDelete) {
-            GameObject[] gos2 = GameObject.FindGameObjectsWithTag(tftd);
-            foreach (GameObject go2 in gos2)
+        List<String> tagsToDelete = new List<string>();
+        tagsToDelete.Add("CordPoints");
+        tagsToDelete.Add("FlagObjects");
+        foreach(string tagName in tagsToDelete) {
+            GameObject[] tagged = GameObject.FindGameObjectsWithTag(tagName);
+            foreach (GameObject go in tagged)
             {
-                Destroy(go2);
+                Destroy(go);
             }
         }
 
@@ -1443,21 +1441,21 @@ public class Spawner : MonoBehaviour
         LNoPoolable.Add("OOSF_bar");
         LNoPoolable.Add("TNT_bar");
         LNoPoolable.Add("OSFP7_bar");
-        List<String> LtagasForCLEAN_PREFABS = new List<string>();
-        LtagasForCLEAN_PREFABS.Add("GameObjects");
-        LtagasForCLEAN_PREFABS.Add("DestroyObjects");
-        LtagasForCLEAN_PREFABS.Add("DragObjects");
-        LtagasForCLEAN_PREFABS.Add("SkrzynkaObjects");
+        List<String> cleanPrefabTags = new List<string>();
+        cleanPrefabTags.Add("GameObjects");
+        cleanPrefabTags.Add("DestroyObjects");
+        cleanPrefabTags.Add("DragObjects");
+        cleanPrefabTags.Add("SkrzynkaObjects");
         
-        foreach (string tftd in LtagasForCLEAN_PREFABS)
+        foreach (string tagName in cleanPrefabTags)
         {
-            GameObject[] gos2 = GameObject.FindGameObjectsWithTag(tftd);
-            foreach (GameObject go2 in gos2)
+            GameObject[] tagged = GameObject.FindGameObjectsWithTag(tagName);
+            foreach (GameObject go in tagged)
             {
                 // The first scene object found with a given name becomes entry 0, the template.
                 // Later ones become spares handed out by genWO.
-                String name_obj = (String)go2.transform.name;
-                String poolGroup = tftd;
+                String name_obj = go.transform.name;
+                String poolGroup = tagName;
                 if (LNoPoolable.Contains(name_obj) == true)
                 {
                     poolGroup = "GameObjects";
@@ -1465,9 +1463,9 @@ public class Spawner : MonoBehaviour
 
                 TouchCleanPrefabs(poolGroup, name_obj);
 
-                CLEAN_PREFABS[poolGroup][name_obj].Add(go2.transform);
+                CLEAN_PREFABS[poolGroup][name_obj].Add(go.transform);
                 // Scene objects are hidden until a spawn claims them.
-                go2.SetActive(false);
+                go.SetActive(false);
             }
         }
     }
