@@ -4,7 +4,7 @@ using server::GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J33 avatar editor, J34 emotes.</summary>
+/// <summary>The avatar editor, emotes.</summary>
 public class AvatarTests : GameTest
 {
 	/// <summary>The first packet whose text ("lobby Windows [Avatar, ChangeColor, ...]") starts so; null if none came.</summary>
@@ -49,7 +49,7 @@ public class AvatarTests : GameTest
 	}
 
 	[Fact]
-	public void J33_PickingAColourRecoloursTheAvatarAndTheChosenColoursAreSent()
+	public void PickingAColourRecoloursTheAvatarAndTheChosenColoursAreSent()
 	{
 		winAvatar win = AvatarEditor();
 		Material body = GameObject.Find("PlayerShop").GetComponent<SkinnedMeshRenderer>().material;
@@ -77,7 +77,7 @@ public class AvatarTests : GameTest
 	}
 
 	[Fact]
-	public void J33_TheSkinFilterFindsASkinByItsTranslatedName()
+	public void TheSkinFilterFindsASkinByItsTranslatedName()
 	{
 		winAvatar win = AvatarEditor();
 		win.Filtr.value = "forest";
@@ -119,7 +119,7 @@ public class AvatarTests : GameTest
 	}
 
 	[Fact]
-	public void J34_DraggingAnEmoteIntoASlotSendsTheNewSet()
+	public void DraggingAnEmoteIntoASlotSendsTheNewSet()
 	{
 		winEmotes win = EmotesWindows();
 		Scene.Get<GUIGameController>("GUI").ClickEmotes();
@@ -140,7 +140,7 @@ public class AvatarTests : GameTest
 	}
 
 	[Fact]
-	public void J34_TheEmotesPanelInAWorldSendsAPressedEmoteOnlyOnceTheCooldownIsOver()
+	public void TheEmotesPanelInAWorldSendsAPressedEmoteOnlyOnceTheCooldownIsOver()
 	{
 		EmotesWindows();
 		winEmotesPanel panel = Scene.Get<winEmotesPanel>("Windows/winEmotesPanel");

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J30-J32, J36 and the quick events of J35: shop, progression, items, polls.</summary>
+/// <summary>Shop, progression, items, polls and the quick events.</summary>
 public class CharacterTests : GameTest
 {
 	static GUIWindowsCtrl Windows
@@ -88,7 +88,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J30_J31_TheRewardPopupsTheServerSendsShowTheRewardsAndTheNewLevel()
+	public void TheRewardPopupsTheServerSendsShowTheRewardsAndTheNewLevel()
 	{
 		EnterLobby();
 		winNagroda reward = Win<winNagroda>("Grid", "Head:UILabel", "Msg:UILabel", "Grid:UIGrid", "Grid/Kasa/Val:UILabel",
@@ -111,7 +111,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J30_TheShopOpensFromItsButtonShowsTheOffersAndABuyGetsNothingUnpaid()
+	public void TheShopOpensFromItsButtonShowsTheOffersAndABuyGetsNothingUnpaid()
 	{
 		EnterLobby();
 		winShop shop = Shop();
@@ -139,7 +139,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J30_AnOfferThatNeedsAnAllianceOrALevelHasNoBuyButton()
+	public void AnOfferThatNeedsAnAllianceOrALevelHasNoBuyButton()
 	{
 		EnterLobby();
 		winShop shop = Shop();
@@ -161,7 +161,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J31_TheTraitsWindowOpensFromItsButtonAndAnUpgradeBlocksTheButtonsForAMoment()
+	public void TheTraitsWindowOpensFromItsButtonAndAnUpgradeBlocksTheButtonsForAMoment()
 	{
 		EnterLobby();
 		winCechy traits = Win<winCechy>("Grid RowPrefab Block BonusStat_Scroll=Bonus BonusStat_Grid=Bonus/Grid BonusStat_RowPrefab=BonusRow",
@@ -197,7 +197,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J31_TheAttacksWindowOffersAnUpgradeOnlyWhereTheServerAllowsIt()
+	public void TheAttacksWindowOffersAnUpgradeOnlyWhereTheServerAllowsIt()
 	{
 		EnterLobby();
 		// The row template sits in the grid.
@@ -227,7 +227,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J31_TheBoostsWindowShowsTheBonusOfTheBoostPickedAndNoneForABoostWithout()
+	public void TheBoostsWindowShowsTheBonusOfTheBoostPickedAndNoneForABoostWithout()
 	{
 		EnterLobby();
 		winSteroids boosts = Win<winSteroids>("Scroll CechyGrid SteroidsGrid CechaPrefab SterydPrefab", "Scroll:UIScrollView", "CechyGrid:UIGrid",
@@ -249,7 +249,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J32_PassiveItemsShowTheCategoriesCardsAndPreviewAndSendAnUpgrade()
+	public void PassiveItemsShowTheCategoriesCardsAndPreviewAndSendAnUpgrade()
 	{
 		EnterLobby();
 		winPassiveItems items = Win<winPassiveItems>("MenuCategory=Menu UIG=Scroll/Grid UISV=Scroll ItemPreview=Preview CategoryPrefab=Category ItemPrefab=Item",
@@ -305,7 +305,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J32_TheClothesWindowOffersToPutOnOrTakeOffOnlyWhereAllowed()
+	public void TheClothesWindowOffersToPutOnOrTakeOffOnlyWhereAllowed()
 	{
 		EnterLobby();
 		AssetsCtrl.get("player", "Player").AddComponent<Animator>();
@@ -341,7 +341,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J35_AQuickEventsButtonOpensTheEventWithItsRewardsAndTheRewardPopupShowsTheItemCard()
+	public void AQuickEventsButtonOpensTheEventWithItsRewardsAndTheRewardPopupShowsTheItemCard()
 	{
 		EnterLobby();
 		winQuickEvents events = Win<winQuickEvents>("Container PodzialkaPrefab=Row", "Time:UILabel,DayTimeCounter", "BIG:UISprite", "Desc:UILabel",
@@ -394,7 +394,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J36_APollOpensFromItsPromoAndAVoteIsSentAndThenNoLongerOffered()
+	public void APollOpensFromItsPromoAndAVoteIsSentAndThenNoLongerOffered()
 	{
 		winAnkieta poll = OpenPoll();
 		List<Transform> answers = Rows(poll.Grid, 3);
@@ -422,7 +422,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J36_AnotherPollOpenedAfterAChoiceInTheFirstSendsNoChoiceOfItsOwn()
+	public void AnotherPollOpenedAfterAChoiceInTheFirstSendsNoChoiceOfItsOwn()
 	{
 		winAnkieta poll = OpenPoll();
 		UIToggle answer = Rows(poll.Grid, 3)[1].Find("2").GetComponent<UIToggle>();
@@ -438,7 +438,7 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void J36_AClosedPollFromTheMenuShowsTheWinnerAndTheOwnLosingAnswerAndTakesNoVote()
+	public void AClosedPollFromTheMenuShowsTheWinnerAndTheOwnLosingAnswerAndTakesNoVote()
 	{
 		winAnkieta poll = OpenPoll();
 		Hover(Rows(poll.MenuGrid, 2)[1]);

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>J7: lobby chat, the say in a world, the kill feed.</summary>
+/// <summary>Lobby chat, the say in a world, the kill feed.</summary>
 public class ChatTests : GameTest
 {
 	static List<string> Lines(string path)
@@ -15,7 +15,7 @@ public class ChatTests : GameTest
 	}
 
 	[Fact]
-	public void J7_AChatLineGoesToTheLobbyAndComesBackIntoThePanelItWasWrittenIn()
+	public void AChatLineGoesToTheLobbyAndComesBackIntoThePanelItWasWrittenIn()
 	{
 		EnterLobby();
 		ChatCtrl chat = Scene.Get<ChatCtrl>("GUI/BottomGUI/Chat");
@@ -38,7 +38,7 @@ public class ChatTests : GameTest
 	}
 
 	[Fact]
-	public void J7_InAWorldEnterSendsTheSayOnTheWorldConnectionAndTheGameLogFillsTheKillFeed()
+	public void InAWorldEnterSendsTheSayOnTheWorldConnectionAndTheGameLogFillsTheKillFeed()
 	{
 		EnterLobby();
 		PlayerPrefs.SetInt("FirstEnter", 1);

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J13, J14: combat, items in hand, the HUD's fight state; the over-head info.</summary>
+/// <summary>Combat, items in hand, the HUD's fight state; the over-head info.</summary>
 public class CombatTests : GameTest
 {
 	/// <summary>The world with what fighting looks up: the objects' shell takes the pointer's ray (a collider on layer 8, as
@@ -70,7 +70,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J13_AnAttackKeyOrClickSendsAtackAndTheAnswerPlaysTheAttackShowsTheHitAndBreaksTheBarrel()
+	public void AnAttackKeyOrClickSendsAtackAndTheAnswerPlaysTheAttackShowsTheHitAndBreaksTheBarrel()
 	{
 		EnterArmed();
 		woInfo me = Spawner.getWO(1), rival = Spawner.getWO(2), barrel = Spawner.getWO(13);
@@ -102,7 +102,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J13_APickedBottleGoesIntoTheHandAndIsThrownAndATauntPlaysOnTheAvatar()
+	public void APickedBottleGoesIntoTheHandAndIsThrownAndATauntPlaysOnTheAvatar()
 	{
 		EnterArmed();
 		woInfo me = Spawner.getWO(1);
@@ -133,7 +133,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J13_AHandWithoutItsAnchorKeepsNoBottleAndARespawnWearsTheSameCap()
+	public void AHandWithoutItsAnchorKeepsNoBottleAndARespawnWearsTheSameCap()
 	{
 		EnterArmed();
 		woInfo me = Spawner.getWO(1);
@@ -152,7 +152,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J13_BoostersHealthPassivesAndTheRedFlareReachTheHud()
+	public void BoostersHealthPassivesAndTheRedFlareReachTheHud()
 	{
 		EnterArmed();
 		woInfo me = Spawner.getWO(1);
@@ -182,7 +182,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J14_TheBoxOverAnAvatarShowsNickSideAndHealthAndTheSayEmoteAndRewardsFloatOverIt()
+	public void TheBoxOverAnAvatarShowsNickSideAndHealthAndTheSayEmoteAndRewardsFloatOverIt()
 	{
 		World.Lobby(EnterLobby);
 		World.Enter();

@@ -5,7 +5,7 @@ using server::GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J25-J29: leagues, cups, rankings, tournaments, friendly fights and the map, answered from
+/// <summary>Leagues, cups, rankings, tournaments, friendly fights and the map, answered from
 /// stubs/GameServer/data/windows. The user is tester: uid 101, alliance 7, country 3, club 12, team 21,
 /// gold team 31.</summary>
 public class CompetitionTests : GameTest
@@ -106,7 +106,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J25_TheClubLeagueShowsItsClubsWithTheOwnMarkedAndAsksForTheNextPage()
+	public void TheClubLeagueShowsItsClubsWithTheOwnMarkedAndAsksForTheNextPage()
 	{
 		EnterLobby();
 		winLigaKlubowa win = Win<winLigaKlubowa>(Standings());
@@ -129,7 +129,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J25_TheCountryAndAllianceLeaguesMarkTheOwnCountryAndAlliance()
+	public void TheCountryAndAllianceLeaguesMarkTheOwnCountryAndAlliance()
 	{
 		EnterLobby();
 		winLigaKrajowa country = Win<winLigaKrajowa>(Standings("BT_GR1:UIButton", "BT_GR2:UIButton"));
@@ -156,7 +156,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J26_TheTeamCupShowsTheGroupTableAndResultsWithTheOwnTeamMarked()
+	public void TheTeamCupShowsTheGroupTableAndResultsWithTheOwnTeamMarked()
 	{
 		EnterLobby();
 		winTeamCup win = Win<winTeamCup>(Standings());
@@ -182,7 +182,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J26_TheGoldCupMarksTheOwnGoldTeamNotTheTeamOfTheSameId()
+	public void TheGoldCupMarksTheOwnGoldTeamNotTheTeamOfTheSameId()
 	{
 		EnterLobby();
 		winGoldCup win = Win<winGoldCup>(Standings());
@@ -197,7 +197,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J26_ThePlayOffButtonAsksTheServerAndTheBracketShowsItsTeams()
+	public void ThePlayOffButtonAsksTheServerAndTheBracketShowsItsTeams()
 	{
 		EnterLobby();
 		winPlayOff win = Win<winPlayOff>("Container:UIWidget", "PrefabHead:PlayOffHead/Label:UILabel", "Prefab:PlayOffItem/TeamLabel:UILabel",
@@ -225,7 +225,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J27_TheRankingShowsItsTabsGroupsAndRowsWithTheOwnMarkedAndSearchesANick()
+	public void TheRankingShowsItsTabsGroupsAndRowsWithTheOwnMarkedAndSearchesANick()
 	{
 		EnterLobby();
 		winTab win = Win<winTab>(Row("RowPrefab"));
@@ -256,7 +256,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J27_TheServerOpensTheNewcomersTopWithTheOwnRowMarked()
+	public void TheServerOpensTheNewcomersTopWithTheOwnRowMarked()
 	{
 		EnterLobby();
 		winTopNew win = Win<winTopNew>(Row("RowPrefab"));
@@ -275,7 +275,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J28_TheTournamentLobbySignsUpAndEntersTheRoundsWorld()
+	public void TheTournamentLobbySignsUpAndEntersTheRoundsWorld()
 	{
 		EnterLobby();
 		winDMTournament win = Win<winDMTournament>(Lobby);
@@ -304,7 +304,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J28_TheTeamTournamentLobbyEntersTheWorldAsSoonAsTheServerNamesIt()
+	public void TheTeamTournamentLobbyEntersTheWorldAsSoonAsTheServerNamesIt()
 	{
 		EnterLobby();
 		Win<winTDMTournament>(Lobby);
@@ -315,7 +315,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J28_QuickInfoButtonsOpenTheirWindowsAndTheSideFightEntersItsWorld()
+	public void QuickInfoButtonsOpenTheirWindowsAndTheSideFightEntersItsWorld()
 	{
 		EnterLobby();
 		winQuickInfoDMTournament dm = Win<winQuickInfoDMTournament>();
@@ -343,7 +343,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J28_TheOneOnOneWindowsListTheSignedUpAndSendTheChallengedNick()
+	public void TheOneOnOneWindowsListTheSignedUpAndSendTheChallengedNick()
 	{
 		EnterLobby();
 		winT1v1Info info = Win<winT1v1Info>("uilMsg:UILabel");
@@ -385,7 +385,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J29_FriendlyFightsListTheFightsWhoMayJoinAndEnterAFightsWorld()
+	public void FriendlyFightsListTheFightsWhoMayJoinAndEnterAFightsWorld()
 	{
 		EnterLobby();
 		winFriendlyFights win = FriendlyFights();
@@ -407,7 +407,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J29_AFightIsProposedWithASidePickedFromTheServersList()
+	public void AFightIsProposedWithASidePickedFromTheServersList()
 	{
 		EnterLobby();
 		winFriendlyFights fights = FriendlyFights();
@@ -444,7 +444,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J29_AnAllianceFightGetsTheNewMapsPlayerCountWhenTheFieldWasCleared()
+	public void AnAllianceFightGetsTheNewMapsPlayerCountWhenTheFieldWasCleared()
 	{
 		EnterLobby();
 		winFriendlyFights fights = FriendlyFights();
@@ -462,7 +462,7 @@ public class CompetitionTests : GameTest
 	}
 
 	[Fact]
-	public void J29_TheMapFitsTheWorldsSizeAndPutsThePlayerOnIt()
+	public void TheMapFitsTheWorldsSizeAndPutsThePlayerOnIt()
 	{
 		EnterLobby();
 		winMap win = Win<winMap>("MAP:UIPanel/YouAreHere:UISprite");

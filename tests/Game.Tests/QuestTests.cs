@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J35 quests, challenges, trophy road.</summary>
+/// <summary>Quests, challenges, trophy road.</summary>
 public class QuestTests : GameTest
 {
 	string Packet(string start)
@@ -28,7 +28,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J35_TheTrophyRoadShowsItsBoxesAndOpeningOneShowsItsRewards()
+	public void TheTrophyRoadShowsItsBoxesAndOpeningOneShowsItsRewards()
 	{
 		EnterLobby();
 		winTrophyRoad road = Scene.Window<winTrophyRoad>("Progress:UISprite", "Scroll:UIScrollView/Grid:UIGrid", "Box:TrophyRoadItem,UIButton/Bg:UISprite",
@@ -79,7 +79,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J35_TheDailyQuestShowsTheRewardsReachedAndACategoryPressAsksForIt()
+	public void TheDailyQuestShowsTheRewardsReachedAndACategoryPressAsksForIt()
 	{
 		EnterLobby();
 		winDailyQuest quest = Scene.Window<winDailyQuest>("BIG:UISprite", "Desc:UILabel", "Progress:UISlider/val:UILabel", "btKill");
@@ -109,7 +109,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J35_TheAllianceDailyQuestShowsNoRewardsOrAllOfThemReached()
+	public void TheAllianceDailyQuestShowsNoRewardsOrAllOfThemReached()
 	{
 		EnterLobby();
 		winDailyQuestAlly quest = Scene.Window<winDailyQuestAlly>("BIG:UISprite", "Desc:UILabel", "Progress:UISlider/val:UILabel");
@@ -128,7 +128,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J35_TheChallengeOpensOnTheServersEventAndAcceptingItHidesTheButton()
+	public void TheChallengeOpensOnTheServersEventAndAcceptingItHidesTheButton()
 	{
 		EnterLobby();
 		winDailyChallenge challenge = Scene.Window<winDailyChallenge>("Zadanie:UILabel", "Nagroda:UILabel", "Wykonano:UILabel", "Opis:UILabel",
@@ -150,7 +150,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J35_MasterQuestsAndMissionsShowHowFarEachHasCome()
+	public void MasterQuestsAndMissionsShowHowFarEachHasCome()
 	{
 		EnterLobby();
 		winMasterQuest master = Scene.Window<winMasterQuest>("Scroll:UIScrollView/Grid:UIGrid", "Row/Img:UISprite", "Row/Nazwa:UILabel", "Row/Opis:UILabel",

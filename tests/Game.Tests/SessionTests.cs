@@ -7,7 +7,7 @@ using server::GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1-J5, J9: start-up, log in, assets, lobby, keep-alive, log out.</summary>
+/// <summary>Start-up, log in, assets, lobby, keep-alive, log out.</summary>
 public class SessionTests : GameTest
 {
 	static string LoadingText
@@ -26,7 +26,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J1_StartUpLoadsConfigAndLanguagesAndOpensTheLoginWindowWithTheRememberedNick()
+	public void StartUpLoadsConfigAndLanguagesAndOpensTheLoginWindowWithTheRememberedNick()
 	{
 		PlayerPrefs.SetString("Nick", "tester");
 		PlayerPrefs.SetString("CheckboxRemember", "true");
@@ -52,7 +52,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J1_AConfigThatCannotBeHadIsShownOnTheLoadingScreen()
+	public void AConfigThatCannotBeHadIsShownOnTheLoadingScreen()
 	{
 		string data = CopyOfServerData();
 		File.Delete(Path.Combine(data, "www/game/config.txt"));
@@ -61,7 +61,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J1_ATranslationKeepsTheEqualsSignsOfItsText()
+	public void ATranslationKeepsTheEqualsSignsOfItsText()
 	{
 		string data = CopyOfServerData();
 		File.AppendAllText(Path.Combine(data, "www/lang/en.ini"), "Rule=1 win = 3 points;\n");
@@ -71,7 +71,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J2_TheRightPasswordLogsInClosesTheLoginWindowAndStartsTheAssetDownload()
+	public void TheRightPasswordLogsInClosesTheLoginWindowAndStartsTheAssetDownload()
 	{
 		StartToLogin();
 		LogIn("tester", "secret");
@@ -86,7 +86,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J2_AWrongPasswordShowsTheTranslatedErrorAndAllowsAnotherTry()
+	public void AWrongPasswordShowsTheTranslatedErrorAndAllowsAnotherTry()
 	{
 		StartToLogin();
 		LogIn("tester", "wrong");
@@ -98,7 +98,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J2_OuterLoginLogsInWithTheToken()
+	public void OuterLoginLogsInWithTheToken()
 	{
 		StartToLogin();
 		Assert.True(Run(() => Scene.Get<winLogin>("Windows/winLogin").gameObject.activeSelf));
@@ -108,7 +108,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J3_TheAssetsDownloadWithProgressThenAfterLoginIsSent()
+	public void TheAssetsDownloadWithProgressThenAfterLoginIsSent()
 	{
 		int completed = 0;
 		AssetsCtrl.onComplete += () => completed++;
@@ -125,7 +125,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J3_AnAssetListThatCannotBeHadIsRetriedAndReported()
+	public void AnAssetListThatCannotBeHadIsRetriedAndReported()
 	{
 		string data = CopyOfServerData();
 		File.Delete(Path.Combine(data, "www/assets/Win/list.txt"));
@@ -146,7 +146,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J3_ASecondInitLoadsThePacksAgainAndAnUnknownAssetSpawnsNothing()
+	public void ASecondInitLoadsThePacksAgainAndAnUnknownAssetSpawnsNothing()
 	{
 		int completed = 0;
 		int[] loaded = new int[2];
@@ -166,7 +166,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J3_AnEmptyAssetListFinishesTheLoad()
+	public void AnEmptyAssetListFinishesTheLoad()
 	{
 		string data = CopyOfServerData();
 		File.WriteAllText(Path.Combine(data, "www/assets/Win/list.txt"), "");
@@ -176,7 +176,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J3_AManifestThatCannotBeHadIsReported()
+	public void AManifestThatCannotBeHadIsReported()
 	{
 		string data = CopyOfServerData();
 		File.AppendAllText(Path.Combine(data, "www/assets/Win/list.txt"), "\nmissing\n");
@@ -187,7 +187,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J3_APackThatCannotBeHadIsReportedAndTheLobbyIsNotEntered()
+	public void APackThatCannotBeHadIsReportedAndTheLobbyIsNotEntered()
 	{
 		string data = CopyOfServerData();
 		File.Delete(Path.Combine(data, "www/assets/Win/main/sounds"));
@@ -198,7 +198,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J4_TheLobbyLevelLoadsAskForTheGuiAndShowsWhatTheServerSent()
+	public void TheLobbyLevelLoadsAskForTheGuiAndShowsWhatTheServerSent()
 	{
 		EnterLobby();
 		Transform b = GameObject.Find("GUI").transform.Find("BottomGUI");
@@ -227,7 +227,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J5_TheWorldConnectionPingsEachSecondAndTheAnswerUpdatesTheLag()
+	public void TheWorldConnectionPingsEachSecondAndTheAnswerUpdatesTheLag()
 	{
 		EnterLobby();
 		UC.ConnectW(StandInServer.Host, Server.WorldPort, "w1");
@@ -241,7 +241,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J5_ADestroyedWorldConnectionStopsPinging()
+	public void ADestroyedWorldConnectionStopsPinging()
 	{
 		EnterLobby();
 		UC.ConnectW(StandInServer.Host, Server.WorldPort, "w1");
@@ -255,7 +255,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J5_AfterAHardDisconnectNeitherLinkIsOpenedAgain()
+	public void AfterAHardDisconnectNeitherLinkIsOpenedAgain()
 	{
 		EnterLobby();
 		UC.ConnectW(StandInServer.Host, Server.WorldPort, "w1");
@@ -270,7 +270,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J5_ADroppedLobbyLinkReconnectsWithAGrowingDelayAndGivesUpAfterTheTenthTry()
+	public void ADroppedLobbyLinkReconnectsWithAGrowingDelayAndGivesUpAfterTheTenthTry()
 	{
 		EnterLobby();
 		List<float> attempts = new List<float>();
@@ -292,7 +292,7 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void J9_LogoutIsSentAndTheAnswerQuitsTheGame()
+	public void LogoutIsSentAndTheAnswerQuitsTheGame()
 	{
 		EnterLobby();
 		Scene.Get<GUIGameController>("GUI").SendLogout();

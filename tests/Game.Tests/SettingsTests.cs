@@ -3,11 +3,11 @@ using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>J8: the settings window, the controls window, the volume sliders.</summary>
+/// <summary>The settings window, the controls window, the volume sliders.</summary>
 public class SettingsTests : GameTest
 {
 	[Fact]
-	public void J8_TheSettingsWindowStoresAndAppliesQualityResolutionAndEffectSounds()
+	public void TheSettingsWindowStoresAndAppliesQualityResolutionAndEffectSounds()
 	{
 		EnterLobby();
 		GameObject cam = new GameObject("PlayerCamera");
@@ -76,7 +76,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J8_TheControlsWindowOpensOnTheFirstWorldEntryOnly()
+	public void TheControlsWindowOpensOnTheFirstWorldEntryOnly()
 	{
 		winSterowanie controls = Scene.Window<winSterowanie>();
 		controls.transform.parent.gameObject.AddComponent<DontDestroyOnLoad>();
@@ -92,7 +92,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J8_TheSavedVolumeIsAppliedAtStartAndTheSliderMovesItsGroupsVolume()
+	public void TheSavedVolumeIsAppliedAtStartAndTheSliderMovesItsGroupsVolume()
 	{
 		PlayerPrefs.SetFloat("Volume_SFX", 0.5f);
 		SoundsManager sounds = new GameObject("SoundsManager").AddComponent<SoundsManager>();

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J19-J24: profile, friends, mailbox, alliance, team, gold team.</summary>
+/// <summary>Profile, friends, mailbox, alliance, team, gold team.</summary>
 public class SocialTests : GameTest
 {
 	const string TeamRow = "uid Pos Nick Klub Pkt status Status:UISprite OnLine:UISprite BT_Msg: BT_Edit: BT_Del: BT_Add:";
@@ -15,7 +15,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J19_ShowMeOpensTheProfileWithItsQuestsAndItsAllianceButtonOpensTheAlliance()
+	public void ShowMeOpensTheProfileWithItsQuestsAndItsAllianceButtonOpensTheAlliance()
 	{
 		EnterLobby();
 		winUser user = UserWindow();
@@ -38,7 +38,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J19_TheProfileWindowsSendNothingForAnAllianceOrAClubChangeThereIsNot()
+	public void TheProfileWindowsSendNothingForAnAllianceOrAClubChangeThereIsNot()
 	{
 		EnterLobby();
 		winUser user = UserWindow();
@@ -57,7 +57,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J20_TheFriendsListShowsItsRowsAndADeleteConfirmedInItsDialogRefreshesIt()
+	public void TheFriendsListShowsItsRowsAndADeleteConfirmedInItsDialogRefreshesIt()
 	{
 		EnterLobby();
 		winFriends friends = Window<winFriends>("Grid:UIGrid Scroll:UIScrollView "
@@ -83,7 +83,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J21_TheMailboxListsTheMessagesAndAMessageSentInAConversationRefreshesIt()
+	public void TheMailboxListsTheMessagesAndAMessageSentInAConversationRefreshesIt()
 	{
 		EnterLobby();
 		Transform blink = Scene.Add(Scene.Root("GUI"), "BottomGUI/BT_MailBox/Blink");
@@ -112,7 +112,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J22_TheAllianceShowsItsMembersAndInvitationsAndAStatusEditedInItsDialogRefreshesIt()
+	public void TheAllianceShowsItsMembersAndInvitationsAndAStatusEditedInItsDialogRefreshesIt()
 	{
 		EnterLobby();
 		winSojuszShow alliance = AllianceWindow();
@@ -141,7 +141,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J22_TheAllianceOpensASecondTimeWithItsRowPrefabsInTheGrid()
+	public void TheAllianceOpensASecondTimeWithItsRowPrefabsInTheGrid()
 	{
 		EnterLobby();
 		winSojuszShow alliance = AllianceWindow("Grid/");
@@ -154,7 +154,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J23_TheTeamShowsItsSlotsAndADeleteConfirmedInItsDialogRefreshesIt()
+	public void TheTeamShowsItsSlotsAndADeleteConfirmedInItsDialogRefreshesIt()
 	{
 		EnterLobby();
 		winTeamShow team = TeamWindow<winTeamShow>();
@@ -179,7 +179,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J24_TheGoldTeamShowsItsSlotsAndAStatusEditedInItsDialogRefreshesIt()
+	public void TheGoldTeamShowsItsSlotsAndAStatusEditedInItsDialogRefreshesIt()
 	{
 		EnterLobby();
 		winGoldTeamShow gold = TeamWindow<winGoldTeamShow>();

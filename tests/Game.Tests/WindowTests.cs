@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6: windows the server opens and closes, window buttons, closing all, the close countdown.</summary>
+/// <summary>Windows the server opens and closes, window buttons, closing all, the close countdown.</summary>
 public class WindowTests : GameTest
 {
 	/// <summary>The referral window, noting what it shows when AfterOpen runs.</summary>
@@ -23,7 +23,7 @@ public class WindowTests : GameTest
 	}
 
 	[Fact]
-	public void J6_AWindowButtonAsksTheServerWhoseAnswerOpensTheWindowFilledTranslatedAndRaised()
+	public void AWindowButtonAsksTheServerWhoseAnswerOpensTheWindowFilledTranslatedAndRaised()
 	{
 		EnterLobby();
 		Transform w = Scene.Add(Scene.Root("Windows"), "winPromoRef");
@@ -51,7 +51,7 @@ public class WindowTests : GameTest
 	}
 
 	[Fact]
-	public void J6_ALocalWindowOpensAtOnceCloseAllKeepsTheMailMessageAndTheLogoutWindowCountsDown()
+	public void ALocalWindowOpensAtOnceCloseAllKeepsTheMailMessageAndTheLogoutWindowCountsDown()
 	{
 		EnterLobby();
 		// The nested layout: the script on winSterowanie/winSterowanie, the panel on the outer object.

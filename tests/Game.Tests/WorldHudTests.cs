@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J15-J17: the score panels, the minimap, the sounds.</summary>
+/// <summary>The score panels, the minimap, the sounds.</summary>
 public class WorldHudTests : GameTest
 {
 	static string Text(string path)
@@ -12,7 +12,7 @@ public class WorldHudTests : GameTest
 	}
 
 	[Fact]
-	public void J15_TheServersScoresFillTheScorePanelsTheGreetingAndTheDuelButton()
+	public void TheServersScoresFillTheScorePanelsTheGreetingAndTheDuelButton()
 	{
 		World.Lobby(EnterLobby);
 		Transform bottom = GameObject.Find("GUI").transform.Find("BottomGUI");
@@ -52,7 +52,7 @@ public class WorldHudTests : GameTest
 	}
 
 	[Fact]
-	public void J16_WorldInitSetsUpTheMinimapWhoseMarkersComeMoveAndExpire()
+	public void WorldInitSetsUpTheMinimapWhoseMarkersComeMoveAndExpire()
 	{
 		World.Lobby(EnterLobby);
 		// Prefabs are not in the running scene: they wait on an inactive shelf.
@@ -91,7 +91,7 @@ public class WorldHudTests : GameTest
 	}
 
 	[Fact]
-	public void J17_PlaySoundPlaysTheNamedEffectAtTheObjectAndASpawnedFighterLoopsItsSound()
+	public void PlaySoundPlaysTheNamedEffectAtTheObjectAndASpawnedFighterLoopsItsSound()
 	{
 		World.Lobby(EnterLobby);
 		World.Enter();

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static World;
 
-/// <summary>J10-J12, J18: the world list, entering a world, world objects, moving, in-world stats and leaving.</summary>
+/// <summary>The world list, entering a world, world objects, moving, in-world stats and leaving.</summary>
 public class WorldTests : GameTest
 {
 	void Lobby()
@@ -21,7 +21,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J10_TheWorldListShowsEveryGroupAndEnterLoadsTheWorldThatWorldInitSetsUp()
+	public void TheWorldListShowsEveryGroupAndEnterLoadsTheWorldThatWorldInitSetsUp()
 	{
 		Lobby();
 		Transform grid = Windows.Find("winWorldsList/Grid");
@@ -61,7 +61,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J11_TheWorldsObjectsSpawnWithTheirComponents()
+	public void TheWorldsObjectsSpawnWithTheirComponents()
 	{
 		Lobby();
 		AssetsCtrl.get("barrel", "Barrel").AddComponent<BoxCollider>();
@@ -124,7 +124,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J11_AnObjectSentBeforeTheOwnAvatarWaitsAndIsAskedForAgain()
+	public void AnObjectSentBeforeTheOwnAvatarWaitsAndIsAskedForAgain()
 	{
 		Lobby();
 		Assert.True(Run(() => Windows.Find("winWorldsList/Grid").childCount == 3));
@@ -141,7 +141,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J11_RemoveWOWatchDogAndRespawnTakeObjectsAway()
+	public void RemoveWOWatchDogAndRespawnTakeObjectsAway()
 	{
 		EnterWorld();
 		Transform body = WO(1);
@@ -174,7 +174,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J12_HoldingTheMouseOnTheGroundSendsMovesAndTheOthersGlideToTheirPlaces()
+	public void HoldingTheMouseOnTheGroundSendsMovesAndTheOthersGlideToTheirPlaces()
 	{
 		PlayerPrefs.SetInt("CamType", 1);
 		EnterWorld();
@@ -227,7 +227,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J18_TabShowsTheWorldStatsAndTheWorldWindowsShowTheirDataAndAnswerOnTheWorldConnection()
+	public void TabShowsTheWorldStatsAndTheWorldWindowsShowTheirDataAndAnswerOnTheWorldConnection()
 	{
 		EnterWorld();
 		Input.SetKey(KeyCode.Tab, true);
@@ -258,7 +258,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J18_WorldExitDropsTheWorldConnectionAndGoesBackToTheLobby()
+	public void WorldExitDropsTheWorldConnectionAndGoesBackToTheLobby()
 	{
 		Lobby();
 		AssetsCtrl.get("spray", "Spray").AddComponent<MeshRenderer>().sharedMaterial = new Material();
