@@ -508,7 +508,7 @@ public static void LoadSceneAsync(string scene, LoadSceneMode loadSceneMode = Lo
                 if (!StartingPosition.ContainsKey(go.name)) {
                     StartingPosition.Add(go.name, new PosRot(go));
                 }
-                GameObject newGo = GameObject.Instantiate(go, new Vector3(-1000f, -1000f, -1000f), Quaternion.identity) as GameObject;
+                GameObject newGo = GameObject.Instantiate(go, new Vector3(-1000f, -1000f, -1000f), Quaternion.identity);
                 newGo.name = go.name;
                 DontDestroyOnLoad(newGo);
                 go = newGo;
@@ -518,7 +518,7 @@ public static void LoadSceneAsync(string scene, LoadSceneMode loadSceneMode = Lo
 
         Asset asset = go.GetComponent<Asset>();
         if (asset == null)
-            asset = go.AddComponent<Asset>() as Asset;
+            asset = go.AddComponent<Asset>();
         asset.set(A);
 
         go.SetActive(false);
@@ -625,7 +625,7 @@ public static void LoadSceneAsync(string scene, LoadSceneMode loadSceneMode = Lo
             // Only new objects get a ParticleCtrl. Reused ones keep the one added on first spawn,
             // with Return already hooked.
             if (isInPrefab == false){
-                pc = gR.AddComponent<ParticleCtrl>() as ParticleCtrl;
+                pc = gR.AddComponent<ParticleCtrl>();
                 pc.onEnd += Return;
             }
             if (pc == null) pc = gR.GetComponent<ParticleCtrl>();
@@ -688,7 +688,7 @@ public static void LoadSceneAsync(string scene, LoadSceneMode loadSceneMode = Lo
             go.SetActive(false);
             Asset asset = go.GetComponent<Asset>();
             if (asset == null)
-                asset = go.AddComponent<Asset>() as Asset;
+                asset = go.AddComponent<Asset>();
             asset.set(A);
             cq.Enqueue(asset);
         }

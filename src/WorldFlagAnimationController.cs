@@ -104,7 +104,7 @@ public class WorldFlagAnimationController : MonoBehaviour {
   void SetDouble() {
     // The copy keeps the MeshFilter but drops this controller, so only this object drives both
     // meshes.
-    GameObject doubled = (GameObject)GameObject.Instantiate(base.gameObject, base.transform.position, base.transform.rotation);
+    GameObject doubled = GameObject.Instantiate(base.gameObject, base.transform.position, base.transform.rotation);
     Destroy(doubled.GetComponent<WorldFlagAnimationController>());
     doubled.transform.parent = base.transform;
     doubled.name = "double";

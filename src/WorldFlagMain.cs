@@ -110,7 +110,7 @@ public class WorldFlagMain : MonoBehaviour {
 
   public Vector2 GetTextureOffset(int idx) {
     while (idx >= count) idx -= count;
-    float y = Mathf.Floor((float)idx / dx);
+    float y = Mathf.Floor(idx / dx);
     float x = idx - (y * dx);
     // V is measured from the bottom: row y starts at (dy - (y + 1)) / dy, so row 0 is the top band
     // of the atlas.
