@@ -410,12 +410,12 @@ public class AssetsCtrl : MonoBehaviour
                 {
                     case "in_hands":
                     case "world":
-                        string[] ss2 = bundle.GetAllAssetNames();
-                        foreach(string s2 in ss2)
+                        string[] assetPaths = bundle.GetAllAssetNames();
+                        foreach(string assetPath in assetPaths)
                         {
-                            string n2 = Path.GetFileNameWithoutExtension(s2).ToLower();
-                            ASSETS.Add(n2, bundle);
-                            Log("ADD: " + s2 + " to " + n2);
+                            string key = Path.GetFileNameWithoutExtension(assetPath).ToLower();
+                            ASSETS.Add(key, bundle);
+                            Log("ADD: " + assetPath + " to " + key);
                         }
                         break;
                 }
@@ -608,32 +608,32 @@ public static void LoadSceneAsync(string scene, LoadSceneMode loadSceneMode = Lo
 
     public static GameObject SpawnParticle(Transform t, Vector3 Pos, Quaternion Rot){
 
-        GameObject gR;
-        bool isInPrefab = Spawn(t.gameObject, out gR);
-        if (gR == null)
+        GameObject spawned;
+        bool fromPool = Spawn(t.gameObject, out spawned);
+        if (spawned == null)
             return null;
 
-        gR.transform.position = Pos;
-        gR.transform.rotation = Rot;
-        gR.SetActive(true);
+        spawned.transform.position = Pos;
+        spawned.transform.rotation = Rot;
+        spawned.SetActive(true);
 
-        ParticleSystem ps = gR.GetComponent<ParticleSystem>();
+        ParticleSystem ps = spawned.GetComponent<ParticleSystem>();
         if (ps == null)
-            ps = gR.GetComponentInChildren<ParticleSystem>();
+            ps = spawned.GetComponentInChildren<ParticleSystem>();
         if (ps != null){
             ParticleCtrl pc = null;
             // Only new objects get a ParticleCtrl. Reused ones keep the one added on first spawn,
             // with Return already hooked.
-            if (isInPrefab == false){
-                pc = gR.AddComponent<ParticleCtrl>();
+            if (fromPool == false){
+                pc = spawned.AddComponent<ParticleCtrl>();
                 pc.onEnd += Return;
             }
-            if (pc == null) pc = gR.GetComponent<ParticleCtrl>();
+            if (pc == null) pc = spawned.GetComponent<ParticleCtrl>();
             if (pc != null) pc.init();
             ps.Play();
         }
 
-        return gR;
+        return spawned;
     }
 
     // Zwraca do kolejki na swoj typ
