@@ -91,9 +91,9 @@ public class SoundCtrl : MonoBehaviour
             else
             {
                 // Loading the audio data before assigning the clip means Play has samples ready.
-                AudioClip visitingGate = DownloadHandlerAudioClip.GetContent(request);
-                visitingGate.LoadAudioData();
-                audioSource.clip = visitingGate;
+                AudioClip clip = DownloadHandlerAudioClip.GetContent(request);
+                clip.LoadAudioData();
+                audioSource.clip = clip;
                 audioSource.Play();
             }
         }
