@@ -114,22 +114,22 @@ public class SoundsManager : MonoBehaviour
             SoundsByName[acl.name] = acl;
         }
 
-        List<GameObject> sg = AssetsCtrl.getAll<GameObject>("sounds_group");
-        List<SoundsGroup> SoundsGroup = new List<SoundsGroup>();
-        foreach (GameObject acl in sg)
+        List<GameObject> groupObjects = AssetsCtrl.getAll<GameObject>("sounds_group");
+        List<SoundsGroup> groups = new List<SoundsGroup>();
+        foreach (GameObject groupObject in groupObjects)
         {
-            SoundsGroup f = acl.GetComponent<SoundsGroup>();
-            if (f != null)
+            SoundsGroup group = groupObject.GetComponent<SoundsGroup>();
+            if (group != null)
             {
-                SoundsGroup.Add(f);
+                groups.Add(group);
             }
         }
-        Debug.Log("SoundsGroup: " + SoundsGroup.Count);
-        foreach (SoundsGroup acl in SoundsGroup)
+        Debug.Log("SoundsGroup: " + groups.Count);
+        foreach (SoundsGroup group in groups)
         {
             // A group stored under the same name as a single clip replaces that clip with the
             // group's array.
-            SoundsByName[acl.name] = acl.Sounds;
+            SoundsByName[group.name] = group.Sounds;
         }
     }
 
