@@ -155,9 +155,9 @@ public class SoundsManager : MonoBehaviour
         // Only the enable check happens now; the clip is picked after the delay.
         if (GUIGC != null && !GUIGC.isSfxSoundEnabled()) return;
 
-        StartCoroutine(hasBeenPlay(name, pos, delay));
+        StartCoroutine(PlayAfterDelay(name, pos, delay));
     }
-    public IEnumerator hasBeenPlay(string name, Vector3 pos, float delay)
+    public IEnumerator PlayAfterDelay(string name, Vector3 pos, float delay)
     {
         yield return new WaitForSeconds(delay);
         
