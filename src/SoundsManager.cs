@@ -167,8 +167,7 @@ public class SoundsManager : MonoBehaviour
             ac = (AudioClip)SoundsByName[name];
         } else if (SoundsByName[name].GetType() == typeof(AudioClip[])) {
             AudioClip[] acs = (AudioClip[])SoundsByName[name];
-            int p = acs.Length;
-            int n = UnityEngine.Random.Range(0, p);
+            int n = UnityEngine.Random.Range(0, acs.Length);
             ac = acs[n];
         }
         if (ac != null) {
