@@ -2868,27 +2868,27 @@ public class StateList : MonoBehaviour
                     if (text.Contains("#"))
                     {
                         // Everything from the first '(' onward becomes the title. If a header has
-                        // no '(', num is -1 and the Substring call below throws
+                        // no '(', titleStart is -1 and the Substring call below throws
                         // ArgumentOutOfRangeException.
-                        var num = text.IndexOf("(");
-                        // Characters 1 to num-1 are taken as the session number, so the '#' must
-                        // be the first character. For "#12 (tai chi)", num is 4 and Substring(1,
+                        var titleStart = text.IndexOf("(");
+                        // Characters 1 to titleStart-1 are taken as the session number, so the '#' must
+                        // be the first character. For "#12 (tai chi)", titleStart is 4 and Substring(1,
                         // 3) is "12 ". int.Parse accepts the trailing space and gives 12.
                         // Non-digits there throw FormatException, and a number above 144 makes the
                         // array store throw.
-                        aktualIndex = int.Parse(text.Substring(1, num - 1));
+                        aktualIndex = int.Parse(text.Substring(1, titleStart - 1));
                         // The emitted line mirrors the assignment in Awake, so it can be pasted
                         // there as-is.
                         streamWriter.WriteLine("list [" + aktualIndex + "] = new List<string> ();");
                         // The title is written as a string literal, with backslashes, quotes and tabs
                         // escaped, so the emitted line compiles and holds the source text.
-                        streamWriter.WriteLine("((List<string>)list[" + aktualIndex + "]).Add(\"" + text.Substring(num).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\t", "\\t") + "\");");
+                        streamWriter.WriteLine("((List<string>)list[" + aktualIndex + "]).Add(\"" + text.Substring(titleStart).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\t", "\\t") + "\");");
                         // A repeated header number replaces that session's earlier list, so only
                         // the last block for a number survives in memory.
                         list[aktualIndex] = new List<string>();
                         // The title goes in first, which keeps the Awake layout of element 0 as
                         // title and later elements as clips.
-                        list[aktualIndex].Add(text.Substring(num));
+                        list[aktualIndex].Add(text.Substring(titleStart));
                     }
                     else
                     {
