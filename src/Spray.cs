@@ -8,8 +8,8 @@ public class Spray : MonoBehaviour
     /// <summary>
     /// Shared across all instances; entries expire an hour after their last use.
     /// </summary>
-    public static Dictionary<string,ST> CACHE;
-    ST st;
+    public static Dictionary<string,CachedTexture> CACHE;
+    CachedTexture st;
     protected Renderer REND;
     string URL = "";
     bool Inited;
@@ -23,7 +23,7 @@ public class Spray : MonoBehaviour
         REND = GetComponentInChildren<Renderer>();
         if (CACHE == null)
         {
-            CACHE = new Dictionary<string, ST>();
+            CACHE = new Dictionary<string, CachedTexture>();
         }
 
         Renderer mr = transform.GetComponent<Renderer> ();
@@ -99,7 +99,7 @@ public class Spray : MonoBehaviour
         }
         Texture2D t = new Texture2D(300,100);
         www.LoadImageIntoTexture(t);
-		ST st = new ST(t);
+		CachedTexture st = new CachedTexture(t);
 		// Another spray may have filled this URL while the download was running, so the entry is
 		// overwritten.
 		if (!CACHE.ContainsKey(URL)) {
@@ -121,7 +121,7 @@ public class Spray : MonoBehaviour
     }
     protected void CheckCache() {
         Dictionary<string, bool> rem = new Dictionary<string, bool>();
-        foreach (KeyValuePair<string, ST> cc in CACHE) {
+        foreach (KeyValuePair<string, CachedTexture> cc in CACHE) {
             if (cc.Value.time<=cTime.Now) {
                 rem.Add(cc.Key, true);
             }
@@ -132,14 +132,14 @@ public class Spray : MonoBehaviour
     }
 
     public static void Clean() {
-        CACHE = new Dictionary<string, ST>();
+        CACHE = new Dictionary<string, CachedTexture>();
     }
 
 
-    public class ST{
+    public class CachedTexture{
         public Texture2D tex;
         public System.DateTime time;
-        public ST(Texture2D t) {
+        public CachedTexture(Texture2D t) {
             tex = t;
             Stay();
         }
