@@ -120,14 +120,14 @@ public class Spray : MonoBehaviour
         }
     }
     protected void CheckCache() {
-        Dictionary<string, bool> rem = new Dictionary<string, bool>();
-        foreach (KeyValuePair<string, CachedTexture> cc in CACHE) {
-            if (cc.Value.time<=cTime.Now) {
-                rem.Add(cc.Key, true);
+        Dictionary<string, bool> expired = new Dictionary<string, bool>();
+        foreach (KeyValuePair<string, CachedTexture> entry in CACHE) {
+            if (entry.Value.time<=cTime.Now) {
+                expired.Add(entry.Key, true);
             }
         }
-        foreach (KeyValuePair<string, bool> ccr in rem) {
-            CACHE.Remove(ccr.Key);
+        foreach (KeyValuePair<string, bool> expiredEntry in expired) {
+            CACHE.Remove(expiredEntry.Key);
         }
     }
 
