@@ -25,14 +25,14 @@ public static EnvSounds getInstance()
 		// A sound still downloading would replace this one when it arrives.
 		StopCoroutine("LoadAudioStream");
 		// Only the file name without extension is used to look up a locally held clip.
-		var n = System.IO.Path.GetFileNameWithoutExtension(url);
-		var clip=AssetsCtrl.get<AudioClip>("sounds",n);
+		var soundName = System.IO.Path.GetFileNameWithoutExtension(url);
+		var clip=AssetsCtrl.get<AudioClip>("sounds",soundName);
 		if(clip!=null)
 		{
 			AS.clip = clip;
 			AS.loop=true;
 			AS.Play();
-			UnityEngine.Debug.Log("EnvSound: "+n);
+			UnityEngine.Debug.Log("EnvSound: "+soundName);
 		}
 		else
 		{
