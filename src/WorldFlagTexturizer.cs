@@ -5,7 +5,7 @@ using UnityEngine;
 /// Applies the atlas cell for flagCode to the child renderer whenever the code changes.
 /// </summary>
 public class WorldFlagTexturizer : MonoBehaviour {
-  WorldFlagMain wft;
+  WorldFlagMain flagMain;
   public string flagCode = string.Empty;
   string _flagCode = string.Empty;
   MeshRenderer renderer;
@@ -17,7 +17,7 @@ public class WorldFlagTexturizer : MonoBehaviour {
 
     textures = GameObject.Find("WorldFlags");
     if (textures != null) {
-      wft = textures.transform.GetComponent("WorldFlagMain") as WorldFlagMain;
+      flagMain = textures.transform.GetComponent("WorldFlagMain") as WorldFlagMain;
     } else {
       Debug.LogError("WorldFlags Gameobject not found! Add it from /WorldFlags/Flags");
     }
@@ -30,23 +30,23 @@ public class WorldFlagTexturizer : MonoBehaviour {
       isDirty = true;
     }
 
-    if (wft != null && renderer != null && isDirty) {
+    if (flagMain != null && renderer != null && isDirty) {
       SetTexture(_flagCode);
       isDirty = false;
     }
   }
 
   void SetTexture(int index) {
-    Texture t = wft.GetTexture(index);
+    Texture t = flagMain.GetTexture(index);
     // An unknown code gives index -1 and no texture, so the previous flag stays shown.
     if (t != null) {
       renderer.material.mainTexture = t;
-      renderer.material.mainTextureScale = wft.textureScale;
-      renderer.material.mainTextureOffset = wft.GetTextureOffset(index);
+      renderer.material.mainTextureScale = flagMain.textureScale;
+      renderer.material.mainTextureOffset = flagMain.GetTextureOffset(index);
     }
   }
 
   void SetTexture(string iso_3) {
-    SetTexture(wft.IndexOfISO(iso_3));
+    SetTexture(flagMain.IndexOfISO(iso_3));
   }
 }
